@@ -1,0 +1,10 @@
+using System;
+
+namespace CaptureDotNet.RecorderUI.HUD
+{
+    public interface IDateTime
+    {
+        DateTime Now { get; }
+        DateTime MinValue { get; }
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace ObsaDex.MobileConnect.HttpServer
+{
+	/// <summary>
+	/// HTTP server on all of this computer's addresses that a phone reaches after scanning the
+	/// connection QR code. Received files go to the folder ObsaDex.MobileConnect in the temp
+	/// folder, beside the request log.
+	/// </summary>
+	public class HttpConnectServer : IConnectServer, IServerEventListener, IFileTransferListener
+	{
+		private readonly IServerInfoProvider _serverInfoProvider;
+		private readonly IIdentifierProvider _identifierProvider;
+		private readonly IIdentifierRepository _identifierRepository;
+		private readonly ILoggingAgent _loggingAgent;
+		private readonly ITaskFactory _taskFactory;
+		private readonly ConnectRequestHandler _requestHandler;
+		private HttpListener _listener;
+		private int _port;
+		private string _connectionId;
+
+		public event EventHandler<FileCompleteEventArgs> FileComplete;
+		public event EventHandler<TransferProgressEventArgs> Progress;
+		public event EventHandler<FileCanceledEventArgs> FileCanceled;
+		public event EventHandler CodeScanned;
+		public event EventHandler<ServerErrorEventArgs> ServerError;
+		public event EventHandler<TransferStartedEventArgs> TransferStarted;
+		public event EventHandler<TransferFaultedEventArgs> TransferFaulted;
+
+		public HttpConnectServer(string applicationId, string friendlyName, int maxImageDimension)
+		{
+			var folder = Path.Combine(Path.GetTempPath(), "ObsaDex.MobileConnect");
+			var fileSystem = new FileSystem();
+			_serverInfoProvider = new ServerInfoProvider(applicationId, friendlyName, maxImageDimension, new ServiceIdProvider());
+			_identifierProvider = new IdentifierProvider();
+			_identifierRepository = new IdentifierRepository();
+			_loggingAgent = new LoggingAgent(new RequestLogWriter(fileSystem, Path.Combine(folder, "requests.log")));
+			_taskFactory = new BackgroundTaskFactory();
+			_requestHandler = new ConnectRequestHandler(folder, fileSystem, new FileWhitelist(), new CallSignature(applicationId),
+				_identifierProvider, _identifierRepository, _serverInfoProvider, new VersionProvider(), _loggingAgent, this, this);
+		}
+
+		/// <summary>
+		/// Each start issues a new connection id; the ids of earlier starts are no longer accepted.
+		/// </summary>
+		public void Listen(int port)
+		{
+			_port = port;
+			_connectionId = _identifierProvider.GetId();
+			_identifierRepository.Add(_connectionId);
+			var listener = new HttpListener();
+			listener.Prefixes.Add("http://+:" + port + "/");
+			listener.Start();
+			_listener = listener;
+			_loggingAgent.Start();
+			_taskFactory.StartNew(() => Accept(listener));
+		}
+
+		private void Accept(HttpListener listener)
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = listener.GetContext();
+				}
+				catch (Exception exception)
+				{
+					if (listener.IsListening) ((IServerEventListener)this).ServerException(exception);
+					continue;
+				}
+				_taskFactory.StartNew(() => _requestHandler.Handle(context));
+			}
+		}
+
+		public void Close()
+		{
+			if (_listener == null) return;
+			_listener.Close();
+			_listener = null;
+			_loggingAgent.Stop();
+			_identifierRepository.ClearAll();
+		}
+
+		/// <summary>
+		/// JSON with the address and port of this server and the id that its requests must carry.
+		/// </summary>
+		public string GetConnectionData()
+		{
+			return new JObject
+			{
+				["address"] = GetLocalAddress(),
+				["port"] = _port,
+				["id"] = _connectionId
+			}.ToString(Formatting.None);
+		}
+
+		/// <summary>
+		/// The first IPv4 address of a working network card other than loopback, as a phone on the
+		/// same network reaches this computer by it; loopback where there is none.
+		/// </summary>
+		private static string GetLocalAddress()
+		{
+			var address = NetworkInterface.GetAllNetworkInterfaces()
+				.Where(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+				.SelectMany(n => n.GetIPProperties().UnicastAddresses)
+				.Select(a => a.Address)
+				.FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+			return (address ?? IPAddress.Loopback).ToString();
+		}
+
+		public void SetFriendlyName(string friendlyName)
+		{
+			_serverInfoProvider.FriendlyName = friendlyName;
+		}
+
+		public void SetMaxImageDimension(int maxDimension)
+		{
+			_serverInfoProvider.MaxImageDimension = maxDimension;
+		}
+
+		void IServerEventListener.UserScannedCode()
+		{
+			CodeScanned?.Invoke(this, EventArgs.Empty);
+		}
+
+		void IServerEventListener.ServerException(Exception exception)
+		{
+			ServerError?.Invoke(this, new ServerErrorEventArgs(exception));
+		}
+
+		void IFileTransferListener.SetProgress(string outputPath, float progress, string transferId)
+		{
+			Progress?.Invoke(this, new TransferProgressEventArgs(outputPath, progress, transferId));
+		}
+
+		void IFileTransferListener.FileWrittenTo(string path, string transferId)
+		{
+			FileComplete?.Invoke(this, new FileCompleteEventArgs(path, transferId));
+		}
+
+		void IFileTransferListener.Canceled(string path, string transferId)
+		{
+			FileCanceled?.Invoke(this, new FileCanceledEventArgs(path, transferId));
+		}
+
+		void IFileTransferListener.TransferHasStarted(TransferStartedEventArgs eventArgs)
+		{
+			TransferStarted?.Invoke(this, eventArgs);
+		}
+
+		void IFileTransferListener.TransferWasFaulted(TransferFaultedEventArgs eventArgs)
+		{
+			TransferFaulted?.Invoke(this, eventArgs);
+		}
+
+		public void Dispose()
+		{
+			Close();
+			_loggingAgent.Dispose();
+		}
+	}
+}

@@ -14,7 +14,7 @@ using SnagitCommonDotNet.FileTypes;
 using SnagitCommonDotNet.OCR;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Utilities;
-using ObsaDex.DependencyInjection.Dependency;
+using ObsaDex.DependencyInjection;
 
 namespace CaptureDotNet
 {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using CaptureDotNet.CaptureWindow;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using WPFCommonViewModel.Command;
 
 namespace CaptureDotNet

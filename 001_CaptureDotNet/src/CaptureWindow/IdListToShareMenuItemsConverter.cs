@@ -4,7 +4,7 @@ using System.Linq;
 using WPFCommonViewModel.Command;
 using System.Windows.Data;
 using SnagitCommonDotNet.Outputs;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using System.Collections.Generic;
 using SnagitCommonDotNet.ProgramOutput;
 using SnagitCommonDotNet.Utilities;

@@ -5,7 +5,7 @@ using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using CaptureDotNet.Utils;
 using SnagitCommonDotNet.Registry;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.Win32;
 using WPFCommonViewModel.Command;
 using Resources = SnagitCommonDotNetRes.Resources;

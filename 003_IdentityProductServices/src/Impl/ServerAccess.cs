@@ -14,12 +14,24 @@ namespace Identity.Product.Services.Impl
     /// </summary>
     internal sealed class ServerAccess
     {
-        private readonly ProductData _product;
+        private readonly string _clientIdentifier;
+        private readonly string _clientSecretKey;
+        private readonly string _languageCode;
         private readonly Uri _server;
 
         public ServerAccess(ProductData product)
+            : this(product.ClientIdentifier, product.ClientSecretKey, product.LanguageCode)
         {
-            _product = product;
+        }
+
+        /// <summary>
+        /// Takes only the values it sends, so it holds no ProductData (whose Logo needs PresentationCore).
+        /// </summary>
+        public ServerAccess(string clientIdentifier, string clientSecretKey, string languageCode)
+        {
+            _clientIdentifier = clientIdentifier;
+            _clientSecretKey = clientSecretKey;
+            _languageCode = languageCode;
             var setting = "IdentityServer" + Configuration.Instance.Server;
             var address = Environment.GetEnvironmentVariable(setting);
             if (string.IsNullOrEmpty(address))
@@ -32,8 +44,8 @@ namespace Identity.Product.Services.Impl
         /// </summary>
         public Uri GetSignInUrl()
         {
-            return new Uri(_server, "authorize?response_type=code&client_id=" + Escape(_product.ClientIdentifier)
-                + "&redirect_uri=" + Escape(new Uri(_server, "signedin").ToString()) + "&lang=" + Escape(_product.LanguageCode));
+            return new Uri(_server, "authorize?response_type=code&client_id=" + Escape(_clientIdentifier)
+                + "&redirect_uri=" + Escape(new Uri(_server, "signedin").ToString()) + "&lang=" + Escape(_languageCode));
         }
 
         /// <summary>
@@ -84,8 +96,8 @@ namespace Identity.Product.Services.Impl
             {
                 { "grant_type", grantType },
                 { grantName, grant },
-                { "client_id", _product.ClientIdentifier },
-                { "client_secret", _product.ClientSecretKey }
+                { "client_id", _clientIdentifier },
+                { "client_secret", _clientSecretKey }
             };
             using (var client = CreateClient(null))
             {

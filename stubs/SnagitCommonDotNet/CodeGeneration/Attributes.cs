@@ -18,12 +18,6 @@ namespace CodeGeneration
 	}
 
 	[AttributeUsage(AttributeTargets.All)]
-	public class GenerateInteropAttributeAttribute : GenerateInteropAttribute
-	{
-		public GenerateInteropAttributeAttribute(GenerateWrappers wrappers) : base(wrappers) { }
-	}
-
-	[AttributeUsage(AttributeTargets.All)]
 	public class GenerateInteropDataObjectAttribute : Attribute
 	{
 		public GenerateInteropDataObjectAttribute(StringType stringType = StringType.String) { StringType = stringType; }

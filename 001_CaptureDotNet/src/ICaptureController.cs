@@ -1,0 +1,28 @@
+using System.Windows;
+using CaptureDotNet.DataViewModel;
+using CodeGeneration;
+
+namespace CaptureDotNet
+{
+    /// <summary>
+    /// The capture engine's side of the capture UI: the calls the panel, the capture window and the
+    /// presets make into the engine.
+    /// </summary>
+    [GenerateInteropController]
+    public interface ICaptureController
+    {
+        Rect GetJingPosition();
+        void ForegroundWindows();
+        void OneClickAnimationCompleted();
+        string GetSettingsRegistryPath();
+        bool CanRepositionCaptureWindow();
+        bool IsRegistered();
+        void ImportLegacyProfile(string fileName);
+        string GetAppDataLocalDir();
+        void SelectFixedRegion();
+        string GetLastUsedFileType();
+        string GetFileTypeDisplayName(FileType fileType);
+        void ShowAutoNamingDialog(string presetId, ShareAutoNameSettings autoNameSettings);
+        void SuppressHotkeys(bool suppress);
+    }
+}

@@ -1,0 +1,14 @@
+using CodeGeneration;
+
+namespace CaptureDotNet.RecorderUI
+{
+    /// <summary>
+    /// The engine's side of the recording UI.
+    /// </summary>
+    [GenerateInteropController]
+    public interface IRecorderUIController
+    {
+        void OnCameraDeviceChanged(string webcamDevicePath);
+        void OnInitializeRecordingSettings(bool startRecording, string webcamDevicePath, string audioDeviceId);
+    }
+}

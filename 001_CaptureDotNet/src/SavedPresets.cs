@@ -23,5 +23,6 @@ namespace CaptureDotNet
         public CaptureWindow.CaptureSettings OneClick { get; set; }
         public List<PresetGroup> PresetGroups { get; set; }
         public List<CaptureSettings> Presets { get; set; }
+        public string PreviouslyCreatedDefaultPresets { get; set; }
     }
 }

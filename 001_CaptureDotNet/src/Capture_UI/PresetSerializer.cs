@@ -5,23 +5,12 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using CaptureDotNet.CaptureWindow;
+using CaptureDotNet.Presets;
 using CaptureDotNet.Utils;
 using SnagitCommonDotNetRes;
 
 namespace CaptureDotNet.Capture_UI
 {
-    public interface IPresetSerializer
-    {
-        void SavePresets(ICaptureSettingsProvider settings);
-
-        SavedPresets LoadPresets();
-
-        List<CaptureSettings> ImportPresets(IEnumerable<string> fileNames);
-
-        void ExportPresets(IEnumerable<CaptureSettings> settings);
-        void ExportPresets(IEnumerable<CaptureSettings> settings, string fileName);
-    }
-
     /// <summary>
     /// Reads and writes capture presets as XML: the working set lives in the local app-data folder,
     /// and exported groups go to files the user picks.

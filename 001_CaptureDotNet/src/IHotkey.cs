@@ -1,0 +1,19 @@
+using System.Windows.Input;
+using CaptureDotNet.CaptureWindow;
+
+namespace CaptureDotNet
+{
+    /// <summary>Registers preset hotkeys and the global capture hotkey.</summary>
+    public interface IHotkey
+    {
+        Key GlobalHotKey { get; }
+
+        ModifierKeys GlobalHotKeyModifiers { get; }
+
+        bool CommitHotkey(CaptureSettings settings);
+
+        void ClearHotkey(CaptureSettings settings);
+
+        bool SetGlobalHotkey(Key key, ModifierKeys modifierKeys);
+    }
+}

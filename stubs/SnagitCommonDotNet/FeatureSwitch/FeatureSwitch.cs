@@ -1,0 +1,28 @@
+// Stand-in for SnagitCommonDotNet.FeatureSwitch: features that are switched on per user, each a registry value (1 = on) under the settings key's Features subkey.
+namespace SnagitCommonDotNet.FeatureSwitch
+{
+	public enum SwitchedFeature
+	{
+		Existing_Capture_UI_New_Code,
+		MultiTrackVideoOutput
+	}
+
+	public interface IFeatureSwitch
+	{
+		bool IsFeatureEnabled(SwitchedFeature feature);
+	}
+
+	public class FeatureSwitch : IFeatureSwitch
+	{
+		public const string FeaturesKeyPath = Registry.RegistryConfig.SettingsKeyPath + @"\Features";
+
+		/// <summary>A feature with no value is off.</summary>
+		public bool IsFeatureEnabled(SwitchedFeature feature)
+		{
+			using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(FeaturesKeyPath))
+			{
+				return key?.GetValue(feature.ToString()) is int value && value != 0;
+			}
+		}
+	}
+}

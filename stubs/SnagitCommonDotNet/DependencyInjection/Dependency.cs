@@ -27,7 +27,8 @@ namespace ObsaDex.DependencyInjection
 		/// <summary>A new TC for every resolve of TI.</summary>
 		public void RegisterType<TI, TC>() where TC : TI => _container.RegisterType<TI, TC>(new TransientLifetimeManager());
 
-		public T Resolve<T>() => _container.Resolve<T>();
+		/// <summary>An interface or abstract type that nothing registered resolves to null.</summary>
+		public T Resolve<T>() => typeof(T).IsAbstract && !_container.IsRegistered<T>() ? default : _container.Resolve<T>();
 
 		public bool IsRegistered<T>() => _container.IsRegistered<T>();
 	}

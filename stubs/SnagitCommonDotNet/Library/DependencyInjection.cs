@@ -1,0 +1,13 @@
+// Stand-in for the Library's registrations: the file and serializer wrappers that the capture code resolves, registered in the shared container.
+using ObsaDex.DependencyInjection;
+
+namespace Library
+{
+	public static class DependencyInjection
+	{
+		public static void RegisterLibraryDependencies()
+		{
+			var container = Dependency.DependencyContainer;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for SnagitCommonDotNet's redirect service: opens <base address><redirect name> in the default browser; the base address is a setting (REDIRECT_BASE_ADDRESS, this machine by default).
+using System;
+using System.Diagnostics;
+
+namespace SnagitCommonDotNet.Redirect
+{
+	public class WebRedirect : IRedirect
+	{
+		private readonly Uri _baseAddress;
+
+		public WebRedirect(string baseAddress) => _baseAddress = new Uri(baseAddress);
+
+		public Uri GetAddress(string redirect) => new Uri(_baseAddress, Uri.EscapeDataString(redirect));
+
+		public void LaunchRedirect(string redirect) => Process.Start(new ProcessStartInfo(GetAddress(redirect).AbsoluteUri) { UseShellExecute = true });
+	}
+}

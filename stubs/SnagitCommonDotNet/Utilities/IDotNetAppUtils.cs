@@ -1,0 +1,9 @@
+// Stand-in for SnagitCommonDotNet's IDotNetAppUtils: the host's WPF application setup.
+namespace SnagitCommonDotNet.Utilities
+{
+	public interface IDotNetAppUtils
+	{
+		void EnsureApplication();
+		ApplicationType ApplicationType();
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for SnagitCommonDotNet's ParentWindowWrapper: keeps the root window handle it is given and its activation state.
+using System;
+
+namespace SnagitCommonDotNet.Utilities
+{
+	public class ParentWindowWrapper : IParentWindowWrapper, IParentWindowWrapperInterop
+	{
+		public IntPtr Handle { get; private set; }
+
+		public bool IsActive { get; private set; }
+
+		public void SetRootHandle(IntPtr handle) => Handle = handle;
+
+		public void NotifyWindowActivated(bool activated) => IsActive = activated;
+	}
+}

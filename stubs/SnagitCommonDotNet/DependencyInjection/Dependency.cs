@@ -27,6 +27,9 @@ namespace ObsaDex.DependencyInjection
 		/// <summary>A new TC for every resolve of TI.</summary>
 		public void RegisterType<TI, TC>() where TC : TI => _container.RegisterType<TI, TC>(new TransientLifetimeManager());
 
+		/// <summary>A new <paramref name="to"/> for every resolve of <paramref name="from"/>; open generic types map each closed form.</summary>
+		public void RegisterType(System.Type from, System.Type to) => _container.RegisterType(from, to, new TransientLifetimeManager());
+
 		/// <summary>An interface or abstract type that nothing registered resolves to null.</summary>
 		public T Resolve<T>() => typeof(T).IsAbstract && !_container.IsRegistered<T>() ? default : _container.Resolve<T>();
 

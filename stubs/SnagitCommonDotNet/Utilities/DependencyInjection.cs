@@ -4,6 +4,7 @@ using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
+using SnagitCommonDotNet.Utilities.MessageBoxes;
 
 namespace SnagitCommonDotNet.Utilities
 {
@@ -24,6 +25,9 @@ namespace SnagitCommonDotNet.Utilities
 			container.RegisterMapping<IParentWindowWrapperInterop, ParentWindowWrapper>();
 			container.RegisterSingleton<IFeatureSwitch, FeatureSwitch.FeatureSwitch>();
 			container.RegisterSingleton<IRegistryConfig, RegistryConfig>();
+			container.RegisterSingleton<MessageBoxFactory>();
+			container.RegisterMapping<IMessageBoxFactory, MessageBoxFactory>();
+			container.RegisterMapping<IMessageBoxFactoryInterop, MessageBoxFactory>();
 		}
 	}
 }

@@ -31,7 +31,9 @@ namespace ObsaDex.DependencyInjection
 		public void RegisterType(System.Type from, System.Type to) => _container.RegisterType(from, to, new TransientLifetimeManager());
 
 		/// <summary>An interface or abstract type that nothing registered resolves to null.</summary>
-		public T Resolve<T>() => typeof(T).IsAbstract && !_container.IsRegistered<T>() ? default : _container.Resolve<T>();
+		public T Resolve<T>() => typeof(T).IsAbstract && !IsRegistered(typeof(T)) ? default : _container.Resolve<T>();
+
+		private bool IsRegistered(System.Type type) => _container.IsRegistered(type) || type.IsGenericType && _container.IsRegistered(type.GetGenericTypeDefinition());
 
 		public bool IsRegistered<T>() => _container.IsRegistered<T>();
 	}

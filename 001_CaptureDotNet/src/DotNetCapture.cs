@@ -10,7 +10,6 @@ using CaptureDotNet.Utils;
 using CaptureStateMachine;
 using SnagitCommonDotNet.EffectVms;
 using SnagitCommonDotNet.FeatureSwitch;
-using SnagitCommonDotNet.FileTypes;
 using SnagitCommonDotNet.OCR;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Utilities;
@@ -119,7 +118,7 @@ namespace CaptureDotNet
         public void UpdateWebcamSettingsFromHUD(CaptureSettings settings)
         {
             //Only AllInOne preset can be modified outside capture window. So settings update required only for AllInOne preset
-            if (settings.CaptureMode == CaptureMode.Image && settings.Id == "{AllInOne}")
+            if (settings.CaptureMode == CaptureMode.CaptureModeImage && settings.Id == "{AllInOne}")
             {
                 settings.CleanupNoneOutputsAndEffects();
                 _captureSettingsProvider.SelectCaptureSettings(settings);

@@ -8,6 +8,7 @@ namespace CaptureDotNet
         /// Version number written with presets XML.
         /// </summary>
         public const int PresetsXmlVersion = 9;
+        public const string PresetsXmlFileName = "Presets9.xml";
         public const string PresetsFileExtension = "snagpresets";
     } 
 

@@ -145,7 +145,7 @@ namespace CaptureDotNet.Capture_UI
                 Video = settings.VideoCaptureSettings,
                 OneClick = settings.OneClickCaptureSettings,
                 Presets = new List<CaptureSettings>(settings.Presets),
-                Version = Constants.PresetsXmlVersion
+                Version = Constants.PresetsXmlVersion.ToString()
             };
             using (var writer = new StringWriter())
             {
@@ -202,9 +202,9 @@ namespace CaptureDotNet.Capture_UI
             // SavedPresets.
             var xmlVersionElement = doc.XPathSelectElement("SavedPresets/Version");
 
-            var xmlVersion = xmlVersionElement != null ? xmlVersionElement.Value : Constants.PresetsXmlVersion;
+            var xmlVersion = xmlVersionElement != null ? xmlVersionElement.Value : Constants.PresetsXmlVersion.ToString();
 
-            if (xmlVersion == Constants.PresetsXmlVersion)
+            if (xmlVersion == Constants.PresetsXmlVersion.ToString())
             {
                 return true;
             }

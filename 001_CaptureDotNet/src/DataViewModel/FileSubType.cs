@@ -77,10 +77,16 @@ namespace CaptureDotNet.DataViewModel
         SUB_OS2_1X,
         SUB_OS2_2X,
         /// <summary>
-        /// SUB_WFXG4 ends the list at 32. New sub types go after it so that saved codes keep their
+        /// SUB_WFXG4 is 32. New sub types go after it so that saved codes keep their
         /// meaning.
         /// </summary>
         SUB_WFXG31D,
         SUB_WFXG4,
+        InterlacedNone,
+        UncompressedBottomUp,
+        InterlacedStandard,
+        UncompressedIntel,
+        JfifBaselineDct,
+        UncompressedNone,
     }
 }

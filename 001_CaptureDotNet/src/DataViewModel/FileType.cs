@@ -41,9 +41,25 @@ namespace CaptureDotNet.DataViewModel
         SNAGX,
         WEBP,
         /// <summary>
-        /// LastUsedSaveOptions is last, at 21. A new file type goes after it, since inserting one
+        /// LastUsedOptions is at 21. A new file type goes after it, since inserting one
         /// before it would renumber it.
         /// </summary>
-        LastUsedSaveOptions,
+        LastUsedOptions,
+        Recommended,
+        PNG_Single,
+        PNG_32,
+        PNG_32_Best,
+        PNG_32_Single,
+        PNG_Best,
+        MultiPagePDF,
+        MultiPagePDF_PNG,
+        MultiPagePDF_JPEG,
+        JPEG2000,
+        RAW,
+        TARGA,
+        TargaUncompressed,
+        AdobePDF,
+        TIFF_JPEG,
+        GIF89a,
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using CaptureDotNet.DataViewModel.Model;
 
 namespace CaptureDotNet.DataViewModel
 {

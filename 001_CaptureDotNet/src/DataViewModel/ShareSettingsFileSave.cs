@@ -5,7 +5,6 @@ using CaptureDotNet.CaptureWindow;
 using SnagitCommonDotNetRes;
 using CodeGeneration;
 using SnagitCommonDotNet;
-using SnagitCommonDotNet.FileTypes;
 using SnagitCommonDotNet.Utilities;
 using WPFCommonViewModel.Command;
 using WPFCommonViewModel.ViewModel;

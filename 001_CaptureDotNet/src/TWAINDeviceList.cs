@@ -1,4 +1,3 @@
-using ObsaDex.SnagitEditor.Service.ScannerCamera.Twain;
 using System.Collections.Generic;
 
 namespace CaptureDotNet

@@ -108,8 +108,8 @@ namespace CaptureDotNet.Tutorial
 
 		private void CaptureDesktopAndPlaceOnWindow()
 		{
-			ScreenCapturing desktopCapturer = new ScreenCapturing();
-			var imageBitmap = desktopCapturer.GetDesktopBitmapSource(false);
+			var desktopCapturer = new Utils.ScreenCapturing();
+			var imageBitmap = desktopCapturer.GetDesktopBitmapSource();
 			DesktopImage.Source = imageBitmap;
 		}
 

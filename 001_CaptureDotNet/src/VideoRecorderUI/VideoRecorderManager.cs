@@ -1,7 +1,7 @@
 namespace CaptureDotNet.VideoRecorderUI
 {
     using CaptureDotNet.AudioDevices;
-    using CaptureDotNet.Utilities;
+    using SnagitCommonDotNet.Utilities;
     using CaptureDotNet.VideoRecorderUI.Countdown;
     using CaptureDotNet.VideoRecorderUI.Frame;
     using CaptureDotNet.VideoRecorderUI.HUD;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using CaptureDotNet.RecordUI;
+using CaptureDotNet.RecorderUI;
 
 namespace CaptureDotNet.RecorderUI.HUD
 {

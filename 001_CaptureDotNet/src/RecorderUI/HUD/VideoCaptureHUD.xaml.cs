@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using CaptureDotNet.Properties;
-using GalvavoEditor.UI;
-using GalvavoEditor.UI.ScreenStates;
 using System.Text.RegularExpressions;
 
 namespace CaptureDotNet.RecorderUI.HUD

@@ -10,13 +10,13 @@ namespace CaptureDotNet.RecorderUI.HUD
     public class VideoRecorderDurationTimer
     {
         public VideoRecorderDurationTimer()
-            : this(new DispatchTimerWrapper(), new DateTimeWrapper())
+            : this(new VideoRecorderUI.HUD.DispatchTimerWrapper(), new Utils.DateTimeWrapper())
         {
         }
 
         TimeSpan _startingPoint = TimeSpan.FromMilliseconds(0);
 
-        public VideoRecorderDurationTimer(IDispatchTimer timer, IDateTime time)
+        public VideoRecorderDurationTimer(VideoRecorderUI.HUD.IDispatchTimer timer, Utils.IDateTime time)
         {
             Ticker = timer;
             Ticker.IsEnabled = false;
@@ -26,8 +26,8 @@ namespace CaptureDotNet.RecorderUI.HUD
             Time = time;
         }
 
-        protected IDateTime Time { get; set; }
-        protected IDispatchTimer Ticker { get; set; }
+        protected Utils.IDateTime Time { get; set; }
+        protected VideoRecorderUI.HUD.IDispatchTimer Ticker { get; set; }
 
         #region Stopwatch
 

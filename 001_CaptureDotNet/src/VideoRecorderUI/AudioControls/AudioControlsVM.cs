@@ -5,7 +5,7 @@ using CaptureDotNet.AudioDevices;
 using SnagitCommonDotNet.Utilities;
 using SnagitDotNetRes;
 
-namespace CaptureDotNet.VideoRecorderUI.AudioControls
+namespace CaptureDotNet.RecorderUI.AudioControls
 {
     /// <summary>
     /// View model for microphone choice and muting. Selection is enabled only before recording, and

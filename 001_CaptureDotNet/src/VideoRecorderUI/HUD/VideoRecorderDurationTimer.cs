@@ -13,12 +13,12 @@ namespace CaptureDotNet.VideoRecorderUI.HUD
         public event VideoDurationChangedEventHandler VideoDurationChanged;
 
         public VideoRecorderDurationTimer()
-            : this(new DispatchTimerWrapper(), new DateTimeWrapper())
+            : this(new DispatchTimerWrapper(), new Utils.DateTimeWrapper())
         {
 
         }
 
-        public VideoRecorderDurationTimer(IDispatchTimer timer, IDateTime time)
+        public VideoRecorderDurationTimer(IDispatchTimer timer, Utils.IDateTime time)
         {
             Ticker = timer;
             Ticker.IsEnabled = false;
@@ -30,7 +30,7 @@ namespace CaptureDotNet.VideoRecorderUI.HUD
             Time = time;
         }
 
-        protected IDateTime Time { get; set; }
+        protected Utils.IDateTime Time { get; set; }
 
         protected IDispatchTimer Ticker { get; set; }
 

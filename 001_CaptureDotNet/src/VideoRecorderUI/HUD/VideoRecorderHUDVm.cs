@@ -1,9 +1,10 @@
 using System;
 using CaptureDotNet.AudioDevices;
-using CaptureDotNet.VideoRecorderUI.AudioControls;
+using CaptureDotNet.RecorderUI.AudioControls;
 using SnagitCommonDotNet.Utilities;
 using SnagitDotNetRes;
 using SnagitDotNetRes.Properties;
+using RelayCommand = WPFCommonViewModel.Command.RelayCommand<object>;
 
 namespace CaptureDotNet.VideoRecorderUI.HUD
 {

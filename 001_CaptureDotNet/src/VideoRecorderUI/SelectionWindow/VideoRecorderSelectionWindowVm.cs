@@ -9,6 +9,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Point = System.Windows.Point;
 using Vector = System.Windows.Vector;
+using RelayCommand = WPFCommonViewModel.Command.RelayCommand<object>;
 
 namespace CaptureDotNet.VideoRecorderUI.SelectionWindow
 {
@@ -31,7 +32,7 @@ namespace CaptureDotNet.VideoRecorderUI.SelectionWindow
         private BitmapSource _desktopImageSource; // The bitmap to show of the color desktop
         private BitmapSource _grayDesktopImageSource; // The bitmap to show of the gray desktop
         private FrameReleaseEventHandler _frameReleaseEvent;
-        protected IScreenCapturing ScreenCapturer = new ScreenCapturing();
+        protected Utils.IScreenCapturing ScreenCapturer = new Utils.ScreenCapturing();
         private bool _stationaryFrame = true;
         private bool _visible;
 

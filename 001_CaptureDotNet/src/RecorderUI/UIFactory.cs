@@ -22,6 +22,10 @@ namespace CaptureDotNet.RecorderUI
 
 		public IHudWindow GetHudWindow() => _hudWindow;
 
+		public IScreenDrawWindow CreateScreenDrawWindow() => new ScreenDrawWindow();
+
+		public IStepCaptureHudWindow CreateStepCaptureHudWindow() => new StepCaptureHudWindow();
+
 		public void CleanupHudWindow()
 		{
 			_hudWindow?.Close();

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows;
+using CaptureDotNet.ProgressWindow;
 using SnagitCommonDotNetRes;
 
 namespace CaptureDotNet.RecorderUI.HUD.AutoScroll
@@ -16,8 +17,8 @@ namespace CaptureDotNet.RecorderUI.HUD.AutoScroll
 
         private readonly AutoScrollWindowVm _autoScrollHudVm;
 
-        private ProgressWindowVm _progressWindowVm;
-        private ProgressWindow _progressWindow;
+        private readonly IProgressWindow _progressWindow = new ProgressWindowWrapper();
+        private bool _progressShown;
 
         public DotNetAutoScrollHUD()
         {
@@ -29,6 +30,7 @@ namespace CaptureDotNet.RecorderUI.HUD.AutoScroll
         private void AttachListeners()
         {
             _autoScrollHudVm.StitchingCancelEvent += OnStitchingCancel;
+            _progressWindow.Canceled += OnStitchingCancel;
         }
 
         public void SetController(IAutoScrollHUDController controller)
@@ -43,33 +45,24 @@ namespace CaptureDotNet.RecorderUI.HUD.AutoScroll
 
         public void ShowProgress(bool isIndeterminate, bool canCancel)
         {
-            if(_progressWindowVm != null)
+            if(_progressShown)
             {
                 return;
             }
-            _progressWindowVm = new ProgressWindowVm(_recorderBoundaries, Resources.IDS_PANORAMIC_PROGRESS_TEXT, isIndeterminate, canCancel) { Visible = true, StitchingProgressPercent = 0};
-            if(_progressWindow == null)
-            {
-                _progressWindow = new ProgressWindow(_progressWindowVm);
-            }
+            _progressShown = true;
 
-            _progressWindowVm.StitchingCanceledEvent += OnStitchingCancel;
-            _progressWindowVm.MinimizeProgressEvent += OnProgressMinimize;
-            // ShowDialog blocks the caller until the window closes.
-            _progressWindow.ShowDialog();
+            // Blocks the caller until the window closes.
+            _progressWindow.ShowProgress(_recorderBoundaries.RecordingAreaScaled, Resources.IDS_PANORAMIC_PROGRESS_TEXT, isIndeterminate, canCancel);
         }
 
         public void UpdateProgress(int percentComplete)
         {
-            if (_progressWindowVm == null || _progressWindowVm.IsIndeterminate)
-                return;
-
-            _progressWindowVm.StitchingProgressPercent = percentComplete;
+            _progressWindow.UpdateProgress(percentComplete);
         }
 
         public void CloseAutoScrollHUD()
         {
-            if (_progressWindow != null) _progressWindow.Close();
+            _progressWindow.CloseProgressWindow();
         }
 
         private void OnStitchingCancel(object sender, EventArgs args)
@@ -80,11 +73,6 @@ namespace CaptureDotNet.RecorderUI.HUD.AutoScroll
             // The close happens right after the cancel thread starts, without waiting for it to
             // finish.
             CloseAutoScrollHUD();
-        }
-
-        private void OnProgressMinimize(object sender, EventArgs args)
-        {
-            _progressWindow.WindowState = WindowState.Minimized;
         }
     }
 

@@ -1,4 +1,5 @@
 using CodeGeneration;
+using System;
 using System.Windows;
 
 namespace CaptureDotNet.RecorderUI.HUD.Panoramic
@@ -7,7 +8,7 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
     /// Overlay shown during scrolling capture; marked for interop generation.
     /// </summary>
     [GenerateInteropInterface]
-    public interface IPanoramicHUD
+    public partial interface IPanoramicHUD
     {
         /// <summary>
         /// Graph the scrolling recording region
@@ -37,6 +38,13 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             nint hbm,
             int bError,
             bool scrollDetected);
+    }
+
+    public partial interface IPanoramicHUD
+    {
+        void ShowPanoramicHUD(bool disableVisualEffects);
+        void ShowProgress(bool isIndeterminate, bool canCancel);
+        void UpdateScrollingPreview(IntPtr hbm, int bError);
     }
 
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows;
-using CaptureDotNet.RecorderUI.Frame;
-using CaptureDotNet.RecorderUI.HUD.AutoScroll;
-using CaptureDotNet.RecorderUI.SelectionWindow;
+using CaptureDotNet.ProgressWindow;
 using WPFCommonControls.ExtensionMethods;
 using WPFCommonViewModel.Command;
 using SnagitCommonDotNetRes;
@@ -11,25 +9,19 @@ using SnagitCommonDotNetRes;
 namespace CaptureDotNet.RecorderUI.HUD.Panoramic
 {
     /// <summary>
-    /// Drives a panoramic capture: a selection overlay, a frame around the recording area, the HUD
-    /// with its preview, and a stitching progress window. Controller calls run on new threads so
-    /// the UI thread is not blocked.
+    /// Drives a panoramic capture over the area the engine selected: the HUD with its preview,
+    /// and a stitching progress window. Controller calls run on new threads so the UI thread is
+    /// not blocked.
     /// </summary>
-    public class DotNetPanoramicHUD : IPanoramicHUD
+    public class PanoramicCaptureHUD : IPanoramicHUD
     {
         private readonly IPanoramicHUDController _controller;
         private readonly RecorderBoundaries _recorderBoundaries;
 
-        private readonly RecorderSelectionWindowVm _recorderSelectionWindowVm;
-        private readonly RecorderSelectionWindow _recorderSelectionWindow;
-
-        private readonly RecorderFrameVm _recorderFrameVm;
-        private readonly RecorderFrame _recorderFrameWindow;
-
         private readonly PanoramicHUDVm _panoramicHudVm;
         private readonly PanoramicHUD _panoramicHudWindow;
-        private ProgressWindowVm _progressWindowVm;
-        private ProgressWindow _progressWindow;
+        private readonly IProgressWindow _progressWindow;
+        private bool _progressShown;
 
 
         public void UpdateScrollingPreview(IntPtr hbm, int bError)
@@ -39,37 +31,38 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             _panoramicHudVm.UpdatePreviewImage(hbm, (PanoramicHUDVm.PreviewImageStatus)bError);
         }
 
-        public DotNetPanoramicHUD(IPanoramicHUDController controller)
+        public PanoramicCaptureHUD(IPanoramicHUDController controller, IProgressWindow progressWindow)
         {
             _controller = controller;
+            _progressWindow = progressWindow;
 
-            // All view models share one RecorderBoundaries instance, so SetRecordingArea reaches
-            // the frame, the selection window and the progress window together.
+            // The HUD and the progress window share one RecorderBoundaries instance, so
+            // SetRecordingArea reaches both.
             _recorderBoundaries = new RecorderBoundaries { RecordingArea = new Rect() };
-            _recorderFrameVm = new RecorderFrameVm(_recorderBoundaries);
-            _recorderFrameWindow = new RecorderFrame(_recorderFrameVm);
 
             _panoramicHudVm = new PanoramicHUDVm(_recorderBoundaries);
-            _recorderSelectionWindowVm = new RecorderSelectionWindowVm(_recorderBoundaries)
-            {
-                HUDVm = _panoramicHudVm
-            };
-            _recorderSelectionWindow = new RecorderSelectionWindow(_recorderSelectionWindowVm);
             // Listeners are attached before the HUD window is created, so that no command can fire
             // without handlers.
             AttachListeners();
 
             _panoramicHudWindow = new PanoramicHUD(_panoramicHudVm);
 
-
-            _recorderSelectionWindow.SetAsOwnerWhenLoaded(_panoramicHudWindow);
-
-            _recorderSelectionWindowVm.Visible = true;
-            _recorderSelectionWindowVm.IsVideoMode = false;
-            _recorderFrameVm.Visible = false;
-
-
             _panoramicHudVm.IsHudVisible = true;
+        }
+
+        public void UpdateScrollingPreview(nint hbm, int bError, bool scrollDetected)
+        {
+            UpdateScrollingPreview((IntPtr)hbm, bError);
+        }
+
+        /// <summary>
+        /// Without a manual start the capture starts as soon as the HUD is shown.
+        /// </summary>
+        public void ShowPanoramicHUD(bool disableVisualEffects, bool manualStart)
+        {
+            _panoramicHudWindow.Show();
+            if (!manualStart)
+                _panoramicHudVm.PanoramicCommand.Execute(null);
         }
 
         private void AttachListeners()
@@ -77,6 +70,7 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             _panoramicHudVm.PanoramicStartEvent += OnPanoramicStart;
             _panoramicHudVm.PanoramicStopEvent += OnPanoramicStop;
             _panoramicHudVm.PanoramicCancelEvent += OnPanoramicCancel;
+            _progressWindow.Canceled += OnPanoramicCancel;
         }
 
         public void SetRecordingArea(Rect recordingArea)
@@ -86,58 +80,39 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
 
         public void ShowPanoramicHUD(bool disableVisualEffects)
         {
-            _recorderSelectionWindowVm.UpdateDesktopImage();
-            _recorderSelectionWindowVm.DisableVisualEffects = disableVisualEffects;
-            _recorderSelectionWindowVm.RestartSelection();
-            _recorderSelectionWindow.Show();
-
-            _panoramicHudWindow.Show();
+            ShowPanoramicHUD(disableVisualEffects, true);
         }
 
         public void ShowProgress(bool isIndeterminate, bool canCancel)
         {
-            // Only one progress window is ever created; later calls are ignored until the view
-            // model is cleared, which this class never does.
-            if (_progressWindowVm != null)
+            // The progress window is shown only once; later calls are ignored.
+            if (_progressShown)
             {
                 return;
             }
-  
-            _progressWindowVm = new ProgressWindowVm(_recorderBoundaries, Resources.IDS_PANORAMIC_PROGRESS_TEXT, isIndeterminate, canCancel) { Visible = true, StitchingProgressPercent = 0 };
-            _progressWindow = new ProgressWindow(_progressWindowVm);
+            _progressShown = true;
 
-            _progressWindowVm.StitchingCanceledEvent += OnPanoramicCancel;
-            _progressWindowVm.MinimizeProgressEvent += OnProgressMinimize;
-            _progressWindow.Show();
+            // Modal: returns once ClosePanoramicHUD or cancel closes it.
+            _progressWindow.ShowProgress(_recorderBoundaries.RecordingAreaScaled, Resources.IDS_PANORAMIC_PROGRESS_TEXT, isIndeterminate, canCancel);
 
         }
 
         public void UpdateProgress(int percentComplete)
         {
-            // Ignored before ShowProgress is called and while the bar is indeterminate.
-            if (_progressWindowVm == null || _progressWindowVm.IsIndeterminate) return;
-            _progressWindowVm.StitchingProgressPercent = percentComplete;
+            // Ignored while the bar is indeterminate.
+            _progressWindow.UpdateProgress(percentComplete);
         }
 
         public void ClosePanoramicHUD()
         {
-            _recorderSelectionWindow.Close();
-            _recorderFrameWindow.Close();
             _panoramicHudWindow.Close();
-            _progressWindow?.Close();
+            _progressWindow.CloseProgressWindow();
         }
 
         #region Event Handlers
 
         private void OnPanoramicStart(object sender, EventArgs args)
         {
-            // Clearing the owner detaches the HUD from the selection window before that window is
-            // closed, so the HUD stays open.
-            _panoramicHudWindow.Owner = null;
-            _recorderSelectionWindowVm.Visible = false;
-            _recorderSelectionWindowVm.Close();
-            _recorderFrameVm.Visible = true;
-            _recorderFrameWindow.Show();
             // With no controller, the UI still switches to recording mode, but no capture is
             // started.
             if (_controller == null) return;
@@ -154,10 +129,12 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             // window from then on.
             _panoramicHudVm.CancelEnabled = false;
             ClosePanoramicHUD();
+            if (_controller != null)
+            {
+                var captureThread = new Thread(_controller.Stop);
+                captureThread.Start();
+            }
             ShowProgress(false, true);
-            if (_controller == null) return;
-            var captureThread = new Thread(_controller.Stop);
-            captureThread.Start();
         }
         /// <summary>
         /// The controller is cancelled on a background thread while the windows close right away on
@@ -169,11 +146,6 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             var captureThread = new Thread(_controller.Cancel);
             captureThread.Start();
             ClosePanoramicHUD();
-        }
-
-        private void OnProgressMinimize(object sender, EventArgs args)
-        {
-            _progressWindow.WindowState = WindowState.Minimized;
         }
 
         #endregion

@@ -7,7 +7,6 @@ using CaptureDotNet.DataViewModel;
 using CaptureDotNet.OneClick;
 using CaptureDotNet.Presets;
 using CaptureDotNet.Utils;
-using CaptureStateMachine;
 using SnagitCommonDotNet.EffectVms;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.OCR;

@@ -12,6 +12,7 @@ using Microsoft.Win32;
 using SnagitCommonDotNet.Utilities;
 using Rectangle = System.Drawing.Rectangle;
 using ObsaDex.Win32;
+using ScaleUI = ObsaDex.Win32.ScaleUI;
 using ObsaDex.WinForms;
 using WPFCommonControls.AttachedBehaviors;
 using WPFCommonControls.Utilities;

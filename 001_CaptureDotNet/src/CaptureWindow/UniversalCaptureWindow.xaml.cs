@@ -1,11 +1,7 @@
-using CaptureDotNet.ApplicationStates;
-using CaptureDotNet.CaptureModes;
-using CaptureDotNet.UI_Classes;
 using Library;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using SnagitCommonDotNet;
 using SnagitCommonDotNet.Controls;
-using SnagitCommonDotNet.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;

@@ -8,5 +8,6 @@ namespace SnagitCommonDotNet.Redirect
 		public const string MFAudioWriteFailed = "MFAudioWriteFailed";
 		public const string UnableToInitializeAudio = "UnableToInitializeAudio";
 		public const string VideoRecordingFailed = "VideoRecordingFailed";
+		public const string OneClickHelp = "OneClickHelp";
 	}
 }

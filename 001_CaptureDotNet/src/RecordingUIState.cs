@@ -1,6 +1,4 @@
 using CaptureDotNet.Recorder;
-using CaptureDotNet.RecorderUI.WindowHandling;
-using CaptureDotNet.SelectionUI;
 using System.Windows.Forms;
 
 namespace CaptureDotNet . RecorderUI . State

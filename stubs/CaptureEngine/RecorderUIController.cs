@@ -1,5 +1,7 @@
-// Stand-in for the capture engine's IRecorderUIController: keeps the devices the recording UI hands it.
+// Stand-in for the capture engine's IRecorderUIController: keeps the devices the recording UI hands it, and answers its requests with the recorder's calls back on IRecorderUIInterop.
+using CaptureDotNet.Recorder;
 using CaptureDotNet.RecorderUI;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace CaptureEngine
 {
@@ -15,6 +17,42 @@ namespace CaptureEngine
 		{
 			WebcamDevicePath = webcamDevicePath;
 			AudioDeviceId = audioDeviceId;
+			if (startRecording)
+			{
+				_paused = false;
+				UI.RecorderCountdownBegin();
+				UI.RecorderCapture();
+			}
 		}
+
+		private bool _paused;
+
+		private IRecorderUIInterop UI => DependencyContainer.Resolve<IRecorderUIInterop>();
+
+		public void OnCaptureImage() => UI.RecorderStopped(false);
+
+		public void OnPanoramicCapture() => UI.RecorderStopped(false);
+
+		public void OnRedoSelection() => UI.RecorderStopped(true);
+
+		public void OnCancel()
+		{
+			var answer = UI.CancelRecording(false, false);
+			if (answer == CancelRecordingReturn.Success_Cancel)
+				UI.RecorderStopped(false);
+			else if (answer == CancelRecordingReturn.Success_Restart)
+				UI.RecorderReset();
+		}
+
+		public void OnPauseResume()
+		{
+			_paused = !_paused;
+			if (_paused)
+				UI.RecorderPaused();
+			else
+				UI.RecorderCapture();
+		}
+
+		public void OnStopRecording() => UI.RecorderStopped(false);
 	}
 }

@@ -10,5 +10,11 @@ namespace CaptureDotNet.RecorderUI
     {
         void OnCameraDeviceChanged(string webcamDevicePath);
         void OnInitializeRecordingSettings(bool startRecording, string webcamDevicePath, string audioDeviceId);
+        void OnCaptureImage();
+        void OnPanoramicCapture();
+        void OnRedoSelection();
+        void OnCancel();
+        void OnPauseResume();
+        void OnStopRecording();
     }
 }

@@ -11,17 +11,11 @@ using SnagitCommonDotNet.Utilities.MessageBoxes;
 using System;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using ObsaDex.Hyde;
-using ObsaDex.Screens.Interop.Logging;
-using WinFormsColorDialog;
 using ObsaDex.Win32;
 using System.Windows.Interop;
-using SnagitCommonDotNet.ImageUtilities;
 using System.Drawing.Imaging;
 using SnagitCommonDotNet.Utilities;
-using ObsaDex.Hyde.Common.Extensions;
 using CaptureDotNet.RecorderUI.HUD;
-using WPFCommonControls.WPFComputerSettingsDialog;
 using SnagitCommonDotNet.ToolThemes;
 using SnagitCommonDotNet.FeatureSwitch;
 

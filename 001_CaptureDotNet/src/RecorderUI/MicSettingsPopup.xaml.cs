@@ -59,7 +59,7 @@ namespace CaptureDotNet.RecorderUI
         {
             // SubTree capture sends every click to this control, including clicks outside it, so
             // an outside click can close the popup.
-            Mouse.Capture(this, CaptureMode.SubTree);
+            Mouse.Capture(this, System.Windows.Input.CaptureMode.SubTree);
             SettingsPopup.Child.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
         }
 

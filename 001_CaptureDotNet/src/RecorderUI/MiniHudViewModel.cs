@@ -1,5 +1,5 @@
 using System.Windows.Input;
-using WPFCommon.ViewModel;
+using WPFCommonViewModel.ViewModel;
 
 namespace CaptureDotNet.RecorderUI
 {

@@ -65,7 +65,7 @@ namespace CaptureDotNet.RecorderUI
         {
             // Capture the mouse to recieve MouseDown events, even when
             // the mouse device is over another part of our window.
-            Mouse.Capture(this, CaptureMode.SubTree);
+            Mouse.Capture(this, System.Windows.Input.CaptureMode.SubTree);
 
             // Focus the first control so keyboard navigation works as soon as the popup opens.
             SettingsPopup.Child.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));

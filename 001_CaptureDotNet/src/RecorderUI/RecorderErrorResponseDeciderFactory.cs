@@ -1,6 +1,5 @@
 namespace CaptureDotNet.RecorderUI
 {
-using PluginCommon;
 
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Utilities;

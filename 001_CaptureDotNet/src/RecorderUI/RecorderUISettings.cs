@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 
 using CodeGeneration;
-using LibraryDotNet.Path;
 
 namespace CaptureDotNet.RecorderUI
 {

@@ -32,11 +32,25 @@ namespace RecorderUI
 	public class RecordingHudViewModel : ViewModelBase
 	{
 		private ICommand _cancelRecordingCommand;
+		private ICommand _pauseRecordingCommand;
+		private ICommand _stopRecordingCommand;
 
 		public ICommand CancelRecordingCommand
 		{
 			get => _cancelRecordingCommand;
 			set => SetProperty(ref _cancelRecordingCommand, value);
+		}
+
+		public ICommand PauseRecordingCommand
+		{
+			get => _pauseRecordingCommand;
+			set => SetProperty(ref _pauseRecordingCommand, value);
+		}
+
+		public ICommand StopRecordingCommand
+		{
+			get => _stopRecordingCommand;
+			set => SetProperty(ref _stopRecordingCommand, value);
 		}
 	}
 }

@@ -28,6 +28,7 @@ namespace SnagitCommonDotNet.Utilities
 			container.RegisterSingleton<MessageBoxFactory>();
 			container.RegisterMapping<IMessageBoxFactory, MessageBoxFactory>();
 			container.RegisterMapping<IMessageBoxFactoryInterop, MessageBoxFactory>();
+			container.RegisterSingleton<Trackerbird.ITrackerbirdController, Trackerbird.TrackerbirdController>();
 		}
 	}
 }

@@ -261,7 +261,7 @@ namespace CaptureDotNet.RecorderUI.PreviewWindow
         /// <param name="e">The event args</param>
         private void WindowPlacementChanged(object sender, EventArgs e)
         {
-            SelectedWebcamPlacement = _previewWindow.Placement;
+            SelectedWebcamPlacement = (WebcamPlacement)_previewWindow.Placement;
             if (this.PipWindowDragged == null)
             {
                 return;

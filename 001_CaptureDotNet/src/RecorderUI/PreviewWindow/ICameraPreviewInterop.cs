@@ -1,6 +1,4 @@
 using System;
-using ObsaDex.Hyde.Common;
-using ObsaDex.Interop;
 using CodeGeneration;
 
 namespace CaptureDotNet.RecorderUI.PreviewWindow

@@ -1,0 +1,55 @@
+using System.Linq;
+using CaptureDotNet.AudioDevices;
+using ObsaDex.DependencyInjection;
+using SnagitCommonDotNet.VideoFromImages;
+
+namespace CaptureDotNet.RecorderUI.State
+{
+	/// <summary>
+	/// Nothing selected or recorded: the recorder's initialisation opens the HUD for the selection.
+	/// </summary>
+	public class IdleState : RecordingUIState
+	{
+		public IdleState(IRecordingUIContext context) : base(context)
+		{
+		}
+
+		/// <summary>
+		/// A video from images goes to its own ready panel; a video-only selection straight to the
+		/// ready panel; any other selection first offers image, video or panoramic capture.
+		/// </summary>
+		public override void RecorderInitialized(RecorderUISettings settings)
+		{
+			Context.Settings = settings;
+
+			var audio = Context.AudioViewModel;
+			if (audio.AudioDevices == null)
+			{
+				audio.AudioDevices = Context.HardwareDevices as IAudioDevices;
+			}
+
+			var devices = audio.AudioDevicesList;
+			if (devices != null && devices.Count > 0)
+			{
+				audio.SelectedAudioDevice = devices.FirstOrDefault(d => d.AudioId.ToString() == settings.AudioDeviceId) ?? devices[0];
+			}
+
+			audio.Mute(settings.MuteMic);
+			audio.Initialized();
+			Context.CameraPreviewHelper.SelectedWebcamPlacement = settings.SelectedWebcamPlacement;
+
+			if (Dependency.DependencyContainer.IsRegistered<VideoFromImagesViewModel>())
+			{
+				Context.ChangeState(new VideoFromImagesReadyToRecordHudState(Context));
+			}
+			else if (settings.VideoOnly)
+			{
+				Context.ChangeState(new ReadyToRecordHudState(Context));
+			}
+			else
+			{
+				Context.ChangeState(new AllInOneHudState(Context));
+			}
+		}
+	}
+}

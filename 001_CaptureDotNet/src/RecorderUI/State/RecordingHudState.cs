@@ -1,0 +1,147 @@
+using System.Windows;
+using CaptureDotNet.Recorder;
+using WPFCommonViewModel.Command;
+
+namespace CaptureDotNet.RecorderUI.State
+{
+	/// <summary>
+	/// Recording (or paused): a frame marks the recorded area, the HUD pauses, stops or cancels,
+	/// and a pause sign shows while paused.
+	/// </summary>
+	public class RecordingHudState : HudState
+	{
+		private IRecordingWindow _recordingWindow;
+		private IPauseNotification _pauseNotification;
+		private int _pauseCount;
+
+		public RecordingHudState(IRecordingUIContext context) : base(context)
+		{
+		}
+
+		protected SnagitRecordingHudViewModel ViewModel { get; private set; }
+
+		protected virtual SnagitRecordingHudViewModel CreateViewModel() => new SnagitRecordingHudViewModel();
+
+		/// <summary>
+		/// The recording HUD, bound to the mini HUD model that wraps the recording HUD's model.
+		/// </summary>
+		private protected virtual void ShowHud(MiniHudViewModel miniHud) => ShowPanel(new RecordingHud(), miniHud);
+
+		/// <summary>
+		/// After a reset the selection is ready to record again.
+		/// </summary>
+		protected virtual RecordingUIState CreateReadyState() => new ReadyToRecordHudState(Context);
+
+		public override void EnterState()
+		{
+			var settings = Context.Settings;
+			var controller = Context.Controller;
+			ViewModel = CreateViewModel();
+			ViewModel.AudioViewModel = Context.AudioViewModel;
+			ViewModel.WebcamEnabled = settings.EnableCamera;
+			ViewModel.WebcamActive = Context.CameraPreviewHelper.Previewing;
+			ViewModel.PauseToggleHotkeyText = settings.PauseHotkey;
+			ViewModel.StopHotkeyText = settings.StopHotkey;
+			ViewModel.EnterExitDrawHotkeyText = settings.EnterExitDrawHotkey;
+			ViewModel.ClipShape = settings.PipShape;
+			ViewModel.PipPlacement = (global::RecorderUI.PipPlacement)settings.SelectedWebcamPlacement;
+			ViewModel.EnableMasking = Context.CameraPreviewHelper.EnableMasking;
+			ViewModel.EnablePIPMasking = settings.EnablePIPMasking;
+			ViewModel.MultiTrackMode = settings.MultiTrackMode;
+			ViewModel.OpenInLocation = settings.OpenInLocation;
+			ViewModel.PauseRecordingCommand = new RelayCommand(controller.OnPauseResume);
+			ViewModel.StopRecordingCommand = new RelayCommand(controller.OnStopRecording);
+			ViewModel.CancelRecordingCommand = new RelayCommand(controller.OnCancel);
+			ViewModel.ToggleIncludeCursorCommand = new RelayCommand(() => settings.IncludeCursor = !settings.IncludeCursor);
+			ViewModel.ToggleScreenDrawCommand = new RelayCommand(() => ToggleScreenDraw());
+			Context.MutedMicActivityDetected += OnMutedMicActivityDetected;
+
+			var miniHud = new MiniHudViewModel(ViewModel)
+			{
+				PauseCommand = ViewModel.PauseRecordingCommand,
+				ToggleCameraCommand = new RelayCommand(ToggleCamera),
+			};
+			ViewModel.MinimizeCommand = new RelayCommand(() => ShowPanel(new SnagitMiniRecordingHud(), miniHud));
+
+			_recordingWindow = Context.UIFactory.CreateRecordingWindow();
+			_recordingWindow.ShowAround(Area);
+			ShowHud(miniHud);
+			SetUpScreenDraw(ViewModel.Annotation);
+			Context.AudioViewModel.Capturing();
+
+			if (settings.IncludeCursor)
+			{
+				Tracker.TrackRecordingWithCursor();
+			}
+		}
+
+		public override void LeaveState()
+		{
+			Context.MutedMicActivityDetected -= OnMutedMicActivityDetected;
+			_pauseNotification?.Close();
+			_recordingWindow.Close();
+			Tracker.TrackRecordingPauses(_pauseCount);
+			base.LeaveState();
+		}
+
+		private void OnMutedMicActivityDetected(object sender, System.EventArgs e)
+		{
+			ViewModel.DisplayMicMutedAlert = Context.Settings.EnableMicMutedAlert;
+		}
+
+		/// <summary>
+		/// The mini HUD's camera button shows or hides the webcam preview.
+		/// </summary>
+		private void ToggleCamera()
+		{
+			var preview = Context.CameraPreviewHelper;
+			if (preview.Previewing)
+			{
+				preview.HidePreview();
+			}
+			else if (Context.Settings.EnableCamera)
+			{
+				preview.ShowPreview(Area, null, Context.UIFactory.GetHudWindow()?.GetWindow());
+			}
+
+			ViewModel.WebcamActive = preview.Previewing;
+		}
+
+		public override void RecorderPaused()
+		{
+			_pauseCount++;
+			_pauseNotification = _pauseNotification ?? Context.UIFactory.CreatePauseNotification();
+			_pauseNotification.ShowOver(Area);
+			Context.AudioViewModel.Paused();
+		}
+
+		/// <summary>
+		/// Capturing again after a pause.
+		/// </summary>
+		public override void RecorderCapture()
+		{
+			_pauseNotification?.Close();
+			_pauseNotification = null;
+			Context.AudioViewModel.Capturing();
+		}
+
+		public override void RecorderReset()
+		{
+			Context.ChangeState(CreateReadyState());
+		}
+
+		/// <summary>
+		/// A live recording is cancelled (or restarted) only when the user confirms.
+		/// </summary>
+		public override CancelRecordingReturn CancelRecording(bool bShowRestartButton, bool bCameraError)
+		{
+			var confirm = new ConfirmCancel();
+			if (!confirm.ConfirmCancelRecording(bShowRestartButton, bCameraError))
+			{
+				return CancelRecordingReturn.Cancel_Declined;
+			}
+
+			return confirm.CancelReason == ConfirmCancel.CancelType.Retry ? CancelRecordingReturn.Success_Restart : CancelRecordingReturn.Success_Cancel;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for SnagitCommonDotNet's video-from-images model: the background colour behind the images and an image's position in the sequence.
+using System.Windows.Media;
+
+namespace SnagitCommonDotNet.VideoFromImages
+{
+	/// <summary>Registered in the container while a video is made from images.</summary>
+	public class VideoFromImagesViewModel
+	{
+		public Color? BackgroundColor { get; set; }
+	}
+
+	public class VideoFromImagesPosition
+	{
+	}
+}

@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using OneClick = SnagitCommonDotNetRes.OneClick;
+using OneClickRes = SnagitCommonDotNetRes.OneClick;
 
 namespace CaptureDotNet
 {
@@ -35,12 +35,12 @@ namespace CaptureDotNet
             switch (type)
             {
                 case ScrollingCaptureError.ScrollingErrType.ERR_CAPTURE_FAILED:
-                    mainMessage = OneClick.ScrollErrorMsg;
-                    hyperlink = OneClick.ScrollErrorLinkText;
+                    mainMessage = OneClickRes.ScrollErrorMsg;
+                    hyperlink = OneClickRes.ScrollErrorLinkText;
                     break;
 
                 case ScrollingCaptureError.ScrollingErrType.ERR_STITCHING_MEMORY_ERROR:
-                    mainMessage = OneClick.ScrollMemErrorMsg;
+                    mainMessage = OneClickRes.ScrollMemErrorMsg;
                     break;
             }
 

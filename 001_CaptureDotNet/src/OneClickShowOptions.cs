@@ -3,8 +3,8 @@ using System;
 namespace CaptureDotNet
 {
     /// <summary>
-    /// How the one-click panel is shown: at startup (expanded once docked), with the startup
-    /// animation, or animated to its new dock location.
+    /// How the one-click panel is shown: at startup (expanded once docked), animated to its dock
+    /// location, or both (the startup animation).
     /// </summary>
     [Flags]
     public enum OneClickShowOptions
@@ -12,7 +12,7 @@ namespace CaptureDotNet
         None = 0,
         NormalStart = 1,
         Startup = 2,
-        StartupAnimation = 4,
-        AnimateTo = 8
+        AnimateTo = 4,
+        StartupAnimation = Startup | AnimateTo
     }
 }

@@ -39,7 +39,10 @@ namespace CaptureDotNet.OneClick
             set
             {
                 if (SetProperty(ref _state, value))
+                {
                     OnPropertyChanged(nameof(StateIsCollapsed));
+                    OnPropertyChanged(nameof(VisualState));
+                }
             }
         }
 
@@ -51,8 +54,18 @@ namespace CaptureDotNet.OneClick
         public DockSite PreviewDockAt
         {
             get => _previewDockAt;
-            set => SetProperty(ref _previewDockAt, value);
+            set
+            {
+                if (SetProperty(ref _previewDockAt, value))
+                    OnPropertyChanged(nameof(VisualState));
+            }
         }
+
+        /// <summary>
+        /// The panel's visual state (OneClickWindow.xaml): the dock edge, then Collapsed, Moving or
+        /// Expanded.
+        /// </summary>
+        public string VisualState => PreviewDockAt + (State == OneClickState.Collapsed ? "Collapsed" : State == OneClickState.ExpandedMoving ? "Moving" : "Expanded");
 
         public bool ProfilesExpanded
         {

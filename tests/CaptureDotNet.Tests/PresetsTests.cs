@@ -106,15 +106,13 @@ namespace CaptureDotNet.Tests
             var scanner = manager.Presets.First();
             Assert.Equal(("Scanner", SelectionMode.SelectionModeRegion, null), (scanner.DisplayName, scanner.SelectionMode, scanner.SelectionSettings));
             Assert.Equal(PreviewClipShape.Square, scanner.PipShape);
-            Assert.Equal(new[] { "Scanner" }, _handler.ModifiedPresets);
             // Files before version 5 get the webcam and microphone switched on.
             Assert.Same(manager.VideoCaptureSettings, manager.SelectedSettings);
             Assert.True(manager.VideoCaptureSettings.EnableWebcam && manager.VideoCaptureSettings.EnableMicrophone);
             Assert.Equal(6, manager.Presets.Count);
             Assert.True(File.Exists(Path.Combine(_dir, "Presets9.xml")));
-
-            _handler.ShowModifiedPresets();
-            Assert.Contains("\tScanner", _host.Messages.Single());
+            // The user is told which presets were changed, once.
+            Assert.EndsWith("\tScanner", _host.Messages.Single());
             Assert.Empty(_handler.ModifiedPresets);
         }
 
@@ -135,7 +133,7 @@ namespace CaptureDotNet.Tests
 
             Assert.Equal(new[] { "b1", "a1", "a2" }, imported.Select(p => p.DisplayName));
             Assert.Equal(SelectionMode.SelectionModeRegion, imported[0].SelectionMode);
-            Assert.Equal(new[] { "b1" }, _handler.ModifiedPresets);
+            Assert.EndsWith("\tb1", _host.Messages.Single());
             Assert.Equal(new[] { profile }, _host.ImportedProfiles);
             Assert.Equal((ContextualMessageBoxType.PresetImportError, "broken.snagpresets"), _host.ContextualMessages.Single());
         }

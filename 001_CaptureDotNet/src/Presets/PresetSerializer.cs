@@ -126,6 +126,7 @@ namespace CaptureDotNet.Presets
                 ((IMessageBoxFactoryInterop)_messageBoxFactory).ShowContextualMessageBox(ContextualMessageBoxType.PresetImportError, fileListDisplayString);
             }
 
+            _modifiedPresetsHandler.ShowModifiedPresets();
             return importedPresets;
         }
 
@@ -172,6 +173,7 @@ namespace CaptureDotNet.Presets
                 MigrateOpenInLocation(savedPresets);
             }
 
+            _modifiedPresetsHandler.ShowModifiedPresets();
             return savedPresets;
         }
 

@@ -28,7 +28,7 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
         {
             // The integer status is cast straight to the enum, so its numeric values must stay in
             // step with the caller's codes.
-            _panoramicHudVm.UpdatePreviewImage(hbm, (PanoramicHUDVm.PreviewImageStatus)bError);
+            _panoramicHudVm.UpdatePreviewImage(hbm, (PreviewImageStatus)bError);
         }
 
         public PanoramicCaptureHUD(IPanoramicHUDController controller, IProgressWindow progressWindow)

@@ -130,10 +130,10 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             Cancel();
         }
 
-        public void UpdatePreviewImage(IntPtr hbm, PreviewImageStatus status) {
+        public void UpdatePreviewImage(IntPtr hbm, Panoramic.PreviewImageStatus status) {
             // Preview frames with warning or error statuses are dropped and the last good image is
             // kept.
-            if (status == PreviewImageStatus.PEC_SUCCESS)
+            if (status == Panoramic.PreviewImageStatus.PEC_SUCCESS)
             {
                 PreviewImage = Image.FromHbitmap(hbm);
             }

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using CaptureDotNet.DataViewModel;
 using SnagitCommonDotNet.EffectVms;
 using SnagitCommonDotNet.ProgramOutput;
+using SnagitCommonDotNetRes;
 using WPFCommonViewModel.ViewModel;
 
 namespace CaptureDotNet.CaptureWindow
@@ -224,8 +225,8 @@ namespace CaptureDotNet.CaptureWindow
         public bool IsOcr => SelectionMode == SelectionMode.SelectionModeOcr;
 
         /// <summary>
-        /// Settings marked AutoGenerateName take their display name from what they capture;
-        /// others keep the name they were given.
+        /// Settings marked AutoGenerateName take their display name from their selection mode's
+        /// label; others keep the name they were given.
         /// </summary>
         public void GenerateName()
         {
@@ -234,7 +235,7 @@ namespace CaptureDotNet.CaptureWindow
                 return;
             }
 
-            DisplayName = SelectionMode.ToString().Replace(nameof(SelectionMode), string.Empty);
+            DisplayName = Resources.ResourceManager.GetString(SelectionMode.ToString(), Resources.Culture) ?? SelectionMode.ToString();
         }
 
         /// <summary>A copy that shares no lists or sub-settings with this one.</summary>

@@ -12,8 +12,6 @@ namespace CaptureDotNet
 
         bool CommitHotkey(CaptureSettings settings);
 
-        void ClearHotkey(CaptureSettings settings);
-
         bool SetGlobalHotkey(Key key, ModifierKeys modifierKeys);
     }
 }

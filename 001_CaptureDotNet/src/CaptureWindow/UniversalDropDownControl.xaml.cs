@@ -1,5 +1,3 @@
-using CaptureDotNet.UI_Classes;
-using CaptureDotNet.UI_Classes.Converters;
 using Library;
 using SnagitCommonDotNet.Utilities;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using CaptureDotNet.UI_Classes;
 using System.Windows;
 using System.Windows.Controls;
 

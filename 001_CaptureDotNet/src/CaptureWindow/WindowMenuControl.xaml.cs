@@ -1,4 +1,3 @@
-using CaptureDotNet.ApplicationStates;
 using System.Windows;
 using System.Windows.Controls;
 

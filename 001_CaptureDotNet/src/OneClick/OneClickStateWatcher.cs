@@ -49,7 +49,7 @@ namespace CaptureDotNet.OneClick
             {
                 // Transitions play only when animation is enabled globally; otherwise the state is
                 // applied at once.
-                bool useTransitions = GlobalAnimationSettings.IsAnimationEnabled;
+                bool useTransitions = WPFCommonControls.AttachedBehaviors.VisualStateGlobalSettings.IsAnimationEnabled;
 
                 VisualStateManager.GoToElementState(element, state, useTransitions);
             }

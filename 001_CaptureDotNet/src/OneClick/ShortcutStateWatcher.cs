@@ -1,6 +1,7 @@
 using System.Windows;
 using CaptureDotNet.Controls;
 using SnagitCommonDotNet.Utilities;
+using WPFCommonControls.ExtensionMethods;
 
 namespace CaptureDotNet.OneClick
 {

@@ -3,36 +3,29 @@ using System.Windows;
 using System.Windows.Input;
 using CaptureDotNet.RecorderUI.AudioControls;
 using WPFCommonViewModel.Command;
-using WPFCommonViewModel.ViewModel;
 
 namespace CaptureDotNet.RecorderUI.HUD
 {
     /// <summary>
     /// View model of the recorder HUD window (RecorderHUD with its VideoCaptureHUD controls): the
-    /// HUD state, the recording area that the size boxes change, the audio controls, and the
-    /// close, minimize, maximize and cancel requests that the window and its owner act on.
+    /// HUD state, the audio controls, the recording area that the size boxes change, and the close
+    /// and cancel requests that the window and its owner act on.
     /// </summary>
-    public class RecorderHUDVm : ViewModelBase
+    public class RecorderHUDVm : HUDVm
     {
         private RecorderHUDState _state;
-        private bool _isMinimized;
-        private ICommand _cancelCommand;
         private ICommand _minimizeCommand;
 
         public RecorderHUDVm(RecorderBoundaries recorderBoundaries, AudioControlsVm audioControls)
+            : base(recorderBoundaries)
         {
-            RecorderBoundaries = recorderBoundaries;
             AudioControls = audioControls;
         }
 
         public delegate void CloseEventHandler();
 
         public event CloseEventHandler CloseEvent;
-        public event EventHandler MinimizeEvent;
-        public event EventHandler MaximizeEvent;
         public event EventHandler CancelEvent;
-
-        public RecorderBoundaries RecorderBoundaries { get; }
 
         public AudioControlsVm AudioControls { get; }
 
@@ -42,21 +35,7 @@ namespace CaptureDotNet.RecorderUI.HUD
             set => SetProperty(ref _state, value);
         }
 
-        public bool IsMinimized
-        {
-            get => _isMinimized;
-            set => SetProperty(ref _isMinimized, value);
-        }
-
-        public ICommand CancelCommand => _cancelCommand ?? (_cancelCommand = new RelayCommand(() => CancelEvent?.Invoke(this, EventArgs.Empty)));
-
-        public ICommand MinimizeCommand => _minimizeCommand ?? (_minimizeCommand = new RelayCommand(() =>
-        {
-            IsMinimized = true;
-            MinimizeEvent?.Invoke(this, EventArgs.Empty);
-        }));
-
-        public void Maximize() => MaximizeEvent?.Invoke(this, EventArgs.Empty);
+        public ICommand MinimizeCommand => _minimizeCommand ?? (_minimizeCommand = new RelayCommand(() => IsMinimized = true));
 
         public void Close() => CloseEvent?.Invoke();
 
@@ -68,5 +47,9 @@ namespace CaptureDotNet.RecorderUI.HUD
             var area = RecorderBoundaries.RecordingArea;
             RecorderBoundaries.RecordingArea = new Rect(area.X, area.Y, width, height);
         }
+
+        protected override void Cancel() => CancelEvent?.Invoke(this, EventArgs.Empty);
+
+        protected override void EscapeCancel() => Cancel();
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using CaptureDotNet.RecorderUI.ScreenDraw;
 using VideoError;
@@ -48,6 +49,41 @@ namespace CaptureDotNet.RecorderUI.State
 			}
 		}
 
+		/// <summary>
+		/// Follows the user's swaps, drags and resizes of the webcam preview until the state is left.
+		/// </summary>
+		protected void WatchPreview()
+		{
+			var preview = Context.CameraPreviewHelper;
+			preview.FullScreenToggled += OnFullScreenToggled;
+			preview.PipWindowDragged += OnPipWindowDragged;
+			preview.PipPreviewWindowResized += OnPipPreviewWindowResized;
+		}
+
+		/// <summary>
+		/// The swap button moves the preview between full screen and its last corner.
+		/// </summary>
+		private void OnFullScreenToggled(object sender, EventArgs e)
+		{
+			var preview = Context.CameraPreviewHelper;
+			var placement = preview.SelectedWebcamPlacement == WebcamPlacement.Fullscreen ? preview.LastPipPlacement : WebcamPlacement.Fullscreen;
+			Context.Settings.SelectedWebcamPlacement = placement;
+			preview.UpdateWebcamPlacement(placement, Area);
+
+			if (placement == WebcamPlacement.Fullscreen)
+			{
+				Tracker.TrackFullscreenUsed();
+			}
+		}
+
+		private void OnPipWindowDragged(object sender, EventArgs e)
+		{
+			Context.Settings.SelectedWebcamPlacement = Context.CameraPreviewHelper.SelectedWebcamPlacement;
+			Tracker.TrackPipMoved();
+		}
+
+		private void OnPipPreviewWindowResized(object sender, EventArgs e) => Tracker.TrackPipResized();
+
 		public override void ToggleScreenDraw(bool sendTelemetry = true)
 		{
 			_screenDraw?.ToggleScreenDraw(sendTelemetry);
@@ -60,6 +96,10 @@ namespace CaptureDotNet.RecorderUI.State
 				_screenDraw.ToggleScreenDraw(false);
 			}
 
+			var preview = Context.CameraPreviewHelper;
+			preview.FullScreenToggled -= OnFullScreenToggled;
+			preview.PipWindowDragged -= OnPipWindowDragged;
+			preview.PipPreviewWindowResized -= OnPipPreviewWindowResized;
 			Context.UIFactory.GetHudWindow()?.Hide();
 		}
 

@@ -55,6 +55,7 @@ namespace CaptureDotNet.RecorderUI.State
 
 			ShowPanel(CreatePanel(), _viewModel);
 			SetUpScreenDraw(_viewModel.Annotation);
+			WatchPreview();
 			WebcamChanged();
 
 			if (settings.AutoStartRecording || !settings.ShowReadyToRecord)

@@ -67,6 +67,7 @@ namespace CaptureDotNet.RecorderUI.State
 			_recordingWindow.ShowAround(Area);
 			ShowHud(miniHud);
 			SetUpScreenDraw(ViewModel.Annotation);
+			WatchPreview();
 			Context.AudioViewModel.Capturing();
 
 			if (settings.IncludeCursor)

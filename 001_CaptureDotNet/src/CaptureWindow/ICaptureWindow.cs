@@ -3,13 +3,12 @@ using System.Windows;
 namespace CaptureDotNet.CaptureWindow
 {
     /// <summary>
-    /// The capture window as DotNetCapture and the capture view model drive it (CaptureWindowWrapper).
+    /// The capture window as DotNetCapture and the capture view model drive it (CaptureWindowWrapper);
+    /// the wrapper's MakeOwner is called by nothing and stays off the interface.
     /// </summary>
     public interface ICaptureWindow
     {
         object DataContext { get; set; }
-
-        void MakeOwner(Window child);
 
         bool IsVisible();
 

@@ -9,6 +9,7 @@ namespace CaptureDotNet.Controls.FormattedTextControls
 	/// Draws Text as one FormattedText, then lets each section in Sections restyle its substring
 	/// before drawing.
 	/// </summary>
+	[System.Windows.Markup.ContentProperty("Sections")]
 	public class FormattedTextControl : UserControl
 	{
 		/// <summary>

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using CaptureDotNet.CaptureWindow;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
-using WPFCommonControls.Behaviors;
 using Res = SnagitCommonDotNetRes.Resources;
 using UserControl = System.Windows.Controls.UserControl;
 

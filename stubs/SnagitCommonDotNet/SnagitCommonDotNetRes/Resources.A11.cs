@@ -31,5 +31,7 @@ namespace SnagitCommonDotNetRes
 		public static string TopLeft => Get(nameof(TopLeft));
 		public static string TopRight => Get(nameof(TopRight));
 		public static string SnagitHiddenTrayTip => Get(nameof(SnagitHiddenTrayTip));
+		public static string HotkeyAdd => Get(nameof(HotkeyAdd));
+		public static string HotkeyPressAKeyText => Get(nameof(HotkeyPressAKeyText));
 	}
 }

@@ -15,49 +15,50 @@ namespace SnagitCommonDotNet.Utilities
 		}
 
 		/// <summary>
-		/// Where a control of the given size goes beside the selection (all in pixels): below it, else right of it, else
-		/// above, else left, on the monitor holding most of the selection, or on another monitor when asked to.
-		/// When the control fits in none of these places it goes inside the selection's bottom-right corner and
-		/// minimizeControls says so.
+		/// Where a control of the given size goes beside the selection (all in pixels), on the monitor holding most of
+		/// the selection: below it, else right of it, else above, else left. When it fits in none of these places it goes
+		/// inside the selection's bottom-right corner and minimizeControls says so. moveToAnotherMonitor centres it on
+		/// another monitor instead, when there is one.
 		/// </summary>
 		public static Point GetIdealPosition(Rect selectRect, Size sizeOfControl, double padding, out bool minimizeControls, bool moveToAnotherMonitor = false)
 		{
 			minimizeControls = false;
-			Rect best = Rect.Empty, other = Rect.Empty;
-			double largestArea = -1;
-			foreach (var screen in System.Windows.Forms.Screen.AllScreens)
+			var sel = new Rect(double.NaN, double.NaN, double.NaN, double.NaN);
+			var best = sel;
+			double largestArea = 0;
+			var screens = System.Windows.Forms.Screen.AllScreens;
+			foreach (var screen in screens)
 			{
 				var wa = screen.WorkingArea;
 				var rc = new Rect(wa.Left, wa.Top, wa.Width, wa.Height);
 				var intersect = Rect.Intersect(rc, selectRect);
-				double area = intersect.IsEmpty ? 0 : intersect.Width * intersect.Height;
-				if (area > largestArea)
+				if (!intersect.IsEmpty && intersect.Width * intersect.Height > largestArea)
 				{
-					if (!best.IsEmpty) other = best;
-					largestArea = area;
+					largestArea = intersect.Width * intersect.Height;
 					best = rc;
-				}
-				else if (other.IsEmpty)
-				{
-					other = rc;
+					sel = intersect;
 				}
 			}
 
-			if (moveToAnotherMonitor && !other.IsEmpty)
-				return new Point(other.Left + (other.Width - sizeOfControl.Width) / 2, other.Top + (other.Height - sizeOfControl.Height) / 2);
+			if (moveToAnotherMonitor)
+			{
+				foreach (var screen in screens)
+				{
+					var wa = screen.WorkingArea;
+					var rc = new Rect(wa.Left, wa.Top, wa.Width, wa.Height);
+					if (rc != best)
+						return new Point(rc.Left + (rc.Width - sizeOfControl.Width) / 2, rc.Top + (rc.Height - sizeOfControl.Height) / 2);
+				}
+			}
 
-			var sel = Rect.Intersect(selectRect, best);
-			if (sel.IsEmpty) sel = selectRect;
-			double x = Math.Max(best.Left, Math.Min(sel.Right, best.Right) - sizeOfControl.Width);
-			double y = Math.Max(best.Top, Math.Min(sel.Bottom, best.Bottom) - sizeOfControl.Height);
-			if (sel.Bottom + padding + sizeOfControl.Height <= best.Bottom)
-				return new Point(x, sel.Bottom + padding);
-			if (sel.Right + padding + sizeOfControl.Width <= best.Right)
-				return new Point(sel.Right + padding, y);
-			if (sel.Top - padding - sizeOfControl.Height >= best.Top)
-				return new Point(x, sel.Top - padding - sizeOfControl.Height);
-			if (sel.Left - padding - sizeOfControl.Width >= best.Left)
-				return new Point(sel.Left - padding - sizeOfControl.Width, y);
+			if (sel.Bottom + sizeOfControl.Height + padding < best.Bottom)
+				return new Point(Math.Max(best.Left, Math.Min(sel.Right, best.Right) - sizeOfControl.Width), sel.Bottom + padding);
+			if (sel.Right + sizeOfControl.Width + padding < best.Right)
+				return new Point(sel.Right + padding, Math.Min(sel.Bottom, best.Bottom) - sizeOfControl.Height);
+			if (sel.Top - sizeOfControl.Height - padding > best.Top)
+				return new Point(Math.Max(best.Left, Math.Min(sel.Right, best.Right) - sizeOfControl.Width), sel.Top - sizeOfControl.Height - padding);
+			if (sel.Left - sizeOfControl.Width - padding > best.Left)
+				return new Point(sel.Left - sizeOfControl.Width - padding, Math.Min(sel.Bottom, best.Bottom) - sizeOfControl.Height);
 
 			minimizeControls = true;
 			return new Point(sel.Right - sizeOfControl.Width - padding, sel.Bottom - sizeOfControl.Height - padding);

@@ -12,7 +12,7 @@ namespace CaptureDotNet.VideoRecorderUI.HUD
             Size scaledHudSize = ScaleUI.UpScaleSize(hudSize);
             ScaleUI.TranslateUpScaleRect(ref frame);
 
-            Point position = UtilityMethods.GetIdealPosition(frame, scaledHudSize, 0d);
+            Point position = SnagitCommonDotNet.Utilities.UtilityMethods.GetIdealPosition(frame, scaledHudSize, 0d, out _);
             ScaleUI.DownScalePoint(ref position);
 
             return position;

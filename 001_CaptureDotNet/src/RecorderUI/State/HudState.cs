@@ -41,11 +41,29 @@ namespace CaptureDotNet.RecorderUI.State
 		{
 			_annotation = annotation;
 			_screenDraw = new ScreenDrawHelper(annotation, Context.UIFactory, Tracker, Context.ClickEffects, Context.ThemeUtils, Context.Settings, Context.ScreenDrawHistory);
-			_screenDraw.Init(new RectangleViewModel { Rect = Area });
+			var area = new RectangleViewModel { Rect = Area };
+			_screenDraw.Init(area);
+
+			var clickEffects = Context.ClickEffects;
+			clickEffects.RecordingArea = area;
+			clickEffects.EffectColor = Context.Settings.ClickAnimationColor;
+			clickEffects.EffectOwner = Context.UIFactory.GetHudWindow()?.GetWindow();
 
 			if (Context.Settings.ScreenDrawActive)
 			{
 				_screenDraw.ToggleScreenDraw(false);
+			}
+			else if (annotation.IncludeCursor)
+			{
+				if (annotation.HighlightCursor)
+				{
+					_screenDraw.ShowCursorHighlight();
+				}
+
+				if (annotation.AnimateClicks)
+				{
+					clickEffects.Start();
+				}
 			}
 		}
 
@@ -95,6 +113,10 @@ namespace CaptureDotNet.RecorderUI.State
 			{
 				_screenDraw.ToggleScreenDraw(false);
 			}
+
+			_screenDraw?.ScreenDrawWindow?.Close();
+			Context.ClickEffects.Stop();
+			CursorHighlight.GetCursorHighlight().Close();
 
 			var preview = Context.CameraPreviewHelper;
 			preview.FullScreenToggled -= OnFullScreenToggled;

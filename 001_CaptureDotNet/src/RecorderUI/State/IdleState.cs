@@ -37,6 +37,7 @@ namespace CaptureDotNet.RecorderUI.State
 			audio.Mute(settings.MuteMic);
 			audio.Initialized();
 			Context.CameraPreviewHelper.SelectedWebcamPlacement = settings.SelectedWebcamPlacement;
+			Context.CameraPreviewHelper.EnableMasking = settings.EnablePIPMasking;
 
 			if (Dependency.DependencyContainer.IsRegistered<VideoFromImagesViewModel>())
 			{

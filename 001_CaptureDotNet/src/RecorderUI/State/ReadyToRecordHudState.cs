@@ -34,7 +34,8 @@ namespace CaptureDotNet.RecorderUI.State
 			var settings = Context.Settings;
 			_viewModel = CreateViewModel();
 			_viewModel.AudioViewModel = Context.AudioViewModel;
-			_viewModel.SelectedWebcam = _viewModel.Webcams?.FirstOrDefault(webcam => webcam.DevicePath == settings.CameraDevicePath);
+			_viewModel.SelectedWebcam = _viewModel.Webcams?.FirstOrDefault(webcam => webcam.DevicePath == settings.CameraDevicePath)
+				?? _viewModel.Webcams?.FirstOrDefault();
 			_viewModel.WebcamEnabled = settings.EnableCamera;
 			_viewModel.WebcamActive = settings.EnableCamera && settings.DefaultToCameraOn;
 			_viewModel.PipPlacement = (global::RecorderUI.PipPlacement)settings.SelectedWebcamPlacement;
@@ -74,7 +75,8 @@ namespace CaptureDotNet.RecorderUI.State
 		{
 			Context.Settings.ShowCountdown = _viewModel.EnableCountdown;
 			Context.Settings.IncludeCursor = _viewModel.Annotation.IncludeCursor;
-			Context.Controller.OnInitializeRecordingSettings(true, Context.GetSelectedVideoDevicePath(), Context.GetSelectedAudioDeviceId());
+			var webcamDevicePath = _viewModel.WebcamActive ? Context.GetSelectedVideoDevicePath() : null;
+			Context.Controller.OnInitializeRecordingSettings(true, webcamDevicePath, Context.GetSelectedAudioDeviceId());
 		}
 
 		/// <summary>
@@ -85,9 +87,8 @@ namespace CaptureDotNet.RecorderUI.State
 			var settings = Context.Settings;
 			var preview = Context.CameraPreviewHelper;
 			settings.CameraDevicePath = _viewModel.SelectedWebcam?.DevicePath;
-			settings.EnableCamera = _viewModel.WebcamActive && settings.CameraDevicePath != null;
 
-			if (!settings.EnableCamera)
+			if (!_viewModel.WebcamActive || settings.CameraDevicePath == null)
 			{
 				preview.HidePreview();
 				return;

@@ -100,7 +100,7 @@ namespace CaptureDotNet.RecorderUI.State
 			{
 				preview.HidePreview();
 			}
-			else if (Context.Settings.EnableCamera)
+			else if (Context.Settings.CameraDevicePath != null)
 			{
 				preview.ShowPreview(Area, null, Context.UIFactory.GetHudWindow()?.GetWindow());
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using CaptureDotNet.Capture_UI;
@@ -17,12 +18,12 @@ using SnagitCommonDotNet.Utilities.MessageBoxes;
 namespace CaptureDotNet.RecorderUI
 {
 	/// <summary>
-	/// The recording UI: takes the engine's calls on the thread that created it and hands each to
-	/// the current state, which changes through ChangeState.
+	/// The recording UI: takes the engine's calls on the UI thread and hands each to the current
+	/// state, which changes through ChangeState.
 	/// </summary>
 	public class RecordingUIContext : IRecorderUIInterop, IRecordingUIContext
 	{
-		private readonly Dispatcher _dispatcher = Dispatcher.CurrentDispatcher;
+		private readonly Dispatcher _dispatcher = Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
 		private readonly IScreenCapturing _screenCapturing;
 
 		public RecordingUIContext(IRecorderUIController controller, AudioControlsVm audioViewModel, ICameraPreviewHelper cameraPreviewHelper,

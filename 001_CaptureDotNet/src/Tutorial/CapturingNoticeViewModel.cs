@@ -29,6 +29,6 @@ namespace CaptureDotNet.Tutorial
 		/// view model.
 		/// </summary>
 		public ImageSource DesktopBackground => _desktopBackground ?? (_desktopBackground =
-			                                        new ScreenCapturing().GetDesktopBitmapSource(false));
+			                                        new Utils.ScreenCapturing().GetDesktopBitmapSource());
 	}
 }

@@ -2,6 +2,7 @@
 using CaptureDotNet;
 using CaptureDotNet.ProgressWindow;
 using CaptureDotNet.RecorderUI;
+using CaptureDotNet.RecorderUI.HUD.Panoramic;
 using CaptureDotNet.RecorderUI.PreviewWindow;
 using CaptureDotNet.RecorderUI.StepCaptureHUD;
 using ObsaDex.DependencyInjection;
@@ -21,6 +22,7 @@ namespace CaptureEngine
 			container.RegisterSingleton<ICameraPreviewInterop, CameraPreviewInterop>();
 			container.RegisterSingleton<IStepCaptureInterop, StepCaptureInterop>();
 			container.RegisterSingleton<ICaptureEngineStatus, CaptureEngineStatus>();
+			container.RegisterSingleton<IPanoramicHUDController, PanoramicHUDController>();
 			container.RegisterSingleton<IOcr, Ocr>();
 		}
 	}

@@ -17,6 +17,10 @@ using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
 using Rectangle = System.Drawing.Rectangle;
 
+// The tests share the program's one static container (Dependency.DependencyContainer), which each
+// test rebuilds: test classes must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CaptureDotNet.Tests
 {
 	/// <summary>

@@ -93,11 +93,13 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
 
 		public void Serialize(string fileName, T obj)
 		{
-			using (var writer = new StringWriter())
+			// The text is written as UTF-8, so it carries no declaration naming another encoding.
+			var text = new StringWriter();
+			using (var writer = XmlWriter.Create(text, new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true }))
 			{
 				new XmlSerializer(typeof(T)).Serialize(writer, obj);
-				_fileAccessor.WriteAllText(Path.Combine(_paths.UserSettingsDirectory, fileName), writer.ToString());
 			}
+			_fileAccessor.WriteAllText(Path.Combine(_paths.UserSettingsDirectory, fileName), text.ToString());
 		}
 
 		/// <summary>A file that does not hold a T reads as null.</summary>

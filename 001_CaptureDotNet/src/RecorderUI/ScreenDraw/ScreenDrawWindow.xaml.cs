@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Media;
 using SnagitCommonDotNet;
 using WPFCommonControls.ViewModels;
 using static ObsaDex.DependencyInjection.Dependency;

@@ -1,6 +1,5 @@
 // Stand-in for SnagitCommonDotNet.EffectVms: the capture effects a preset applies, kept in the presets XML.
 using System;
-using System.Windows.Input;
 using System.Xml.Serialization;
 using WPFCommonViewModel.ViewModel;
 
@@ -69,10 +68,6 @@ namespace SnagitCommonDotNet.EffectVms
 			get => _filePath;
 			set => SetProperty(ref _filePath, value);
 		}
-
-		/// <summary>Lets the user pick the watermark image; set by the menu that shows this effect.</summary>
-		[XmlIgnore]
-		public ICommand SelectWatermarkFileCommand { get; set; }
 	}
 
 	/// <summary>Shows a preview of the effects being edited (implemented by the capture view model).</summary>

@@ -4,17 +4,11 @@ namespace SnagitCommonDotNet.Outputs
 	/// <summary>One output; None is the "no destination" placeholder in a preset's list.</summary>
 	public class OutputViewModel
 	{
-		public static OutputViewModel None { get; } = new OutputViewModel("{00000000-0000-0000-0000-000000000000}", SnagitCommonDotNetRes.Resources.OutputNone);
+		public static OutputViewModel None { get; } = new OutputViewModel("{00000000-0000-0000-0000-000000000000}");
 
-		public OutputViewModel(string outputId, string title)
-		{
-			OutputId = outputId;
-			Title = title;
-		}
+		public OutputViewModel(string outputId) => OutputId = outputId;
 
 		public string OutputId { get; }
-
-		public string Title { get; }
 	}
 
 	/// <summary>The engine hands finished captures to the library's outputter through this.</summary>

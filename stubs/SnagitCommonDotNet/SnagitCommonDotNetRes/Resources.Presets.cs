@@ -17,6 +17,5 @@ namespace SnagitCommonDotNetRes
 		public static string FileFormatLastUsedOptionsText => Get(nameof(FileFormatLastUsedOptionsText));
 		public static string PresetImportErrorMessage => Get(nameof(PresetImportErrorMessage));
 		public static string PresetImportErrorTitle => Get(nameof(PresetImportErrorTitle));
-		public static string OutputNone => Get(nameof(OutputNone));
 	}
 }

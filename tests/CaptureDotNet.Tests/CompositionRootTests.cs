@@ -2,13 +2,18 @@ using System;
 using System.IO;
 using System.Linq;
 using CaptureDotNet.Capture_UI;
+using CaptureDotNet.AudioDevices;
 using CaptureDotNet.Presets;
+using CaptureDotNet.RecorderUI;
+using CaptureDotNet.RecorderUI.AudioControls;
+using CaptureDotNet.RecorderUI.PreviewWindow;
+using CaptureDotNet.RecorderUI.ScreenDraw;
+using CaptureDotNet.Tutorial;
 using CaptureEngine;
 using ObsaDex.DependencyInjection;
 using Selection;
-using SnagitCommonDotNet.Registry;
+using SnagitCommonDotNet.Outputs;
 using SnagitCommonDotNet.Utilities;
-using SnagitCommonDotNet.Utilities.Wrappers;
 using Xunit;
 
 namespace CaptureDotNet.Tests
@@ -59,22 +64,33 @@ namespace CaptureDotNet.Tests
 			var hotkeys = container.Resolve<CaptureHotkeys>();
 			Assert.Same(hotkeys, container.Resolve<IHotkey>());
 			Assert.Same(hotkeys, container.Resolve<IInteropHotkeyUpdater>());
+			var devices = container.Resolve<HardwareDeviceManager>();
+			Assert.Same(devices, container.Resolve<IHardwareDevices>());
+			Assert.Same(devices, container.Resolve<IAudioDevices>());
+			Assert.Same(devices, container.Resolve<IHardwareDevicesInterop>());
+			Assert.Same(container.Resolve<IRecorderStateListener>(), container.Resolve<IRecorderStateListenerInterop>());
 			Assert.Same(container.Resolve<IScrollDetector>(), container.Resolve<IScrollDetectorWrapper>());
 			Assert.Same(container.Resolve<IScreenBitmap>(), container.Resolve<IScreenBitmapWrapper>());
-			Assert.NotSame(container.Resolve<ISelectionProviderWrapper>(), container.Resolve<ISelectionProviderWrapper>());
+			Assert.Same(container.Resolve<IParentWindowWrapper>(), container.Resolve<IParentWindowWrapperInterop>());
 			Assert.Same(container.Resolve<ICaptureTiming>(), container.Resolve<ICaptureTiming>());
+			Assert.NotSame(container.Resolve<ISelectionProviderWrapper>(), container.Resolve<ISelectionProviderWrapper>());
+			Assert.NotSame(container.Resolve<IOutputterInterop>(), container.Resolve<IOutputterInterop>());
 		}
 
+		/// <summary>The rest of the registrations that run without WPF; the others need PresentationFramework to load.</summary>
 		[Fact]
 		public void Initialize_ResolvesTheOtherServicesThatRunWithoutWpf()
 		{
 			var container = Start();
 			Assert.NotNull(container.Resolve<IModifiedPresetsHandler>());
-			Assert.NotNull(container.Resolve<IRegistryConfig>());
-			Assert.NotNull(container.Resolve<IFileAccessor>());
+			Assert.NotNull(container.Resolve<AudioControlsVm>());
+			Assert.NotNull(container.Resolve<IPreviewWindowHelper>());
+			Assert.NotNull(container.Resolve<IVideoSpaceWarningDialog>());
+			Assert.NotNull(container.Resolve<ICapturingNotice>());
+			Assert.NotNull(container.Resolve<Utils.IRemoteMaksingWarning>());
+			Assert.NotNull(container.Resolve<IScreenDrawAnnotationHistory>());
 			Assert.NotNull(container.Resolve<ISimpleSelectionProviderWrapper>());
 			Assert.NotNull(container.Resolve<IVideoMemoryInvalidateCacheWrapper>());
-			Assert.Same(container.Resolve<IParentWindowWrapper>(), container.Resolve<IParentWindowWrapperInterop>());
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace CaptureEngine
 		public void ImportLegacyProfile(string fileName) => ImportedLegacyProfiles.Add(fileName);
 
 		public string GetAppDataLocalDir() =>
-			Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex", "Snagit")).FullName;
+			Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex", "Capture")).FullName;
 
 		public void SelectFixedRegion() { }
 

@@ -1,4 +1,4 @@
-// Stand-in for the capture engine's IHotkeyController: keeps the hotkey of each id and refuses a key combination that another id holds.
+// Stand-in for the capture engine's IHotkeyController: keeps the hotkey of each id; a key combination goes to the id that saved it last.
 using System.Collections.Generic;
 using System.Linq;
 using CaptureDotNet;
@@ -16,8 +16,8 @@ namespace CaptureEngine
 				Hotkeys.Remove(id);
 				return true;
 			}
-			if (Hotkeys.Any(h => h.Key != id && h.Value == (virtualKey, modifiers)))
-				return false;
+			foreach (var holder in Hotkeys.Where(h => h.Key != id && h.Value == (virtualKey, modifiers)).Select(h => h.Key).ToList())
+				Hotkeys.Remove(holder);
 			Hotkeys[id] = (virtualKey, modifiers);
 			return true;
 		}

@@ -8,7 +8,7 @@ namespace SnagitCommonDotNet.Utilities
 	{
 		private readonly string _userSettingsDirectory;
 
-		public SnagitPaths() : this(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ObsaDex", "Snagit")) { }
+		public SnagitPaths() : this(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ObsaDex", "Capture")) { }
 
 		public SnagitPaths(string userSettingsDirectory) => _userSettingsDirectory = userSettingsDirectory;
 

@@ -28,25 +28,8 @@ namespace CaptureDotNet.Tests
 	/// view model over the container's services, the engine's device lists, the panel's docking
 	/// rules and visual states.
 	/// </summary>
-	public class CaptureWindowTests : IDisposable
+	public class CaptureWindowTests : ProgramContainer
 	{
-		private readonly string _settingsDirectory = Path.Combine(Path.GetTempPath(), "CaptureWindowTests-" + Guid.NewGuid().ToString("N"));
-
-		private DependencyContainer Start()
-		{
-			Utils.DependencyInjection.Initialize();
-			var container = Dependency.DependencyContainer;
-			EngineStandIns.Register(container, isRegistered: false);
-			container.RegisterInstance<ISnagitPaths>(new SnagitPaths(_settingsDirectory));
-			return container;
-		}
-
-		public void Dispose()
-		{
-			if (Directory.Exists(_settingsDirectory))
-				Directory.Delete(_settingsDirectory, true);
-		}
-
 		private sealed class FakeWindow : ICaptureWindow
 		{
 			public object DataContext { get; set; }

@@ -22,25 +22,8 @@ namespace CaptureDotNet.Tests
 	/// The program's composition: DependencyInjection.Initialize() with the engine's stand-ins, as the
 	/// start does, and the services that run without WPF resolved and used through it.
 	/// </summary>
-	public class CompositionRootTests : IDisposable
+	public class CompositionRootTests : ProgramContainer
 	{
-		private readonly string _settingsDirectory = Path.Combine(Path.GetTempPath(), "CompositionRootTests-" + Guid.NewGuid().ToString("N"));
-
-		private DependencyContainer Start()
-		{
-			Utils.DependencyInjection.Initialize();
-			var container = Dependency.DependencyContainer;
-			EngineStandIns.Register(container, isRegistered: false);
-			container.RegisterInstance<ISnagitPaths>(new SnagitPaths(_settingsDirectory));
-			return container;
-		}
-
-		public void Dispose()
-		{
-			if (Directory.Exists(_settingsDirectory))
-				Directory.Delete(_settingsDirectory, true);
-		}
-
 		[Fact]
 		public void Initialize_SettingsProviderLoadsDefaultPresets_SavedPresetsComeBackInANewContainer()
 		{

@@ -9,9 +9,9 @@ namespace ObsaDex.MobileConnect
 	/// </summary>
 	public class BackgroundTaskFactory : ITaskFactory
 	{
-		public void StartNew(Action action)
+		public Task StartNew(Action action)
 		{
-			Task.Factory.StartNew(action, TaskCreationOptions.LongRunning);
+			return Task.Factory.StartNew(action, TaskCreationOptions.LongRunning);
 		}
 	}
 }

@@ -1,12 +1,13 @@
 using System;
+using System.Threading.Tasks;
 
 namespace ObsaDex.MobileConnect
 {
 	/// <summary>
-	/// Runs an action, allowing tests to substitute synchronous execution.
+	/// Runs an action and returns its task, allowing tests to substitute synchronous execution.
 	/// </summary>
 	public interface ITaskFactory
 	{
-		void StartNew(Action action);
+		Task StartNew(Action action);
 	}
 }

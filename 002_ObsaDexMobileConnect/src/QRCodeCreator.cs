@@ -1,10 +1,13 @@
 using System.Drawing;
+using System.IO;
 using QRCoder;
 
 namespace ObsaDex.MobileConnect
 {
 	/// <summary>
 	/// Draws the QR code with QRCoder: modules in the given colour on white, with a quiet zone.
+	/// QRCoder's PNG writer sets each module's pixels exactly (drawing with System.Drawing paths
+	/// widens every dark module by a pixel under libgdiplus); the PNG is copied into a 32bpp bitmap.
 	/// </summary>
 	public class QRCodeCreator : IQRCodeCreator
 	{
@@ -14,8 +17,10 @@ namespace ObsaDex.MobileConnect
 		{
 			using (var generator = new QRCodeGenerator())
 			using (var data = generator.CreateQrCode(dataToEncode, QRCodeGenerator.ECCLevel.Q))
-			using (var code = new QRCode(data))
-				return code.GetGraphic(PixelsPerModule, expectedColor, Color.White, true);
+			using (var code = new PngByteQRCode(data))
+			using (var stream = new MemoryStream(code.GetGraphic(PixelsPerModule, expectedColor, Color.White, true)))
+			using (var png = Image.FromStream(stream))
+				return new Bitmap(png);
 		}
 	}
 }

@@ -56,10 +56,14 @@ namespace ObsaDex.MobileConnect.Tests
 			_http.Dispose();
 		}
 
+		/// <summary>
+		/// The image comes from the generator, not a camera: PureBarcode reads its module grid instead
+		/// of searching for finder patterns, which the data modules now and then imitate.
+		/// </summary>
 		private JObject ScanQrCode()
 		{
 			using (var image = (Bitmap)_connect.GetQrCodeForConnection(Color.DarkBlue))
-				return JObject.Parse(new ZXing.BarcodeReader().Decode(image).Text);
+				return JObject.Parse(new ZXing.BarcodeReader { Options = { PureBarcode = true } }.Decode(image).Text);
 		}
 
 		private string Url(string pathAndQuery)

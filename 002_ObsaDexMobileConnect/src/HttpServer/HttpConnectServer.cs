@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -22,7 +25,9 @@ namespace ObsaDex.MobileConnect.HttpServer
 		private readonly ILoggingAgent _loggingAgent;
 		private readonly ITaskFactory _taskFactory;
 		private readonly ConnectRequestHandler _requestHandler;
+		private readonly List<Task> _tasks = new List<Task>();
 		private HttpListener _listener;
+		private CancellationTokenSource _closing;
 		private int _port;
 		private string _connectionId;
 
@@ -59,33 +64,62 @@ namespace ObsaDex.MobileConnect.HttpServer
 			listener.Prefixes.Add("http://+:" + port + "/");
 			listener.Start();
 			_listener = listener;
+			_closing = new CancellationTokenSource();
 			_loggingAgent.Start();
-			_taskFactory.StartNew(() => Accept(listener));
+			var closing = _closing.Token;
+			Run(() => Accept(listener, closing));
 		}
 
-		private void Accept(HttpListener listener)
+		/// <summary>
+		/// Runs until Close cancels closing. Mono's HttpListener still reports IsListening after Close,
+		/// and a GetContext that begins while it closes is never woken, so the wait ends on the token.
+		/// </summary>
+		private void Accept(HttpListener listener, CancellationToken closing)
 		{
-			while (listener.IsListening)
+			while (!closing.IsCancellationRequested)
 			{
 				HttpListenerContext context;
 				try
 				{
-					context = listener.GetContext();
+					var next = listener.GetContextAsync();
+					Task.WaitAny(new Task[] { next }, closing);
+					context = next.GetAwaiter().GetResult();
 				}
 				catch (Exception exception)
 				{
-					if (listener.IsListening) ((IServerEventListener)this).ServerException(exception);
+					if (!closing.IsCancellationRequested) ((IServerEventListener)this).ServerException(exception);
 					continue;
 				}
-				_taskFactory.StartNew(() => _requestHandler.Handle(context));
+				Run(() => _requestHandler.Handle(context));
 			}
 		}
 
+		private void Run(Action action)
+		{
+			var task = _taskFactory.StartNew(action);
+			lock (_tasks)
+			{
+				_tasks.RemoveAll(t => t.IsCompleted);
+				_tasks.Add(task);
+			}
+		}
+
+		/// <summary>
+		/// Returns once the accept loop and the requests in progress, whose connections the listener
+		/// cuts, have ended; called from one of them, it does not wait for that one.
+		/// </summary>
 		public void Close()
 		{
 			if (_listener == null) return;
+			_closing.Cancel();
 			_listener.Close();
 			_listener = null;
+			Task[] running;
+			do
+			{
+				lock (_tasks) running = _tasks.Where(t => !t.IsCompleted && t.Id != Task.CurrentId).ToArray();
+				foreach (var task in running) Task.WaitAny(task);
+			} while (running.Length > 0);
 			_loggingAgent.Stop();
 			_identifierRepository.ClearAll();
 		}

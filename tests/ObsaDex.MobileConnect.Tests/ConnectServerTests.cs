@@ -36,6 +36,7 @@ namespace ObsaDex.MobileConnect.Tests
 			_port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
 
+			Environment.SetEnvironmentVariable("MobileConnectListenHost", "127.0.0.1");
 			_connect = new SOLVOFENConnect(AppId, _port, "Test PC");
 			_connect.CodeScanned += (s, e) => _events.Add("scanned");
 			_connect.TransferStarted += (s, e) => _events.Add("started " + e.FileName);

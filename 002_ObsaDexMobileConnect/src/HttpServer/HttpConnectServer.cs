@@ -61,7 +61,10 @@ namespace ObsaDex.MobileConnect.HttpServer
 			_connectionId = _identifierProvider.GetId();
 			_identifierRepository.Add(_connectionId);
 			var listener = new HttpListener();
-			listener.Prefixes.Add("http://+:" + port + "/");
+			// All of this computer's addresses, as a phone reaches it over the network; the setting
+			// MobileConnectListenHost narrows that to one address (127.0.0.1 for a run on this machine only).
+			var host = Environment.GetEnvironmentVariable("MobileConnectListenHost");
+			listener.Prefixes.Add("http://" + (string.IsNullOrEmpty(host) ? "+" : host) + ":" + port + "/");
 			listener.Start();
 			_listener = listener;
 			_closing = new CancellationTokenSource();

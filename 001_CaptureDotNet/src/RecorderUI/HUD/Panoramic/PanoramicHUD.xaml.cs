@@ -1,6 +1,10 @@
 using System;
+using System.Drawing;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+using ObsaDex.Win32;
 
 namespace CaptureDotNet.RecorderUI.HUD.Panoramic
 {
@@ -14,6 +18,28 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             // Escape runs the same cancel command as the X buttons.
             InputBindings.Add(new KeyBinding(viewModel.CancelCommand, new KeyGesture(Key.Escape)));
             InitializeComponent();
+            viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == "PreviewImage") Dispatcher.Invoke(ShowPreview); };
+        }
+
+        /// <summary>
+        /// The view model keeps the scrolling preview as a GDI+ image; the Image element shows a copy of it.
+        /// </summary>
+        private void ShowPreview()
+        {
+            if (!(ViewModel.PreviewImage is Bitmap preview))
+            {
+                PreviewImage.Source = null;
+                return;
+            }
+            var hBitmap = preview.GetHbitmap();
+            try
+            {
+                PreviewImage.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                GDI32.DeleteObject(hBitmap);
+            }
         }
 
         public PanoramicHUDVm ViewModel {get { return (PanoramicHUDVm)DataContext; } private set { DataContext = value; } }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Interop;
-using System.Windows.Media;
 using CaptureDotNet.Utils;
 
 namespace CaptureDotNet.RecorderUI
@@ -10,18 +9,12 @@ namespace CaptureDotNet.RecorderUI
 	/// Borderless top-most window that hosts one HUD panel at a time, below the recording area
 	/// when the screen has room and inside its bottom edge when not.
 	/// </summary>
-	internal class HudWindow : Window, IHudWindow
+	internal class HudWindow : OverlayWindow, IHudWindow
 	{
 		private const double Gap = 8;
 
 		public HudWindow(bool enableMasking)
 		{
-			WindowStyle = WindowStyle.None;
-			AllowsTransparency = true;
-			Background = Brushes.Transparent;
-			ResizeMode = ResizeMode.NoResize;
-			ShowInTaskbar = false;
-			Topmost = true;
 			SizeToContent = SizeToContent.WidthAndHeight;
 
 			if (enableMasking)

@@ -8,18 +8,13 @@ namespace CaptureDotNet.RecorderUI
 	/// <summary>
 	/// A pause sign in the middle of the recording area.
 	/// </summary>
-	internal class PauseNotification : Window, IPauseNotification
+	internal class PauseNotification : OverlayWindow, IPauseNotification
 	{
 		private const double Size = 64;
 
 		public PauseNotification()
 		{
-			WindowStyle = WindowStyle.None;
-			AllowsTransparency = true;
 			Background = new SolidColorBrush(Color.FromArgb(0x99, 0, 0, 0));
-			ResizeMode = ResizeMode.NoResize;
-			ShowInTaskbar = false;
-			Topmost = true;
 			IsHitTestVisible = false;
 			Width = Height = Size;
 			var bars = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };

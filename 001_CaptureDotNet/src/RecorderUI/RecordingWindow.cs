@@ -7,18 +7,12 @@ namespace CaptureDotNet.RecorderUI
 	/// <summary>
 	/// A click-through dashed frame just outside the recording area.
 	/// </summary>
-	internal class RecordingWindow : Window, IRecordingWindow
+	internal class RecordingWindow : OverlayWindow, IRecordingWindow
 	{
 		private const double Border = 2;
 
 		public RecordingWindow()
 		{
-			WindowStyle = WindowStyle.None;
-			AllowsTransparency = true;
-			Background = Brushes.Transparent;
-			ResizeMode = ResizeMode.NoResize;
-			ShowInTaskbar = false;
-			Topmost = true;
 			IsHitTestVisible = false;
 			Content = new Rectangle { Stroke = Brushes.Red, StrokeThickness = Border, StrokeDashArray = new DoubleCollection { 4, 2 } };
 		}

@@ -4,29 +4,12 @@ using System.Windows;
 
 namespace Microsoft.Xaml.Behaviors
 {
-	/// <summary>An action that a trigger runs; Invoke does its work.</summary>
-	public abstract class TriggerAction : Freezable
+	/// <summary>An action that a trigger runs, attached like a behavior to the trigger's object; Invoke does its work.</summary>
+	public abstract class TriggerAction : Behavior
 	{
-		public DependencyObject AssociatedObject { get; private set; }
-
-		public void Attach(DependencyObject obj)
-		{
-			AssociatedObject = obj;
-			OnAttached();
-		}
-
-		public void Detach()
-		{
-			OnDetaching();
-			AssociatedObject = null;
-		}
-
 		internal void CallInvoke(object parameter) => Invoke(parameter);
 
 		protected abstract void Invoke(object parameter);
-		protected virtual void OnAttached() { }
-		protected virtual void OnDetaching() { }
-		protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
 	}
 
 	public abstract class TriggerAction<T> : TriggerAction where T : DependencyObject

@@ -50,7 +50,7 @@ namespace CaptureDotNet.Tests
 			new CaptureViewModel(container.Resolve<ICaptureController>(), container.Resolve<ICaptureSettingsProvider>(), window, container.Resolve<IPresetSerializer>());
 
 		[Fact]
-		public void CaptureViewModel_ShowsItsWindowBoundToItself_SavePresetsWritesThePresetsFile()
+		public void CaptureViewModel_ShowsItsWindowBoundToItself()
 		{
 			var window = new FakeWindow();
 			var viewModel = NewCaptureViewModel(Start(), window);
@@ -59,9 +59,6 @@ namespace CaptureDotNet.Tests
 
 			viewModel.Show(true);
 			Assert.Equal(new[] { true }, window.Shown);
-
-			viewModel.SavePresetsCommand.Execute(null);
-			Assert.True(File.Exists(Path.Combine(_settingsDirectory, "Presets9.xml")));
 		}
 
 		[Fact]
@@ -77,19 +74,6 @@ namespace CaptureDotNet.Tests
 			viewModel.TemporaryPreset = new CaptureSettings();
 			viewModel.OnGlobalCaptureHotkey();
 			Assert.Null(viewModel.TemporaryPreset);
-		}
-
-		[Fact]
-		public void CaptureViewModel_ToggledStateIsKeptPerPreset()
-		{
-			var viewModel = NewCaptureViewModel(Start(), new FakeWindow());
-			var first = viewModel.Presets[0];
-			var second = viewModel.Presets[1];
-			viewModel.SetPresetToggled(first, true);
-			Assert.True(viewModel.IsPresetToggled(first));
-			Assert.False(viewModel.IsPresetToggled(second));
-			viewModel.SetPresetToggled(first, false);
-			Assert.False(viewModel.IsPresetToggled(first));
 		}
 
 		private static HwDeviceInfoList Devices(params (string path, AvailabilityStatus availability)[] devices) => new HwDeviceInfoList

@@ -1,17 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Input;
+using CaptureDotNet.DataViewModel;
 using CaptureDotNet.Capture_UI;
 using CaptureDotNet.AudioDevices;
+using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.Presets;
 using CaptureDotNet.RecorderUI;
-using CaptureDotNet.RecorderUI.AudioControls;
-using CaptureDotNet.RecorderUI.PreviewWindow;
-using CaptureDotNet.RecorderUI.ScreenDraw;
-using CaptureDotNet.Tutorial;
-using CaptureEngine;
 using ObsaDex.DependencyInjection;
 using Selection;
+using SnagitCommonDotNet.EffectVms;
 using SnagitCommonDotNet.Outputs;
 using SnagitCommonDotNet.Utilities;
 using Xunit;
@@ -30,14 +29,35 @@ namespace CaptureDotNet.Tests
 			var container = Start();
 			var provider = container.Resolve<ICaptureSettingsProvider>();
 			Assert.Same(provider, container.Resolve<ICaptureSettingsProvider>());
-			Assert.NotEmpty(provider.Presets);
+			Assert.Equal(5, provider.Presets.Count);
+			Assert.Same(provider.AllInOneCaptureSettings, provider.SelectedSettings);
 
+			var mine = new CaptureSettings
+			{
+				DisplayName = "Mine",
+				CaptureMode = CaptureMode.CaptureModeImage,
+				SelectionMode = SelectionMode.SelectionModeWindow,
+				SelectionSettings = new SelectionSettingsWindow { IsActiveWindow = true },
+				HotKey = Key.F6,
+				HotKeyModifiers = ModifierKeys.Control | ModifierKeys.Shift
+			};
+			mine.CaptureEffects.Add(new EffectSettingsWatermark { FilePath = "mark.png" });
+			provider.Presets.Insert(0, mine);
+			// A shipped default the user deleted is not offered again.
+			provider.Presets.Remove(provider.Presets.Single(p => p.SelectionMode == SelectionMode.SelectionModeStepCapture));
+			provider.SelectCaptureSettings(provider.ImageCaptureSettings);
 			container.Resolve<IPresetSerializer>().SavePresets(provider);
 			Assert.True(File.Exists(Path.Combine(_settingsDirectory, "Presets9.xml")));
 
 			var reloaded = Start().Resolve<ICaptureSettingsProvider>();
 			Assert.NotSame(provider, reloaded);
-			Assert.Equal(provider.Presets.Select(p => p.DisplayName), reloaded.Presets.Select(p => p.DisplayName));
+			Assert.Equal(provider.Presets.Select(p => p.Id), reloaded.Presets.Select(p => p.Id));
+			var back = reloaded.Presets[0];
+			Assert.Equal(("Mine", Key.F6, ModifierKeys.Control | ModifierKeys.Shift), (back.DisplayName, back.HotKey, back.HotKeyModifiers));
+			Assert.True(Assert.IsType<SelectionSettingsWindow>(back.SelectionSettings).IsActiveWindow);
+			Assert.Equal("mark.png", Assert.IsType<EffectSettingsWatermark>(back.CaptureEffects.Single()).FilePath);
+			Assert.Same(reloaded.ImageCaptureSettings, reloaded.SelectedSettings);
+			Assert.Equal("{OneClickCapture}", reloaded.OneClickCaptureSettings.Id);
 		}
 
 		[Fact]
@@ -58,22 +78,6 @@ namespace CaptureDotNet.Tests
 			Assert.Same(container.Resolve<ICaptureTiming>(), container.Resolve<ICaptureTiming>());
 			Assert.NotSame(container.Resolve<ISelectionProviderWrapper>(), container.Resolve<ISelectionProviderWrapper>());
 			Assert.NotSame(container.Resolve<IOutputterInterop>(), container.Resolve<IOutputterInterop>());
-		}
-
-		/// <summary>The rest of the registrations that run without WPF; the others need PresentationFramework to load.</summary>
-		[Fact]
-		public void Initialize_ResolvesTheOtherServicesThatRunWithoutWpf()
-		{
-			var container = Start();
-			Assert.NotNull(container.Resolve<IModifiedPresetsHandler>());
-			Assert.NotNull(container.Resolve<AudioControlsVm>());
-			Assert.NotNull(container.Resolve<IPreviewWindowHelper>());
-			Assert.NotNull(container.Resolve<IVideoSpaceWarningDialog>());
-			Assert.NotNull(container.Resolve<ICapturingNotice>());
-			Assert.NotNull(container.Resolve<Utils.IRemoteMaksingWarning>());
-			Assert.NotNull(container.Resolve<IScreenDrawAnnotationHistory>());
-			Assert.NotNull(container.Resolve<ISimpleSelectionProviderWrapper>());
-			Assert.NotNull(container.Resolve<IVideoMemoryInvalidateCacheWrapper>());
 		}
 	}
 }

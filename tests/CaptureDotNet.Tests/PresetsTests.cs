@@ -38,42 +38,6 @@ namespace CaptureDotNet.Tests
             new XmlFileSerializer<PresetGroup>(), _handler, _host);
 
         [Fact]
-        public void PresetsAreSavedToPresets9AndReadBack()
-        {
-            var serializer = NewSerializer();
-            var manager = new CaptureSettingsManager(serializer, _host);
-            Assert.Equal(5, manager.Presets.Count);
-            Assert.Same(manager.AllInOneCaptureSettings, manager.SelectedSettings);
-
-            var mine = new CaptureSettings
-            {
-                DisplayName = "Mine",
-                CaptureMode = CaptureMode.CaptureModeImage,
-                SelectionMode = SelectionMode.SelectionModeWindow,
-                SelectionSettings = new SelectionSettingsWindow { IsActiveWindow = true },
-                HotKey = Key.F6,
-                HotKeyModifiers = ModifierKeys.Control | ModifierKeys.Shift
-            };
-            mine.CaptureEffects.Add(new EffectSettingsWatermark { FilePath = "mark.png" });
-            manager.Presets.Insert(0, mine);
-            // A shipped default the user deleted is not offered again.
-            manager.Presets.Remove(manager.Presets.Single(p => p.SelectionMode == SelectionMode.SelectionModeStepCapture));
-            manager.SelectCaptureSettings(manager.ImageCaptureSettings);
-            serializer.SavePresets(manager);
-            Assert.True(File.Exists(Path.Combine(_dir, "Presets9.xml")));
-
-            var reloaded = new CaptureSettingsManager(NewSerializer(), _host);
-            Assert.Equal(manager.Presets.Select(p => p.Id), reloaded.Presets.Select(p => p.Id));
-            var back = reloaded.Presets[0];
-            Assert.Equal(("Mine", Key.F6, ModifierKeys.Control | ModifierKeys.Shift), (back.DisplayName, back.HotKey, back.HotKeyModifiers));
-            Assert.True(Assert.IsType<SelectionSettingsWindow>(back.SelectionSettings).IsActiveWindow);
-            Assert.Equal("mark.png", Assert.IsType<EffectSettingsWatermark>(back.CaptureEffects.Single()).FilePath);
-            Assert.Equal(manager.ImageCaptureSettings.Id, reloaded.SelectedSettings.Id);
-            Assert.Same(reloaded.ImageCaptureSettings, reloaded.SelectedSettings);
-            Assert.Equal("{OneClickCapture}", reloaded.OneClickCaptureSettings.Id);
-        }
-
-        [Fact]
         public void SelectedSettingsTakeTheSlotOfTheirMode()
         {
             var manager = new CaptureSettingsManager(NewSerializer(), _host);

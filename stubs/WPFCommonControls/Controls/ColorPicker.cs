@@ -1,4 +1,4 @@
-// Stand-in for WPFCommonControls.ColorPicker: a control that holds the chosen colour.
+// Stand-in for WPFCommonControls.ColorPicker: an empty control, there for the XAML that names it.
 using System.Windows.Controls;
 
 namespace WPFCommonControls

@@ -104,7 +104,8 @@ namespace CaptureDotNet.Tests
 
             // The newest legacy file wins; its deprecated scanner selection becomes a region one.
             var scanner = manager.Presets.First();
-            Assert.Equal(("Scanner", SelectionMode.SelectionModeRegion, null), (scanner.DisplayName, scanner.SelectionMode, scanner.SelectionSettings));
+            Assert.Equal(("Scanner", SelectionMode.SelectionModeRegion), (scanner.DisplayName, scanner.SelectionMode));
+            Assert.IsType<SelectionSettingsRegion>(scanner.SelectionSettings);
             Assert.Equal(PreviewClipShape.Square, scanner.PipShape);
             // Files before version 5 get the webcam and microphone switched on.
             Assert.Same(manager.VideoCaptureSettings, manager.SelectedSettings);

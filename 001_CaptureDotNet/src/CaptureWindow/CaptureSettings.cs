@@ -49,9 +49,11 @@ namespace CaptureDotNet.CaptureWindow
         private OpenInLocation _openInLocation;
         private PreviewClipShape _pipShape;
         private WebcamPlacement _selectedWebcamPlacement = WebcamPlacement.BottomRight;
+        private string _webcamAspectRatio;
 
         public CaptureSettings()
         {
+            KeepSelectionSettingsOfModes();
             ShareSettingsFile = new ShareSettingsFile();
             ShareSettingsFtp = new ShareSettingsFtp();
             ShareSettingsProgram = new ShareSettingsProgram();
@@ -74,6 +76,7 @@ namespace CaptureDotNet.CaptureWindow
                     OnPropertyChanged(nameof(IsImage));
                     OnPropertyChanged(nameof(IsVideo));
                     OnPropertyChanged(nameof(IsAllInOne));
+                    KeepSelectionSettingsOfModes();
                 }
             }
         }
@@ -86,6 +89,7 @@ namespace CaptureDotNet.CaptureWindow
                 if (SetProperty(ref _selectionMode, value))
                 {
                     OnPropertyChanged(nameof(IsOcr));
+                    KeepSelectionSettingsOfModes();
                 }
             }
         }
@@ -107,6 +111,14 @@ namespace CaptureDotNet.CaptureWindow
                     OnPropertyChanged(nameof(SelectionSettingsClipboard));
                 }
             }
+        }
+
+        /// <summary>The selection settings take the type that the capture and selection modes map to (none for an unmapped pair).</summary>
+        private void KeepSelectionSettingsOfModes()
+        {
+            var settings = SelectionSettings.FromMode(CaptureMode, SelectionMode);
+            if (settings?.GetType() != SelectionSettings?.GetType())
+                SelectionSettings = settings;
         }
 
         [XmlIgnore]
@@ -211,6 +223,9 @@ namespace CaptureDotNet.CaptureWindow
             get => _selectedWebcamPlacement;
             set => SetProperty(ref _selectedWebcamPlacement, value);
         }
+
+        /// <summary>The webcam's aspect ratio in older presets files; their migration reads and writes it.</summary>
+        public string WebcamAspectRatio { get => _webcamAspectRatio; set => SetProperty(ref _webcamAspectRatio, value); }
 
         [XmlIgnore]
         public bool IsImage => CaptureMode == CaptureMode.CaptureModeImage;

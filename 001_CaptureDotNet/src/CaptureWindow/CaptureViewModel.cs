@@ -32,6 +32,8 @@ namespace CaptureDotNet.CaptureWindow
         {
             CaptureController = captureController;
             _captureSettingsProvider = captureSettingsProvider;
+            _captureSettingsProvider.SelectedSettingsChanged += (s, e) => OnPropertyChanged(nameof(SelectedSettings));
+            _captureSettingsProvider.ImageSettingsChanged += (s, e) => OnPropertyChanged(nameof(ImageCaptureSettings));
             _captureWindow = captureWindow;
             SavePresetsCommand = new RelayCommand(() => presetSerializer.SavePresets(_captureSettingsProvider));
             // The file-format options dialog is the engine's, and ICaptureController has no call

@@ -217,6 +217,14 @@ public class CaptureSettingsManager : ViewModelBase, ICaptureSettingsProvider
     /// </summary>
     public void SelectCaptureSettings(CaptureSettings settings)
     {
+        // The all-in-one settings keep their slot in whatever mode they capture.
+        if (settings.Id == "{AllInOne}")
+        {
+            AllInOneCaptureSettings = settings;
+            SelectedSettings = settings;
+            return;
+        }
+
         switch (settings.CaptureMode)
         {
             case CaptureMode.CaptureModeAllInOne:

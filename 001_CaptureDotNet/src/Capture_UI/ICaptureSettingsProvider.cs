@@ -21,5 +21,9 @@ namespace CaptureDotNet.Capture_UI
         CaptureSettings OneClickCaptureSettings { get; }
 
         void SelectCaptureSettings(CaptureSettings settings);
+
+        event System.EventHandler<CaptureSettingsChangedEventArgs> SelectedSettingsChanged;
+
+        event System.EventHandler<CaptureSettingsChangedEventArgs> ImageSettingsChanged;
     }
 }

@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using System.IO;
+using CaptureDotNet.Capture_UI;
+using CaptureDotNet.CaptureWindow;
+using CaptureDotNet.DataViewModel;
+using CaptureDotNet.Presets;
+using Xunit;
+using Rect = System.Windows.Rect;
+
+namespace CaptureDotNet.Tests
+{
+	/// <summary>
+	/// The capture settings that the engine's calls (DotNetCapture) use, through the container's settings
+	/// provider and capture view model, and the presets file keeping what its migration writes.
+	/// </summary>
+	public class CaptureSettingsTests : ProgramContainer
+	{
+		/// <summary>
+		/// DotNetCapture (whose type names the one-click window, so Mono can't load it) reads the
+		/// provider's settings: SetFixedRegion fixes the selected settings' SelectionSettingsRegion.
+		/// </summary>
+		[Fact]
+		public void SettingsOfEveryModeHaveTheirSelectionSettings_AFixedRegionIsSaved()
+		{
+			var container = Start();
+			var provider = container.Resolve<ICaptureSettingsProvider>();
+			foreach (var settings in new[] { provider.AllInOneCaptureSettings, provider.ImageCaptureSettings, provider.VideoCaptureSettings, provider.OneClickCaptureSettings })
+				Assert.IsType<SelectionSettingsRegion>(settings.SelectionSettings);
+			Assert.All(provider.Presets, p => Assert.Equal(SelectionSettings.FromMode(p.CaptureMode, p.SelectionMode)?.GetType(), p.SelectionSettings?.GetType()));
+
+			var region = (SelectionSettingsRegion)provider.SelectedSettings.SelectionSettings;
+			region.SetPosition = true;
+			region.Region = new BindableRect { Left = 10, Top = 20, Width = 300, Height = 200 };
+			container.Resolve<IPresetSerializer>().SavePresets(provider);
+
+			var back = (SelectionSettingsRegion)Start().Resolve<ICaptureSettingsProvider>().SelectedSettings.SelectionSettings;
+			Assert.True(back.SetPosition);
+			Assert.Equal((10, 20, 300, 200), (back.Region.Left, back.Region.Top, back.Region.Width, back.Region.Height));
+		}
+
+		[Fact]
+		public void SelectionSettings_TakeTheTypeTheModesMapTo()
+		{
+			var settings = new CaptureSettings { CaptureMode = CaptureMode.CaptureModeImage };
+			var region = Assert.IsType<SelectionSettingsRegion>(settings.SelectionSettings);
+			// OCR shares the region type: the settings are kept.
+			settings.SelectionMode = SelectionMode.SelectionModeOcr;
+			Assert.Same(region, settings.SelectionSettings);
+			settings.SelectionMode = SelectionMode.SelectionModeWindow;
+			Assert.IsType<SelectionSettingsWindow>(settings.SelectionSettings);
+			settings.CaptureMode = CaptureMode.CaptureModeVideo;
+			Assert.IsType<SelectionSettingsForVideoWindowDM>(settings.SelectionSettings);
+			settings.SelectionMode = SelectionMode.SelectionModeFullscreen;
+			Assert.Null(settings.SelectionSettings);
+		}
+
+		/// <summary>
+		/// DotNetCapture.UpdateWebcamSettingsFromHUD hands the provider all-in-one settings in image mode.
+		/// </summary>
+		[Fact]
+		public void AllInOneSettingsInImageMode_TakeTheAllInOneSlot_TheCaptureWindowFollows()
+		{
+			var container = Start();
+			container.RegisterInstance<ICaptureWindow>(new NoWindow());
+			var viewModel = container.Resolve<CaptureViewModel>();
+			var provider = container.Resolve<ICaptureSettingsProvider>();
+			var image = provider.ImageCaptureSettings;
+			var changed = new List<string>();
+			viewModel.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+			var fromHud = provider.AllInOneCaptureSettings.Clone();
+			fromHud.CaptureMode = CaptureMode.CaptureModeImage;
+			provider.SelectCaptureSettings(fromHud);
+			Assert.Same(fromHud, provider.AllInOneCaptureSettings);
+			Assert.Same(image, provider.ImageCaptureSettings);
+			Assert.Same(fromHud, viewModel.SelectedSettings);
+
+			var otherImage = new CaptureSettings { CaptureMode = CaptureMode.CaptureModeImage };
+			provider.SelectCaptureSettings(otherImage);
+			Assert.Same(otherImage, viewModel.ImageCaptureSettings);
+			Assert.Equal(new[] { nameof(CaptureViewModel.SelectedSettings), nameof(CaptureViewModel.ImageCaptureSettings), nameof(CaptureViewModel.SelectedSettings) }, changed);
+		}
+
+		private sealed class NoWindow : ICaptureWindow
+		{
+			public object DataContext { get; set; }
+			public bool IsVisible() => false;
+			public Rect GetWindowRect() => Rect.Empty;
+			public void Show(bool showActivated) { }
+			public void Hide(bool exiting) { }
+			public void SaveSettings() { }
+		}
+
+		[Fact]
+		public void WebcamAspectRatio_WrittenByTheMigration_IsKeptInThePresetsFile()
+		{
+			Directory.CreateDirectory(_settingsDirectory);
+			File.WriteAllText(Path.Combine(_settingsDirectory, "Presets4.xml"),
+				"<SavedPresets><Version>4</Version><AllInOne><CaptureMode>CaptureModeAllInOne</CaptureMode><WebcamAspectRatio>FourByThree</WebcamAspectRatio></AllInOne></SavedPresets>");
+
+			var container = Start();
+			var provider = container.Resolve<ICaptureSettingsProvider>();
+			Assert.Equal("SixteenByNine", provider.AllInOneCaptureSettings.WebcamAspectRatio);
+			provider.AllInOneCaptureSettings.WebcamAspectRatio = "FourByThree";
+			container.Resolve<IPresetSerializer>().SavePresets(provider);
+
+			Assert.Equal("FourByThree", Start().Resolve<ICaptureSettingsProvider>().AllInOneCaptureSettings.WebcamAspectRatio);
+		}
+	}
+}

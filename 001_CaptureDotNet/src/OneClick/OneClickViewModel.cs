@@ -42,11 +42,21 @@ namespace CaptureDotNet.OneClick
                 {
                     OnPropertyChanged(nameof(StateIsCollapsed));
                     OnPropertyChanged(nameof(VisualState));
+                    OnPropertyChanged(nameof(OptionsOpen));
                 }
             }
         }
 
         public bool StateIsCollapsed => State == OneClickState.Collapsed;
+
+        /// <summary>
+        /// The options toggle opens the options (Help, Exit) over the expanded panel and closes them again.
+        /// </summary>
+        public bool OptionsOpen
+        {
+            get => State == OneClickState.ExpandedPlusOptions;
+            set => State = value ? OneClickState.ExpandedPlusOptions : OneClickState.Expanded;
+        }
 
         /// <summary>
         /// The edge the panel docks to, or would dock to if dropped now while it is dragged.

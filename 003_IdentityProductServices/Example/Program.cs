@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows;
 using Identity.Product.Services;
 using Identity.Product.Services.Model;
 
@@ -72,6 +73,13 @@ namespace Identity.Product.Services.Example
             var restored = new UserProfile();
             Cache.Restore(restored, folder);
             Console.WriteLine("Restored from cache: " + restored.DisplayName + " <" + restored.EmailAddress + ">");
+
+            // The enter-key window hands the key to the callback, which refuses it.
+            Console.WriteLine("Key accepted: " + controller.ShowEnterKey());
+            // The account window's actions reach the callback; the example goes on once it is closed.
+            var app = new Application { ShutdownMode = ShutdownMode.OnLastWindowClose };
+            controller.ShowAccountWindow();
+            app.Run();
 
             controller.SignOut();
             Console.WriteLine("Signed in after sign-out: " + controller.IsSignedIn());

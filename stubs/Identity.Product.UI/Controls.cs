@@ -57,7 +57,7 @@ namespace Identity.Product.UI.Controls
 
         public Action<string> ClientAuthorizationResponse { get; set; }
 
-        public event EventHandler Authorized;
+        internal event EventHandler Authorized;
 
         private void OnNavigated(object sender, NavigationEventArgs e)
         {

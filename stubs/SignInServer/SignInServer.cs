@@ -1,6 +1,7 @@
 // Stand-in for the product's sign-in service: a small HTTP server on 127.0.0.1 that answers what
-// Identity.Product.Services.Impl.ServerAccess sends (authorize, token, profile, signintoken).
-// It signs in its one user without asking, issues codes and tokens, and accepts only those it issued.
+// Identity.Product.Services.Impl.ServerAccess sends (authorize, token, profile, signintoken) and the signedin page.
+// Its sign-in page (authorize) signs in its one user by a link to the signedin page with a code; it issues
+// codes and tokens and accepts only those it issued.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,11 +101,12 @@ namespace SignInServer
                     }
                     var code = NewId();
                     _codes[code] = request.QueryString["client_id"];
-                    response.Redirect(redirect + (redirect.Contains("?") ? "&" : "?") + "code=" + code);
-                    response.Close();
+                    // The sign-in page: its one link signs the user in and leads to the signedin page with the code.
+                    var target = redirect + (redirect.Contains("?") ? "&" : "?") + "code=" + code;
+                    ReplyPage(response, "<a href=\"" + WebUtility.HtmlEncode(target) + "\">Sign in as " + WebUtility.HtmlEncode(_displayName) + "</a>");
                     return;
                 case "signedin":
-                    Reply(response, 200, new { signed_in = true });
+                    ReplyPage(response, "Signed in.");
                     return;
                 case "token":
                     string body;
@@ -167,6 +169,15 @@ namespace SignInServer
             var data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(answer));
             response.StatusCode = status;
             response.ContentType = "application/json";
+            response.OutputStream.Write(data, 0, data.Length);
+            response.Close();
+        }
+
+        /// <summary>A page the sign-in window's browser shows.</summary>
+        private static void ReplyPage(HttpListenerResponse response, string body)
+        {
+            var data = Encoding.UTF8.GetBytes("<html><body>" + body + "</body></html>");
+            response.ContentType = "text/html; charset=utf-8";
             response.OutputStream.Write(data, 0, data.Length);
             response.Close();
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Identity.Product.Services;
 using Identity.Product.Services.Impl;
 using Identity.Product.Services.Model;
@@ -33,12 +34,18 @@ public sealed class ServicesTests : IDisposable
         _server.Dispose();
     }
 
+    // As the sign-in window's browser: the sign-in page's link leads to a page it shows, whose address carries the code.
     private string SignInPageCode()
     {
-        var request = (HttpWebRequest)WebRequest.Create(_access.GetSignInUrl());
-        request.AllowAutoRedirect = false;
-        using (var response = request.GetResponse())
-            return Helpers.ParseAuthorizationCode(response.Headers["Location"]);
+        string page;
+        using (var client = new WebClient())
+            page = client.DownloadString(_access.GetSignInUrl());
+        var link = WebUtility.HtmlDecode(Regex.Match(page, "href=\"([^\"]*)\"").Groups[1].Value);
+        using (var response = WebRequest.Create(link).GetResponse())
+        {
+            Assert.StartsWith("text/html", response.ContentType);
+            return Helpers.ParseAuthorizationCode(response.ResponseUri.ToString());
+        }
     }
 
     [Fact]

@@ -33,6 +33,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
             _faderHelper; // Fades elements down to opacity 0 so they can be removed or reused (depending on the fade)
 
         private IScreenDrawWindow _screenDrawWindow; // The canvas element where tools actually draw.
+        private ScreenDrawHudWindow _screenDrawHud; // The tool, colour and cursor effect buttons shown while drawing
         private IRecordingTrackerHelper _tracker; // For telemetry
         private RecorderUISettings _settings; // For saved screen draw settings from user
         private IClickEffects _clickEffects; // The click effects overlay that shows borders on mouse clicks while recording
@@ -71,6 +72,8 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
 
 
         public Window ScreenDrawWindow => _screenDrawWindow?.GetWindow();
+
+        public Window ScreenDrawHud => _screenDrawHud;
 
         /// <summary>
         /// Must run before ToggleScreenDraw, which relies on RecordingAreaPoints and the saved tool
@@ -164,6 +167,24 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
             window.IsHitTestVisible = true; // Start intercepting mouse/keyboard events
             window.Opacity = 1.0;
 
+            ShowScreenDrawHud();
+        }
+
+        /// <summary>
+        /// Shows the drawing tools beside the HUD window (or the recording area when there is none), at
+        /// the position kept in the settings once the user has moved them.
+        /// </summary>
+        private void ShowScreenDrawHud()
+        {
+            if (_screenDrawHud == null)
+            {
+                _screenDrawHud = new ScreenDrawHudWindow(null) { DataContext = _viewModel, CustomPosition = _settings.ScreenDrawHudPosition };
+                _screenDrawHud.CustomPositionChanged += (sender, e) => _settings.ScreenDrawHudPosition = _screenDrawHud.CustomPosition;
+            }
+
+            var hud = _uiFactory.GetHudWindow()?.GetWindow();
+            var anchor = hud?.IsVisible == true ? new Rect(hud.Left, hud.Top, hud.ActualWidth, hud.ActualHeight) : _viewModel.RecordingAreaPoints.Rect;
+            _screenDrawHud.ShowBeside(anchor, _settings.IsScreenDrawHudFlipped);
         }
 
         /// <summary>
@@ -177,6 +198,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
             window.IsHitTestVisible = false; // Stops intercepting mouse/keyboard inputs
 
             _screenDrawWindowCTS = _faderHelper.StartFadeWithoutDelay(window); // Fade it off the screen and don't remove it since we'll be reusing it for the next session
+            _screenDrawHud?.Hide();
         }
 
         public void ShowCursorHighlight()

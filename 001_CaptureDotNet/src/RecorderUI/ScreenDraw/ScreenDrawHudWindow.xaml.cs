@@ -1,6 +1,7 @@
 using RecorderUI.Hud;
 using System;
 using System.Windows;
+using System.Windows.Input;
 using Point = System.Windows.Point;
 
 namespace CaptureDotNet.RecorderUI.ScreenDraw
@@ -19,6 +20,8 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
         private Point? _customPositon;
 
         private IHudPositioningContext _hudPositioningContext;
+
+        private const double Gap = 8;
 
         public ScreenDrawHudWindow(IHudPositioningContext positionContext) : base()
         {
@@ -55,6 +58,28 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
         {
             get { return (bool)GetValue(EnableMaskingProperty); }
             set { SetValue(EnableMaskingProperty, value); }
+        }
+
+        /// <summary>
+        /// Shows the bar at the user's position, or centred under the anchor (over it when flipped).
+        /// </summary>
+        public void ShowBeside(Rect anchor, bool flipped)
+        {
+            Show();
+            UpdateLayout();
+            var position = CustomPosition ?? new Point(anchor.Left + (anchor.Width - ActualWidth) / 2,
+                flipped ? anchor.Top - Gap - ActualHeight : anchor.Bottom + Gap);
+            Left = position.X;
+            Top = position.Y;
+        }
+
+        /// <summary>
+        /// Dragging the bar by its background moves it; where it is dropped becomes its custom position.
+        /// </summary>
+        private void OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            DragMove();
+            CustomPosition = new Point(Left, Top);
         }
     }
 }

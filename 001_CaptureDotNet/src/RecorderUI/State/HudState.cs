@@ -115,6 +115,7 @@ namespace CaptureDotNet.RecorderUI.State
 			}
 
 			_screenDraw?.ScreenDrawWindow?.Close();
+			_screenDraw?.ScreenDrawHud?.Close();
 			Context.ClickEffects.Stop();
 			CursorHighlight.GetCursorHighlight().Close();
 

@@ -54,5 +54,9 @@ namespace CaptureEngine
 		}
 
 		public void OnStopRecording() => UI.RecorderStopped(false);
+
+		public System.Windows.Rect RecordingArea { get; private set; }
+
+		public void OnRecordingAreaSelected(System.Windows.Rect recordingArea) => RecordingArea = recordingArea;
 	}
 }

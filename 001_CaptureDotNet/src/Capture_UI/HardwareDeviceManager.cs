@@ -47,6 +47,13 @@ namespace CaptureDotNet.Capture_UI
                 .ToList();
         }
 
+        /// <summary>
+        /// The engine's id of a microphone is its device path.
+        /// </summary>
+        public int GetAudioId(string audioDeviceId) => Microphones.IndexOf(new HardwareDeviceInfo { DevicePath = audioDeviceId });
+
+        public string GetAudioDeviceId(int audioId) => audioId >= 0 && audioId < Microphones.Count ? Microphones[audioId].DevicePath : null;
+
         private static void Update(ObservableCollection<HardwareDeviceInfo> devices, HwDeviceInfoList reported)
         {
             var newDevices = reported?.Devices ?? new List<HardwareDeviceInfo>();

@@ -1,3 +1,4 @@
+using System.Windows;
 using CodeGeneration;
 
 namespace CaptureDotNet.RecorderUI
@@ -16,5 +17,9 @@ namespace CaptureDotNet.RecorderUI
         void OnCancel();
         void OnPauseResume();
         void OnStopRecording();
+        /// <summary>
+        /// The area that the user selected again after a redo, in WPF units as RegionRect.
+        /// </summary>
+        void OnRecordingAreaSelected(Rect recordingArea);
     }
 }

@@ -23,5 +23,6 @@ namespace CaptureDotNet.RecorderUI
 		void ShowFinalizeMessage();
 		void SetCameraAvailable(bool available);
 		void ToggleScreenDraw(bool sendTelemetry = true);
+		void OnMutedMicActivityDetected();
 	}
 }

@@ -74,20 +74,20 @@ namespace CaptureDotNet.RecorderUI
 		}
 
 		/// <summary>
-		/// The selected audio device's id, or the one the settings name when none is selected.
+		/// The engine's id of the selected audio device, or the one the settings name when none is selected.
 		/// </summary>
 		public string GetSelectedAudioDeviceId()
 		{
 			var id = AudioViewModel?.SelectedAudioDeviceId ?? -1;
-			return id < 0 ? Settings.AudioDeviceId : id.ToString();
+			return id < 0 ? Settings.AudioDeviceId : AudioViewModel.AudioDevices.GetAudioDeviceId(id);
 		}
 
 		public string GetSelectedVideoDevicePath() => Settings.CameraDevicePath;
 
 		/// <summary>
-		/// Raised by the states when the muted microphone hears something.
+		/// The engine's call when the muted microphone hears something; the recording HUD shows its alert.
 		/// </summary>
-		public void OnMutedMicActivityDetected() => MutedMicActivityDetected?.Invoke(this, EventArgs.Empty);
+		public void OnMutedMicActivityDetected() => OnUIThread(() => MutedMicActivityDetected?.Invoke(this, EventArgs.Empty));
 
 		public void RecorderInitialized(RecorderUISettings settings) => OnUIThread(() => State.RecorderInitialized(settings));
 		public void RecorderStopped(bool reselecting) => OnUIThread(() => State.RecorderStopped(reselecting));

@@ -1,5 +1,7 @@
 using CaptureDotNet.RecorderUI.ScreenDraw;
 using CaptureDotNet.RecorderUI.StepCaptureHUD;
+using CaptureDotNet.VideoRecorderUI;
+using CaptureDotNet.VideoRecorderUI.Frame;
 
 namespace CaptureDotNet.RecorderUI
 {
@@ -10,7 +12,7 @@ namespace CaptureDotNet.RecorderUI
 	{
 		private HudWindow _hudWindow;
 
-		public IRecordingWindow CreateRecordingWindow() => new RecordingWindow();
+		public IRecordingWindow CreateRecordingWindow() => new VideoRecorderFrame(new VideoRecorderFrameVm(new VideoRecorderBoundaries()));
 
 		public IPauseNotification CreatePauseNotification() => new PauseNotification();
 

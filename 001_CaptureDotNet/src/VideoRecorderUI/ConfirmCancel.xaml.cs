@@ -1,13 +1,38 @@
+using System;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using System.Windows.Threading;
 using SnagitCommonDotNet.Utilities;
 using SnagitDotNetRes;
 using System.ComponentModel;
+using CaptureDotNet.VideoRecorderUI;
 
-namespace CaptureDotNet.VideoRecorderUI
+namespace CaptureDotNet.RecorderUI
 {
-    public partial class ConfirmCancel : Popup, INotifyPropertyChanged
+    public partial class ConfirmCancel : Popup, INotifyPropertyChanged, IConfirmCancelVm
     {
+        /// <summary>
+        /// Why the recording would stop: a plain cancel, a restart, or a webcam failure.
+        /// </summary>
+        public enum CancelType
+        {
+            Cancel,
+            Retry,
+            CameraError,
+        }
+
+        private CancelType _cancelReason;
+
+        public CancelType CancelReason
+        {
+            get { return _cancelReason; }
+            set
+            {
+                _cancelReason = value;
+                OnPropertyChanged("CancelReason");
+            }
+        }
+
         /// <summary>
         /// Backs IsOpen through the XAML binding to Visible.
         /// </summary>
@@ -54,6 +79,25 @@ namespace CaptureDotNet.VideoRecorderUI
 
                 OnPropertyChanged("Visible");
             }
+        }
+
+        /// <summary>
+        /// Shows the popup and waits, with the UI still running, until a button closes it; true
+        /// when the user cancels or restarts.
+        /// </summary>
+        public bool ConfirmCancelRecording(bool bRestart, bool bCameraError)
+        {
+            CancelReason = bCameraError ? CancelType.CameraError : bRestart ? CancelType.Retry : CancelType.Cancel;
+            ShowCancel = !bRestart;
+            Cancel = false;
+
+            var answered = new DispatcherFrame();
+            EventHandler closed = (sender, e) => answered.Continue = false;
+            Closed += closed;
+            Visible = true;
+            Dispatcher.PushFrame(answered);
+            Closed -= closed;
+            return Cancel;
         }
 
         private void ContinueRecordingButton_Click(

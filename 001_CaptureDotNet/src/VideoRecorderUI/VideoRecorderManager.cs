@@ -13,6 +13,7 @@ namespace CaptureDotNet.VideoRecorderUI
     using System.Windows;
     using System.Windows.Threading;
     using ObsaDex.Win32Interop;
+    using ConfirmCancel = CaptureDotNet.RecorderUI.ConfirmCancel;
 
     public class VideoRecorderManager
     {

@@ -10,6 +10,7 @@ using System.Threading;
 using System.Drawing;
 using CaptureDotNet.AudioDevices;
 using System.Linq;
+using ConfirmCancel = CaptureDotNet.RecorderUI.ConfirmCancel;
 
 namespace CaptureDotNet.VideoRecorderUI
 {

@@ -126,12 +126,21 @@ namespace CaptureDotNet.RecorderUI.State
 		}
 
 		/// <summary>
-		/// Leaving for idle ends the selection: the webcam preview and the HUD window go.
+		/// Leaving for idle, or for reselecting the area, ends the selection: the webcam preview and
+		/// the HUD window go.
 		/// </summary>
 		public override void RecorderStopped(bool reselecting)
 		{
 			Context.CameraPreviewHelper.ShutDownPreview();
-			base.RecorderStopped(reselecting);
+			if (reselecting)
+			{
+				Context.ChangeState(new ReselectState(Context));
+			}
+			else
+			{
+				base.RecorderStopped(reselecting);
+			}
+
 			Context.UIFactory.CleanupHudWindow();
 		}
 

@@ -22,6 +22,12 @@ namespace CaptureDotNet.RecorderUI.State
 		{
 			Context.Settings = settings;
 
+			if (settings.ShowSpaceMessage && !SpaceAllowsRecording(settings))
+			{
+				Context.Controller.OnCancel();
+				return;
+			}
+
 			var audio = Context.AudioViewModel;
 			if (audio.AudioDevices == null)
 			{
@@ -31,7 +37,8 @@ namespace CaptureDotNet.RecorderUI.State
 			var devices = audio.AudioDevicesList;
 			if (devices != null && devices.Count > 0)
 			{
-				audio.SelectedAudioDevice = devices.FirstOrDefault(d => d.AudioId.ToString() == settings.AudioDeviceId) ?? devices[0];
+				var audioId = audio.AudioDevices.GetAudioId(settings.AudioDeviceId);
+				audio.SelectedAudioDevice = devices.FirstOrDefault(d => d.AudioId == audioId) ?? devices[0];
 			}
 
 			audio.Mute(settings.MuteMic);
@@ -51,6 +58,22 @@ namespace CaptureDotNet.RecorderUI.State
 			{
 				Context.ChangeState(new AllInOneHudState(Context));
 			}
+		}
+
+		/// <summary>
+		/// The engine's warning that the disk is low on space: the user may go on only where the
+		/// engine lets the warning be ignored.
+		/// </summary>
+		private static bool SpaceAllowsRecording(RecorderUISettings settings)
+		{
+			var dialog = Dependency.DependencyContainer.Resolve<IVideoSpaceWarningDialog>();
+			if (settings.SpaceIgnorable)
+			{
+				return dialog.ShowAndPromptToContinue(settings.SpaceMessage, settings.SpaceCaption);
+			}
+
+			dialog.ShowWithoutContinuePrompt(settings.SpaceMessage, settings.SpaceCaption);
+			return false;
 		}
 	}
 }

@@ -2,6 +2,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using CaptureDotNet.RecorderUI.PreviewWindow;
+using CaptureDotNet.VideoRecorderUI;
+using CaptureDotNet.VideoRecorderUI.Countdown;
 using ObsaDex.DependencyInjection;
 using WPFCommonViewModel.Command;
 
@@ -14,6 +16,7 @@ namespace CaptureDotNet.RecorderUI.State
 	public class ReadyToRecordHudState : HudState
 	{
 		private ReadyToRecordHudViewModel _viewModel;
+		private VideoRecorderCountdownVm _countdown;
 
 		public ReadyToRecordHudState(IRecordingUIContext context) : base(context)
 		{
@@ -68,6 +71,7 @@ namespace CaptureDotNet.RecorderUI.State
 		public override void LeaveState()
 		{
 			_viewModel.PropertyChanged -= OnViewModelPropertyChanged;
+			CloseCountdown();
 			base.LeaveState();
 		}
 
@@ -130,9 +134,19 @@ namespace CaptureDotNet.RecorderUI.State
 			}
 		}
 
+		/// <summary>
+		/// The countdown over the area, where the settings ask for one.
+		/// </summary>
 		public override void RecorderCountdownBegin()
 		{
 			Context.AudioViewModel.Countdown();
+
+			if (Context.Settings.ShowCountdown && _countdown == null)
+			{
+				_countdown = new VideoRecorderCountdownVm(new VideoRecorderBoundaries { RecordingAreaScaled = Area });
+				new VideoRecorderCountdown(_countdown);
+				_countdown.CountdownBegin();
+			}
 		}
 
 		/// <summary>
@@ -140,7 +154,15 @@ namespace CaptureDotNet.RecorderUI.State
 		/// </summary>
 		public override void RecorderCapture()
 		{
+			CloseCountdown();
 			Context.ChangeState(CreateRecordingState());
+		}
+
+		private void CloseCountdown()
+		{
+			_countdown?.CountdownEnd();
+			_countdown?.Close();
+			_countdown = null;
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.Windows;
 using CaptureDotNet.Recorder;
+using CaptureDotNet.VideoRecorderUI;
 using WPFCommonViewModel.Command;
 
 namespace CaptureDotNet.RecorderUI.State
@@ -12,6 +13,7 @@ namespace CaptureDotNet.RecorderUI.State
 	{
 		private IRecordingWindow _recordingWindow;
 		private IPauseNotification _pauseNotification;
+		private ProgressWindowVm _finalizeMessage;
 		private int _pauseCount;
 
 		public RecordingHudState(IRecordingUIContext context) : base(context)
@@ -80,6 +82,7 @@ namespace CaptureDotNet.RecorderUI.State
 		{
 			Context.MutedMicActivityDetected -= OnMutedMicActivityDetected;
 			_pauseNotification?.Close();
+			_finalizeMessage?.Close();
 			_recordingWindow.Close();
 			Tracker.TrackRecordingPauses(_pauseCount);
 			base.LeaveState();
@@ -136,13 +139,27 @@ namespace CaptureDotNet.RecorderUI.State
 		/// </summary>
 		public override CancelRecordingReturn CancelRecording(bool bShowRestartButton, bool bCameraError)
 		{
-			var confirm = new ConfirmCancel();
+			IConfirmCancelVm confirm = new ConfirmCancel(new VideoRecorderBoundaries { RecordingAreaScaled = Area });
 			if (!confirm.ConfirmCancelRecording(bShowRestartButton, bCameraError))
 			{
 				return CancelRecordingReturn.Cancel_Declined;
 			}
 
 			return confirm.CancelReason == ConfirmCancel.CancelType.Retry ? CancelRecordingReturn.Success_Restart : CancelRecordingReturn.Success_Cancel;
+		}
+
+		/// <summary>
+		/// The recording is stopped and being saved: a message over the area until the state is left.
+		/// </summary>
+		public override void ShowFinalizeMessage()
+		{
+			if (_finalizeMessage == null)
+			{
+				_finalizeMessage = new ProgressWindowVm(new VideoRecorderBoundaries { RecordingAreaScaled = Area });
+				new VideoRecorderUI.ProgressWindow(_finalizeMessage);
+			}
+
+			_finalizeMessage.ShowProgressWindow();
 		}
 	}
 }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Interop;
 using SnagitCommonDotNet.Utilities;
 using ObsaDex.Win32Interop;
+using CaptureDotNet.RecorderUI;
 using Rectangle = System.Windows.Shapes.Rectangle;
 
 namespace CaptureDotNet.VideoRecorderUI.Frame
@@ -15,7 +16,7 @@ namespace CaptureDotNet.VideoRecorderUI.Frame
     /// </summary>
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling",
         Justification = "This will be refactored when safe.")]
-    public partial class VideoRecorderFrame : Window
+    public partial class VideoRecorderFrame : Window, IRecordingWindow
     {
         #region Constructors
 
@@ -35,6 +36,15 @@ namespace CaptureDotNet.VideoRecorderUI.Frame
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Frames the area (in WPF units) and shows the frame.
+        /// </summary>
+        public void ShowAround(Rect area)
+        {
+            RecordingFrame.VideoRecorderBoundaries.RecordingAreaScaled = area;
+            RecordingFrame.Visible = true;
+        }
 
         private void OnLoaded(object sender, RoutedEventArgs args)
         {

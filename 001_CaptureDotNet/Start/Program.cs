@@ -1,5 +1,8 @@
 using System;
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls.Primitives;
+using CaptureDotNet.OneClick;
 using CaptureDotNet.Utils;
 using CaptureEngine;
 using static ObsaDex.DependencyInjection.Dependency;
@@ -17,13 +20,27 @@ namespace CaptureDotNet.Start
 		{
 			CaptureApplication.EnsureCreated();
 			DependencyInjection.Initialize();
-			// Nothing registers the product here: the engine is told it is not registered.
-			EngineStandIns.Register(DependencyContainer, isRegistered: false);
+			// Nothing registers the product here: the engine's stand-in answers that it is not registered.
+			EngineStandIns.Register(DependencyContainer);
+			EngineStandIns.Start(DependencyContainer);
 
 			var capture = DependencyContainer.Resolve<ICaptureInterface>();
 			capture.RegisterHotkeys();
 			capture.ShowOneClick(true);
 			capture.ShowCaptureWindow(true);
+
+			// The user exits with the panel's Exit button. Its click comes before its command shuts
+			// the application down, so the presets and the windows' places are saved while the
+			// windows are still open.
+			var exit = Application.Current.Windows.OfType<Window>().Select(w => w.DataContext).OfType<OneClickViewModel>().First().ExitCommand;
+			EventManager.RegisterClassHandler(typeof(ButtonBase), ButtonBase.ClickEvent, new RoutedEventHandler((sender, e) =>
+			{
+				if (((ButtonBase)sender).Command == exit)
+				{
+					capture.SavePresets();
+					capture.SaveCaptureUISettings();
+				}
+			}));
 
 			Application.Current.Run();
 		}

@@ -1,4 +1,5 @@
 using System.Windows;
+using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.DataViewModel;
 using CodeGeneration;
 
@@ -24,5 +25,7 @@ namespace CaptureDotNet
         string GetFileTypeDisplayName(FileType fileType);
         void ShowAutoNamingDialog(string presetId, ShareAutoNameSettings autoNameSettings);
         void SuppressHotkeys(bool suppress);
+        /// <summary>A capture button was clicked: the engine captures with these settings.</summary>
+        void Capture(CaptureSettings settings);
     }
 }

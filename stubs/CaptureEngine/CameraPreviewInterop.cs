@@ -1,16 +1,16 @@
-// Stand-in for the capture engine's ICameraPreviewInterop: no camera is driven; it keeps the preview window and the shape it is given.
+// Stand-in for the capture engine's ICameraPreviewInterop: no camera is driven; once started on a preview window it raises a frame event 30 times a second until stopped, so that the preview shows.
 using System;
+using System.Threading;
 using CaptureDotNet.RecorderUI.PreviewWindow;
 
 namespace CaptureEngine
 {
 	public class CameraPreviewInterop : ICameraPreviewInterop
 	{
-		public IntPtr PreviewHandle { get; private set; }
+		private const int FrameMilliseconds = 1000 / 30;
 
-		public double CornerRadius { get; private set; }
-
-		public bool Letterboxed { get; private set; }
+		private IntPtr _previewHandle;
+		private Timer _frames;
 
 		public event EventHandler<CameraPreviewInteropErrorEventArgs> Error;
 
@@ -18,16 +18,25 @@ namespace CaptureEngine
 
 		public bool StartWebcam(nint camHandle)
 		{
-			PreviewHandle = camHandle;
-			return camHandle != IntPtr.Zero;
+			Stop();
+			_previewHandle = camHandle;
+			if (camHandle == IntPtr.Zero)
+				return false;
+			_frames = new Timer(_ => SampleReceivedEvent?.Invoke(this, EventArgs.Empty), null, FrameMilliseconds, FrameMilliseconds);
+			return true;
 		}
 
-		public void Stop() => PreviewHandle = IntPtr.Zero;
+		public void Stop()
+		{
+			_frames?.Dispose();
+			_frames = null;
+			_previewHandle = IntPtr.Zero;
+		}
 
-		public void SetCornerRadius(double radius) => CornerRadius = radius;
+		public void SetCornerRadius(double radius) { }
 
-		public bool CornerRadiusSupported() => PreviewHandle != IntPtr.Zero;
+		public bool CornerRadiusSupported() => _previewHandle != IntPtr.Zero;
 
-		public void SetLetterboxed(bool letterbox) => Letterboxed = letterbox;
+		public void SetLetterboxed(bool letterbox) { }
 	}
 }

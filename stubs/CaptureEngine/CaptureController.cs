@@ -1,33 +1,24 @@
-// Stand-in for the capture engine's ICaptureController: answers from what it was given and from its own state; it has no windows of its own.
+// Stand-in for the capture engine's ICaptureController: answers from what it was given and from its own state, and captures as the settings' mode says through the library's registered services; it has no windows of its own, and the product is never registered.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using CaptureDotNet;
+using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.DataViewModel;
+using CaptureDotNet.RecorderUI;
+using CaptureDotNet.RecorderUI.HUD.Panoramic;
+using CaptureDotNet.RecorderUI.StepCaptureHUD;
+using CaptureDotNet.Tutorial;
+using SnagitCommonDotNet.OCR;
 using SnagitCommonDotNet.Registry;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace CaptureEngine
 {
 	public class CaptureController : ICaptureController
 	{
-		private readonly bool _isRegistered;
-
-		/// <param name="isRegistered">The registration state the program was given; nothing here changes it.</param>
-		public CaptureController(bool isRegistered) => _isRegistered = isRegistered;
-
-		/// <summary>Where the other capture program's window is; empty when it isn't running.</summary>
-		public Rect JingPosition { get; set; } = Rect.Empty;
-
-		public bool CaptureInProgress { get; set; }
-
-		public bool HotkeysSuppressed { get; private set; }
-
-		public FileType? LastUsedFileType { get; set; }
-
-		public List<string> ImportedLegacyProfiles { get; } = new List<string>();
-
-		public Rect GetJingPosition() => JingPosition;
+		/// <summary>The other capture program isn't running, so its window is nowhere.</summary>
+		public Rect GetJingPosition() => Rect.Empty;
 
 		public void ForegroundWindows() { }
 
@@ -35,23 +26,63 @@ namespace CaptureEngine
 
 		public string GetSettingsRegistryPath() => RegistryConfig.SettingsKeyPath;
 
-		public bool CanRepositionCaptureWindow() => !CaptureInProgress;
+		public bool CanRepositionCaptureWindow() => true;
 
-		public bool IsRegistered() => _isRegistered;
+		public bool IsRegistered() => false;
 
-		public void ImportLegacyProfile(string fileName) => ImportedLegacyProfiles.Add(fileName);
+		public void ImportLegacyProfile(string fileName) { }
 
 		public string GetAppDataLocalDir() =>
 			Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex", "Capture")).FullName;
 
 		public void SelectFixedRegion() { }
 
-		public string GetLastUsedFileType() => LastUsedFileType.HasValue ? GetFileTypeDisplayName(LastUsedFileType.Value) : string.Empty;
+		/// <summary>Nothing has been saved, so no file type was used last.</summary>
+		public string GetLastUsedFileType() => string.Empty;
 
 		public string GetFileTypeDisplayName(FileType fileType) => fileType.ToString();
 
 		public void ShowAutoNamingDialog(string presetId, ShareAutoNameSettings autoNameSettings) { }
 
-		public void SuppressHotkeys(bool suppress) => HotkeysSuppressed = suppress;
+		public void SuppressHotkeys(bool suppress) { }
+
+		/// <summary>
+		/// Panoramic, step capture and grab text go by the selection mode; video and all-in-one
+		/// open the recording UI. An image capture is the engine's own work and isn't rebuilt.
+		/// </summary>
+		public void Capture(CaptureSettings settings)
+		{
+			switch (settings.SelectionMode)
+			{
+				case SelectionMode.SelectionModePanoramic:
+					((PanoramicHUDController)DependencyContainer.Resolve<IPanoramicHUDController>()).ShowHud(Area(settings));
+					return;
+				case SelectionMode.SelectionModeStepCapture:
+					DependencyContainer.Resolve<ICapturingNotice>().ShowNotice(CapturingNoticeType.StepCapture);
+					DependencyContainer.Resolve<IStepCaptureHud>().PerformCapture();
+					return;
+				case SelectionMode.SelectionModeOcr:
+					DependencyContainer.Resolve<IOcr>().DoOcr(settings.PreviewInEditor, false, settings.CopyToClipboard, true);
+					return;
+			}
+			if (settings.CaptureMode != CaptureMode.CaptureModeImage)
+			{
+				((RecorderUIController)DependencyContainer.Resolve<IRecorderUIController>()).Open(settings, Area(settings));
+			}
+		}
+
+		/// <summary>
+		/// The area to capture, in pixels: the preset's fixed region where it has one, else the
+		/// primary screen.
+		/// </summary>
+		private static Rect Area(CaptureSettings settings)
+		{
+			if (settings.SelectionSettings is SelectionSettingsRegion region && region.RegionSelectionType == RegionSelectionType.Fixed)
+			{
+				return new Rect(region.Region.Left, region.Region.Top, region.Region.Width, region.Region.Height);
+			}
+			var screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+			return new Rect(screen.X, screen.Y, screen.Width, screen.Height);
+		}
 	}
 }

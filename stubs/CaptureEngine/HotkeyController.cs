@@ -7,18 +7,18 @@ namespace CaptureEngine
 {
 	public class HotkeyController : IHotkeyController
 	{
-		public Dictionary<string, (int VirtualKey, int Modifiers)> Hotkeys { get; } = new Dictionary<string, (int, int)>();
+		private readonly Dictionary<string, (int VirtualKey, int Modifiers)> _hotkeys = new Dictionary<string, (int, int)>();
 
 		public bool SaveHotkey(int virtualKey, int modifiers, string id)
 		{
 			if (virtualKey == 0)
 			{
-				Hotkeys.Remove(id);
+				_hotkeys.Remove(id);
 				return true;
 			}
-			foreach (var holder in Hotkeys.Where(h => h.Key != id && h.Value == (virtualKey, modifiers)).Select(h => h.Key).ToList())
-				Hotkeys.Remove(holder);
-			Hotkeys[id] = (virtualKey, modifiers);
+			foreach (var holder in _hotkeys.Where(h => h.Key != id && h.Value == (virtualKey, modifiers)).Select(h => h.Key).ToList())
+				_hotkeys.Remove(holder);
+			_hotkeys[id] = (virtualKey, modifiers);
 			return true;
 		}
 	}

@@ -1,8 +1,13 @@
-// Stand-in for the capture engine's IPanoramicHUDController: no frames are grabbed; a started capture runs until it is stopped or cancelled and ends as that call says.
+// Stand-in for the capture engine's panoramic capture (IPanoramicHUDController): shows the panoramic HUD over the area; no frames are grabbed: a started capture runs until it is stopped or cancelled and ends as that call says (an empty area fails at once); a completed one shows the stitching progress, and the HUD is then closed.
+using System;
 using System.Threading;
 using System.Windows;
+using System.Windows.Threading;
+using CaptureDotNet.ProgressWindow;
 using CaptureDotNet.RecorderUI.HUD.Panoramic;
 using Selection.UI;
+using SnagitCommonDotNet.Utilities;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace CaptureEngine
 {
@@ -10,23 +15,35 @@ namespace CaptureEngine
 	{
 		private readonly object _lock = new object();
 		private ScrollingCaptureResult? _end;
+		private IPanoramicHUD _hud;
 
-		public Rect RecordingArea { get; private set; }
-
-		public int Restarts { get; private set; }
+		/// <summary>
+		/// Shows the HUD over the area (in pixels); the user starts the capture from it.
+		/// </summary>
+		internal void ShowHud(Rect area)
+		{
+			_hud = DependencyContainer.Resolve<IPanoramicHUD>();
+			_hud.SetRecordingArea(area);
+			_hud.ShowPanoramicHUD(false, true);
+		}
 
 		public ScrollingCaptureResult Start(Rect recordingArea)
 		{
+			ScrollingCaptureResult result;
 			lock (_lock)
 			{
-				RecordingArea = recordingArea;
-				if (recordingArea.IsEmpty || recordingArea.Width <= 0 || recordingArea.Height <= 0)
-					return ScrollingCaptureResult.Failed;
-				_end = null;
+				_end = recordingArea.IsEmpty || recordingArea.Width <= 0 || recordingArea.Height <= 0 ? ScrollingCaptureResult.Failed : (ScrollingCaptureResult?)null;
 				while (_end == null)
 					Monitor.Wait(_lock);
-				return _end.Value;
+				result = _end.Value;
 			}
+
+			var hud = _hud;
+			if (result == ScrollingCaptureResult.Completed)
+				UtilityMethods.CallOnUIThread(() => Stitch(hud, recordingArea), true);
+			else if (result == ScrollingCaptureResult.Failed)
+				UtilityMethods.CallOnUIThread(() => hud?.ClosePanoramicHUD(), true);
+			return result;
 		}
 
 		public void Stop() => End(ScrollingCaptureResult.Completed);
@@ -35,11 +52,8 @@ namespace CaptureEngine
 
 		public void RedoSelection() => End(ScrollingCaptureResult.Cancelled);
 
-		public void Restart()
-		{
-			lock (_lock)
-				Restarts++;
-		}
+		/// <summary>No frames were grabbed, so there is nothing to throw away.</summary>
+		public void Restart() { }
 
 		private void End(ScrollingCaptureResult result)
 		{
@@ -48,6 +62,18 @@ namespace CaptureEngine
 				_end = result;
 				Monitor.PulseAll(_lock);
 			}
+		}
+
+		/// <summary>
+		/// Nothing is stitched: the stitching progress closes once it has been shown.
+		/// </summary>
+		private static void Stitch(IPanoramicHUD hud, Rect area)
+		{
+			var progress = DependencyContainer.Resolve<IInteropProgressWindow>();
+			progress.SetPositioningRectPixels(area);
+			Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(progress.CloseProgressWindow));
+			progress.ShowStitchingProgress();
+			hud?.ClosePanoramicHUD();
 		}
 	}
 }

@@ -1,58 +1,222 @@
-// Stand-in for the capture engine's IRecorderUIController: keeps the devices the recording UI hands it, and answers its requests with the recorder's calls back on IRecorderUIInterop.
+// Stand-in for the capture engine's recorder (IRecorderUIController): opens the recording UI with settings filled from the capture settings, answers the UI's requests with the recorder's calls back on IRecorderUIInterop, and tells IRecorderStateListenerInterop of each state move. Nothing is recorded.
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Media;
+using CaptureDotNet;
+using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.Recorder;
 using CaptureDotNet.RecorderUI;
+using CaptureDotNet.RecorderUI.HUD.Panoramic;
+using CaptureDotNet.Utils;
+using ObsaDex.Win32;
+using VideoError;
 using static ObsaDex.DependencyInjection.Dependency;
 
 namespace CaptureEngine
 {
 	public class RecorderUIController : IRecorderUIController
 	{
-		public string WebcamDevicePath { get; private set; }
+		private const int CountdownSeconds = 3;
+		private const long LowSpaceBytes = 2L << 30;
+		private const long TooLittleSpaceBytes = 200L << 20;
 
-		public string AudioDeviceId { get; private set; }
+		private readonly object _lock = new object();
+		private RecorderUISettings _settings;
+		private Rect _area;
+		private bool _recording;
+		private bool _paused;
+		private bool _cameraFailed;
 
-		public void OnCameraDeviceChanged(string webcamDevicePath) => WebcamDevicePath = webcamDevicePath;
+		/// <summary>Counts the recordings started and ended, so that a countdown left from an ended one captures nothing.</summary>
+		private int _take;
 
-		public void OnInitializeRecordingSettings(bool startRecording, string webcamDevicePath, string audioDeviceId)
+		private static IRecorderUIInterop UI => DependencyContainer.Resolve<IRecorderUIInterop>();
+
+		private static IRecorderStateListenerInterop Listener => DependencyContainer.Resolve<IRecorderStateListenerInterop>();
+
+		/// <summary>
+		/// Opens the recording UI over the area (in pixels), with the engine's devices and the
+		/// capture settings.
+		/// </summary>
+		internal void Open(CaptureSettings capture, Rect area)
 		{
-			WebcamDevicePath = webcamDevicePath;
-			AudioDeviceId = audioDeviceId;
-			if (startRecording)
+			_area = area;
+			_cameraFailed = false;
+			_settings = new RecorderUISettings
 			{
-				_paused = false;
-				UI.RecorderCountdownBegin();
-				UI.RecorderCapture();
-			}
+				RegionRect = ScaleUI.ConvertPixelsToPoints(area),
+				VideoOnly = capture.CaptureMode == CaptureMode.CaptureModeVideo,
+				EnableDeviceAudio = capture.EnableMicrophone,
+				MuteMic = !capture.EnableMicrophone,
+				AudioDeviceId = EngineStandIns.MicrophoneId,
+				AudioDeviceName = EngineStandIns.MicrophoneName,
+				ShowSystemAudio = true,
+				EnableSystemAudio = capture.EnableSystemAudio,
+				MuteSystemAudio = !capture.EnableSystemAudio,
+				EnableCamera = capture.EnableWebcam,
+				DefaultToCameraOn = capture.StartWebcam,
+				CameraDevicePath = EngineStandIns.WebcamPath,
+				SelectedWebcamPlacement = capture.SelectedWebcamPlacement,
+				PipShape = capture.PipShape,
+				IncludeCursor = capture.CaptureCursor,
+				CursorHighlightEnabled = capture.CursorHighlightEnabled,
+				CursorHighlightColor = Colors.Yellow,
+				ClickAnimationEnabled = capture.ClickAnimationEnabled,
+				ClickAnimationColor = Colors.Red,
+				MultiTrackMode = capture.MultiTrackMode,
+				OpenInLocation = capture.OpenInLocation,
+				VideoFeatureAvailable = true,
+				PanoramicCaptureAvailable = true,
+				ShowReadyToRecord = true,
+				ShowCountdown = true,
+				EnableMicMutedAlert = true,
+			};
+			CheckSpace(_settings);
+			Listener.OnRecorderInitialized(_settings);
+			UI.RecorderInitialized(_settings);
 		}
 
-		private bool _paused;
+		/// <summary>
+		/// The recording would be written to the temporary folder: its drive's free space decides
+		/// the space warning.
+		/// </summary>
+		private static void CheckSpace(RecorderUISettings settings)
+		{
+			var drive = new DriveInfo(Path.GetPathRoot(Path.GetTempPath()));
+			var free = drive.AvailableFreeSpace;
+			if (free >= LowSpaceBytes)
+				return;
+			settings.ShowSpaceMessage = true;
+			settings.SpaceIgnorable = free >= TooLittleSpaceBytes;
+			settings.SpaceCaption = "Low disk space";
+			settings.SpaceMessage = $"Only {free >> 20} MB are free on {drive.Name}, where the recording is written."
+				+ (settings.SpaceIgnorable ? " A long recording may not fit." : " That is too little to record.");
+		}
 
-		private IRecorderUIInterop UI => DependencyContainer.Resolve<IRecorderUIInterop>();
+		public void OnCameraDeviceChanged(string webcamDevicePath) => _cameraFailed = !IsWebcam(webcamDevicePath);
 
-		public void OnCaptureImage() => UI.RecorderStopped(false);
+		/// <summary>
+		/// Without a start the engine only sets up the camera. A start records on the engine's own
+		/// thread: each device that it doesn't list is an error for the UI to decide on, then the
+		/// countdown runs before the capture.
+		/// </summary>
+		public void OnInitializeRecordingSettings(bool startRecording, string webcamDevicePath, string audioDeviceId)
+		{
+			if (!startRecording)
+			{
+				UI.SetCameraAvailable(IsWebcam(webcamDevicePath));
+				return;
+			}
 
-		public void OnPanoramicCapture() => UI.RecorderStopped(false);
+			DependencyContainer.Resolve<IRemoteMaksingWarning>().ShowWarningIfMaskingRemote();
+			int take;
+			lock (_lock)
+				take = ++_take;
+			Task.Run(() => Record(take, webcamDevicePath, audioDeviceId));
+		}
 
-		public void OnRedoSelection() => UI.RecorderStopped(true);
+		private static bool IsWebcam(string webcamDevicePath) => webcamDevicePath == null || webcamDevicePath == EngineStandIns.WebcamPath;
+
+		private void Record(int take, string webcamDevicePath, string audioDeviceId)
+		{
+			_cameraFailed = !IsWebcam(webcamDevicePath);
+			if (_cameraFailed && !Continue(RECORDING_ERROR.RE_NO_SAMPLES_RECEIVED, "Webcam not available", $"The webcam {webcamDevicePath} is not one of the recorder's devices."))
+				return;
+			if (!string.IsNullOrEmpty(audioDeviceId) && audioDeviceId != EngineStandIns.MicrophoneId
+				&& !Continue(RECORDING_ERROR.RE_CANT_INIT_MF_AUDIO_READER, "Microphone not available", $"The microphone {audioDeviceId} is not one of the recorder's devices."))
+				return;
+
+			Listener.OnRecorderCountdownBegin();
+			UI.RecorderCountdownBegin();
+			if (_settings.ShowCountdown)
+				Thread.Sleep(TimeSpan.FromSeconds(CountdownSeconds));
+
+			lock (_lock)
+			{
+				if (take != _take)
+					return;
+				_recording = true;
+				_paused = false;
+			}
+			Listener.OnRecorderCapture();
+			UI.RecorderCapture();
+		}
+
+		/// <summary>
+		/// The UI decides: recording goes on without the device, or it stops.
+		/// </summary>
+		private bool Continue(RECORDING_ERROR error, string title, string message)
+		{
+			var response = UI.DecideResponseToRecorderError((int)error, title, message, (int)(ErrorResponse.ERR_CONTINUE | ErrorResponse.ERR_ABORT));
+			if (response == (int)ErrorResponse.ERR_CONTINUE)
+				return true;
+			Stopped(false);
+			return false;
+		}
+
+		public void OnCaptureImage() => Stopped(false);
+
+		/// <summary>
+		/// The selection is captured as a panoramic capture instead.
+		/// </summary>
+		public void OnPanoramicCapture()
+		{
+			Stopped(false);
+			((PanoramicHUDController)DependencyContainer.Resolve<IPanoramicHUDController>()).ShowHud(_area);
+		}
+
+		public void OnRedoSelection() => Stopped(true);
 
 		public void OnCancel()
 		{
-			var answer = UI.CancelRecording(false, false);
+			var answer = UI.CancelRecording(_recording, _cameraFailed);
 			if (answer == CancelRecordingReturn.Success_Cancel)
-				UI.RecorderStopped(false);
+				Stopped(false);
 			else if (answer == CancelRecordingReturn.Success_Restart)
-				UI.RecorderReset();
+				Reset();
 		}
 
 		public void OnPauseResume()
 		{
 			_paused = !_paused;
 			if (_paused)
+			{
+				Listener.OnRecorderPaused();
 				UI.RecorderPaused();
+			}
 			else
+			{
+				Listener.OnRecorderCapture();
 				UI.RecorderCapture();
+			}
 		}
 
-		public void OnStopRecording() => UI.RecorderStopped(false);
+		public void OnStopRecording() => Stopped(false);
+
+		private void Stopped(bool reselecting)
+		{
+			EndTake();
+			Listener.OnRecorderStopped(reselecting);
+			UI.RecorderStopped(reselecting);
+		}
+
+		private void Reset()
+		{
+			EndTake();
+			Listener.OnRecorderReset();
+			UI.RecorderReset();
+		}
+
+		private void EndTake()
+		{
+			lock (_lock)
+			{
+				_take++;
+				_recording = false;
+			}
+		}
 	}
 }

@@ -1,32 +1,66 @@
-// Stand-in for the capture engine's IStepCaptureInterop: follows the session's state; no steps are captured, so StepCaptured is never raised.
+// Stand-in for the capture engine's IStepCaptureInterop: follows the session's state; while it runs and isn't paused, each left click outside the HUD window is a step taken, and StepCaptured is raised for it (no image is captured).
 using System;
+using System.Runtime.InteropServices;
+using System.Threading;
 using CaptureDotNet.RecorderUI.StepCaptureHUD;
+using ObsaDex.Win32;
 
 namespace CaptureEngine
 {
 	public class StepCaptureInterop : IStepCaptureInterop
 	{
-		public bool Capturing { get; private set; }
+		private const int LeftButton = 0x01;
+		private const int ClickWatchMilliseconds = 20;
+
+		private IntPtr _ignoredWindow;
+		private Timer _clickWatch;
+		private bool _buttonDown;
 
 		public bool Paused { get; private set; }
-
-		public IntPtr IgnoredWindow { get; private set; }
 
 		public event EventHandler<StepCapturedEventArgs> StepCaptured;
 
 		public bool CaptureStarted(nint hwndIgnore)
 		{
-			IgnoredWindow = hwndIgnore;
+			_ignoredWindow = hwndIgnore;
 			Paused = false;
-			return Capturing = true;
+			// A press held when the session starts is no step.
+			_buttonDown = true;
+			_clickWatch?.Dispose();
+			_clickWatch = new Timer(_ => WatchClick(), null, 0, ClickWatchMilliseconds);
+			return true;
 		}
 
 		public void PauseToggled(bool paused) => Paused = paused;
 
-		public void CaptureCompleted() => Capturing = false;
+		public void CaptureCompleted() => EndSession();
 
-		public bool CaptureRestarted() => Capturing;
+		public bool CaptureRestarted() => _clickWatch != null;
 
-		public void CaptureCancelled() => Capturing = false;
+		public void CaptureCancelled() => EndSession();
+
+		private void EndSession()
+		{
+			_clickWatch?.Dispose();
+			_clickWatch = null;
+		}
+
+		private void WatchClick()
+		{
+			var down = (GetAsyncKeyState(LeftButton) & 0x8000) != 0;
+			if (down && !_buttonDown && !Paused && !OverIgnoredWindow())
+				StepCaptured?.Invoke(this, new StepCapturedEventArgs());
+			_buttonDown = down;
+		}
+
+		private bool OverIgnoredWindow()
+		{
+			var cursor = new POINT();
+			return User32.GetCursorPos(ref cursor) && User32.GetWindowRect(_ignoredWindow, out var window)
+				&& cursor.x >= window.Left && cursor.x < window.Right && cursor.y >= window.Top && cursor.y < window.Bottom;
+		}
+
+		[DllImport("user32.dll")]
+		private static extern short GetAsyncKeyState(int virtualKey);
 	}
 }

@@ -174,7 +174,7 @@ namespace CaptureDotNet.Tests
 		[Fact]
 		public void OneClickPanel_VisualStateNamesTheEdgeAndHowFarItIsOpen()
 		{
-			var viewModel = new OneClickViewModel(new CaptureController(false), new FakeRedirect());
+			var viewModel = new OneClickViewModel(new CaptureController(), new FakeRedirect());
 			var states = new List<string>();
 			viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(OneClickViewModel.VisualState)) states.Add(viewModel.VisualState); };
 

@@ -176,6 +176,7 @@ namespace CaptureDotNet.Tests
             public string GetFileTypeDisplayName(FileType fileType) => throw new NotSupportedException();
             public void ShowAutoNamingDialog(string presetId, ShareAutoNameSettings autoNameSettings) => throw new NotSupportedException();
             public void SuppressHotkeys(bool suppress) => throw new NotSupportedException();
+            public void Capture(CaptureSettings settings) => throw new NotSupportedException();
         }
     }
 }

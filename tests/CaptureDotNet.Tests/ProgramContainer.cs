@@ -18,7 +18,7 @@ namespace CaptureDotNet.Tests
 		{
 			Utils.DependencyInjection.Initialize();
 			var container = Dependency.DependencyContainer;
-			EngineStandIns.Register(container, isRegistered: false);
+			EngineStandIns.Register(container);
 			container.RegisterInstance<ISnagitPaths>(new SnagitPaths(_settingsDirectory));
 			return container;
 		}

@@ -64,7 +64,7 @@ namespace CaptureDotNet.Tests
 		{
 			Utils.DependencyInjection.Initialize();
 			var container = Dependency.DependencyContainer;
-			EngineStandIns.Register(container, isRegistered: false);
+			EngineStandIns.Register(container);
 			container.RegisterInstance<IUIFactory>(new NoWindows()); // the HUD window is WPF
 			var engine = (StepCaptureInterop)container.Resolve<IStepCaptureInterop>();
 			var hud = container.Resolve<IStepCaptureHud>();

@@ -19,7 +19,7 @@ namespace CaptureDotNet.Tests
 		public void StateListener_EngineCallsThroughTheRegisteredInterop_ReachTheListenersInOrder()
 		{
 			Utils.DependencyInjection.Initialize();
-			EngineStandIns.Register(Dependency.DependencyContainer, isRegistered: false);
+			EngineStandIns.Register(Dependency.DependencyContainer);
 			var interop = Dependency.DependencyContainer.Resolve<IRecorderStateListenerInterop>();
 			var listener = Dependency.DependencyContainer.Resolve<IRecorderStateListener>();
 			Assert.Same(interop, listener);

@@ -38,6 +38,17 @@ namespace CaptureDotNet.CaptureWindow
             }
         }
 
+        /// <summary>
+        /// The capture button asks the engine to capture with the selected settings.
+        /// </summary>
+        private void CaptureButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is CaptureViewModel viewModel)
+            {
+                viewModel.CaptureController.Capture(viewModel.SelectedSettings);
+            }
+        }
+
         public static bool GetIsUCEWindow(UIElement target)
         {
             return (bool)target.GetValue(IsUCEWindowProperty);

@@ -1,4 +1,4 @@
-// Stand-in for SnagitCommonDotNet.FeatureSwitch: features that are switched on per user, each a registry value (1 = on) under the settings key's Features subkey.
+// Stand-in for SnagitCommonDotNet.FeatureSwitch: features that are switched per user, each a registry value (0 = off) under the settings key's Features subkey; a feature with no value is on.
 namespace SnagitCommonDotNet.FeatureSwitch
 {
 	public enum SwitchedFeature
@@ -16,12 +16,12 @@ namespace SnagitCommonDotNet.FeatureSwitch
 	{
 		public const string FeaturesKeyPath = Registry.RegistryConfig.SettingsKeyPath + @"\Features";
 
-		/// <summary>A feature with no value is off.</summary>
+		/// <summary>A feature with no value is on.</summary>
 		public bool IsFeatureEnabled(SwitchedFeature feature)
 		{
 			using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(FeaturesKeyPath))
 			{
-				return key?.GetValue(feature.ToString()) is int value && value != 0;
+				return !(key?.GetValue(feature.ToString()) is int value) || value != 0;
 			}
 		}
 	}

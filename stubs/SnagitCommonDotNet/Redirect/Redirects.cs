@@ -9,5 +9,6 @@ namespace SnagitCommonDotNet.Redirect
 		public const string UnableToInitializeAudio = "UnableToInitializeAudio";
 		public const string VideoRecordingFailed = "VideoRecordingFailed";
 		public const string OneClickHelp = "OneClickHelp";
+		public const string ScrollingCaptureHelp = "ScrollingCaptureHelp";
 	}
 }

@@ -2,6 +2,8 @@ using System;
 using System.Threading;
 using System.Windows;
 using CaptureDotNet.ProgressWindow;
+using Selection.UI;
+using SnagitCommonDotNet.Redirect;
 using WPFCommonControls.ExtensionMethods;
 using WPFCommonViewModel.Command;
 using SnagitCommonDotNetRes;
@@ -118,9 +120,21 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
             if (_controller == null) return;
             var captureThread = new Thread(() =>
             {
-                _controller.Start(_recorderBoundaries.RecordingArea);
+                if (_controller.Start(_recorderBoundaries.RecordingArea) == ScrollingCaptureResult.Failed)
+                    _panoramicHudWindow.Dispatcher.BeginInvoke(new Action(ShowCaptureError));
             });
             captureThread.Start();
+        }
+
+        /// <summary>
+        /// A failed capture is told in the scrolling capture error window; its link opens the help.
+        /// </summary>
+        private void ShowCaptureError()
+        {
+            var errorWindow = new ScrollingCaptureErrorWindow((sender, args) =>
+                ObsaDex.DependencyInjection.Dependency.DependencyContainer.Resolve<IRedirect>().LaunchRedirect(Redirects.ScrollingCaptureHelp));
+            errorWindow.SetScrollingErrorType(ScrollingCaptureError.ScrollingErrType.ERR_CAPTURE_FAILED);
+            errorWindow.Show();
         }
 
         private void OnPanoramicStop(object sender, EventArgs args)

@@ -1,4 +1,4 @@
-// Stand-in for the capture engine's ICaptureController: answers from what it was given and from its own state, and captures as the settings' mode says through the library's registered services; it has no windows of its own, and the product is never registered.
+// Stand-in for the capture engine's ICaptureController: a capture goes by the settings' mode to the recording UI, the panoramic HUD, the step-capture notice and HUD or text recognition; the other calls answer that the product is not registered, no other capture program runs and nothing has been saved.
 using System;
 using System.IO;
 using System.Windows;

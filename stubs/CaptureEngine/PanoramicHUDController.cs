@@ -1,4 +1,4 @@
-// Stand-in for the capture engine's panoramic capture (IPanoramicHUDController): shows the panoramic HUD over the area; no frames are grabbed: a started capture runs until it is stopped or cancelled and ends as that call says (an empty area fails at once); a completed one shows the stitching progress, and the HUD is then closed.
+// Stand-in for the capture engine's IPanoramicHUDController: shows the panoramic HUD over the area; grabs no frames: a capture runs until it is stopped or cancelled (over an empty area it fails), then a completed one shows the stitching progress and the HUD is closed.
 using System;
 using System.Threading;
 using System.Windows;

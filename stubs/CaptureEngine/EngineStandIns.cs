@@ -16,8 +16,8 @@ namespace CaptureEngine
 	{
 		internal const string WebcamPath = @"\\?\stand-in#webcam";
 
-		/// <summary>The microphone's id is its index in the list handed over.</summary>
-		internal const string MicrophoneId = "0";
+		/// <summary>The engine names a microphone by its device path.</summary>
+		internal const string MicrophoneId = @"\\?\stand-in#microphone";
 
 		internal const string MicrophoneName = "Stand-in microphone";
 
@@ -43,7 +43,7 @@ namespace CaptureEngine
 		{
 			var devices = container.Resolve<IHardwareDevicesInterop>();
 			devices.UpdateWebcams(List(new HardwareDeviceInfo { DisplayName = "Stand-in webcam", DevicePath = WebcamPath }));
-			devices.UpdateMicrophones(List(new HardwareDeviceInfo { DisplayName = MicrophoneName, DevicePath = @"\\?\stand-in#microphone" }));
+			devices.UpdateMicrophones(List(new HardwareDeviceInfo { DisplayName = MicrophoneName, DevicePath = MicrophoneId }));
 
 			container.Resolve<IHotkeyController>().SaveHotkey(PrintScreen, 0, string.Empty);
 			container.Resolve<IInteropHotkeyUpdater>().UpdateGlobalHotkey(PrintScreen, 0);

@@ -21,8 +21,11 @@ namespace CaptureDotNet.Tests
 			EngineStandIns.Start(container);
 
 			Assert.Single(container.Resolve<IHardwareDevices>().Webcams);
-			// The recording UI sends the microphone back by this id.
-			Assert.Equal(0, Assert.Single(container.Resolve<IAudioDevices>().GetAvailableAudioDevices()).AudioId);
+			// The recording UI finds the microphone by the engine's id for it, and sends that id back.
+			var audio = container.Resolve<IAudioDevices>();
+			var microphone = Assert.Single(audio.GetAvailableAudioDevices());
+			Assert.Equal(microphone.AudioId, audio.GetAudioId(@"\\?\STAND-IN#MICROPHONE"));
+			Assert.Equal(@"\\?\stand-in#microphone", audio.GetAudioDeviceId(microphone.AudioId));
 			Assert.Equal((0x2C, 0), hotkey.Heard);
 		}
 

@@ -1,8 +1,5 @@
 using System;
-using System.Linq;
 using System.Windows;
-using System.Windows.Controls.Primitives;
-using CaptureDotNet.OneClick;
 using CaptureDotNet.Utils;
 using CaptureEngine;
 using static ObsaDex.DependencyInjection.Dependency;
@@ -29,18 +26,16 @@ namespace CaptureDotNet.Start
 			capture.ShowOneClick(true);
 			capture.ShowCaptureWindow(true);
 
-			// The user exits with the panel's Exit button. Its click comes before its command shuts
-			// the application down, so the presets and the windows' places are saved while the
-			// windows are still open.
-			var exit = Application.Current.Windows.OfType<Window>().Select(w => w.DataContext).OfType<OneClickViewModel>().First().ExitCommand;
-			EventManager.RegisterClassHandler(typeof(ButtonBase), ButtonBase.ClickEvent, new RoutedEventHandler((sender, e) =>
+			// The user exits from the panel (its Exit button, or Alt+F4, which the panel turns into
+			// Exit): the application shuts down and closes its windows in the order they were made. The
+			// first one, the capture window (made with the capture view model), is closing while all
+			// are still open, so the presets and the windows' places are saved then. The user's own
+			// close of that window only hides it; saving then does no harm.
+			Application.Current.Windows[0].Closing += (sender, e) =>
 			{
-				if (((ButtonBase)sender).Command == exit)
-				{
-					capture.SavePresets();
-					capture.SaveCaptureUISettings();
-				}
-			}));
+				capture.SavePresets();
+				capture.SaveCaptureUISettings();
+			};
 
 			Application.Current.Run();
 		}

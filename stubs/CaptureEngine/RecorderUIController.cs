@@ -1,6 +1,7 @@
-// Stand-in for the capture engine's recorder (IRecorderUIController): opens the recording UI with settings filled from the capture settings, answers the UI's requests with the recorder's calls back on IRecorderUIInterop, and tells IRecorderStateListenerInterop of each state move. Nothing is recorded.
+// Stand-in for the capture engine's recorder (IRecorderUIController): opens the recording UI with settings filled from the capture settings, answers the UI's requests with the recorder's calls back on IRecorderUIInterop, and tells IRecorderStateListenerInterop of each state move; while the UI is open, its screen-draw hotkey (Ctrl+Shift+D) enters or leaves drawing. Nothing is recorded.
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -22,6 +23,9 @@ namespace CaptureEngine
 		private const int CountdownSeconds = 3;
 		private const long LowSpaceBytes = 2L << 30;
 		private const long TooLittleSpaceBytes = 200L << 20;
+		private const string DrawHotkey = "Ctrl+Shift+D";
+		private const int Control = 0x11, Shift = 0x10, KeyD = 0x44;
+		private const int KeyWatchMilliseconds = 20;
 
 		private readonly object _lock = new object();
 		private RecorderUISettings _settings;
@@ -29,6 +33,9 @@ namespace CaptureEngine
 		private bool _recording;
 		private bool _paused;
 		private bool _cameraFailed;
+		private bool _open;
+		private Timer _drawHotkeyWatch;
+		private bool _drawKeysDown;
 
 		/// <summary>Counts the recordings started and ended, so that a countdown left from an ended one captures nothing.</summary>
 		private int _take;
@@ -43,6 +50,10 @@ namespace CaptureEngine
 		/// </summary>
 		internal void Open(CaptureSettings capture, Rect area)
 		{
+			// The recording UI is open already: another capture waits until it is closed.
+			if (_open)
+				return;
+			_open = true;
 			_area = area;
 			_cameraFailed = false;
 			_settings = new RecorderUISettings
@@ -73,11 +84,26 @@ namespace CaptureEngine
 				ShowReadyToRecord = true,
 				ShowCountdown = true,
 				EnableMicMutedAlert = true,
+				EnterExitDrawHotkey = DrawHotkey,
 			};
 			CheckSpace(_settings);
+			_drawHotkeyWatch = new Timer(_ => WatchDrawHotkey(), null, 0, KeyWatchMilliseconds);
 			Listener.OnRecorderInitialized(_settings);
 			UI.RecorderInitialized(_settings);
 		}
+
+		private void WatchDrawHotkey()
+		{
+			var down = KeyDown(Control) && KeyDown(Shift) && KeyDown(KeyD);
+			if (down && !_drawKeysDown)
+				UI.ToggleScreenDraw();
+			_drawKeysDown = down;
+		}
+
+		private static bool KeyDown(int virtualKey) => (GetAsyncKeyState(virtualKey) & 0x8000) != 0;
+
+		[DllImport("user32.dll")]
+		private static extern short GetAsyncKeyState(int virtualKey);
 
 		/// <summary>
 		/// The recording would be written to the temporary folder: its drive's free space decides
@@ -211,6 +237,12 @@ namespace CaptureEngine
 		private void Stopped(bool reselecting)
 		{
 			EndTake();
+			if (!reselecting)
+			{
+				_open = false;
+				_drawHotkeyWatch?.Dispose();
+				_drawHotkeyWatch = null;
+			}
 			Listener.OnRecorderStopped(reselecting);
 			UI.RecorderStopped(reselecting);
 		}

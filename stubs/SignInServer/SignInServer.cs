@@ -1,4 +1,4 @@
-// Stand-in for the product's sign-in service: a small HTTP server on 127.0.0.1 that answers what
+// Stand-in for the product's sign-in service: a small HTTP server on the address in IdentityServerLocal that answers what
 // Identity.Product.Services.Impl.ServerAccess sends (authorize, token, profile, signintoken) and the signedin page.
 // Its sign-in page (authorize) signs in its one user by a link to the signedin page with a code; it issues
 // codes and tokens and accepts only those it issued.

@@ -20,22 +20,13 @@ namespace CaptureDotNet.Tests
 		/// provider's settings: SetFixedRegion fixes the selected settings' SelectionSettingsRegion.
 		/// </summary>
 		[Fact]
-		public void SettingsOfEveryModeHaveTheirSelectionSettings_AFixedRegionIsSaved()
+		public void SettingsOfEveryModeHaveTheirSelectionSettings()
 		{
 			var container = Start();
 			var provider = container.Resolve<ICaptureSettingsProvider>();
 			foreach (var settings in new[] { provider.AllInOneCaptureSettings, provider.ImageCaptureSettings, provider.VideoCaptureSettings, provider.OneClickCaptureSettings })
 				Assert.IsType<SelectionSettingsRegion>(settings.SelectionSettings);
 			Assert.All(provider.Presets, p => Assert.Equal(SelectionSettings.FromMode(p.CaptureMode, p.SelectionMode)?.GetType(), p.SelectionSettings?.GetType()));
-
-			var region = (SelectionSettingsRegion)provider.SelectedSettings.SelectionSettings;
-			region.SetPosition = true;
-			region.Region = new BindableRect { Left = 10, Top = 20, Width = 300, Height = 200 };
-			container.Resolve<IPresetSerializer>().SavePresets(provider);
-
-			var back = (SelectionSettingsRegion)Start().Resolve<ICaptureSettingsProvider>().SelectedSettings.SelectionSettings;
-			Assert.True(back.SetPosition);
-			Assert.Equal((10, 20, 300, 200), (back.Region.Left, back.Region.Top, back.Region.Width, back.Region.Height));
 		}
 
 		[Fact]

@@ -88,7 +88,8 @@ namespace CaptureDotNet.RecorderUI
         public bool ConfirmCancelRecording(bool bRestart, bool bCameraError)
         {
             CancelReason = bCameraError ? CancelType.CameraError : bRestart ? CancelType.Retry : CancelType.Cancel;
-            ShowCancel = !bRestart;
+            // A restart offers only the redo choice; a failed camera leaves no redo, so it offers the cancel.
+            ShowCancel = !bRestart || bCameraError;
             Cancel = false;
 
             var answered = new DispatcherFrame();

@@ -1,4 +1,4 @@
-// Stand-in for the Selection library's SelectionProviderWrapper: wraps the region selection provider. The native capture engine resolves it; no file of this project calls its members.
+// Stand-in for the Selection library's SelectionProviderWrapper: an empty type that the container registers for the native capture engine; no file of this project calls its members.
 namespace Selection
 {
 	public interface ISelectionProviderWrapper { }

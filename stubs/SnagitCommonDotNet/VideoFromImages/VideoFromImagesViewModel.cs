@@ -1,4 +1,4 @@
-// Stand-in for SnagitCommonDotNet's video-from-images model: the background colour behind the images and an image's position in the sequence.
+// Stand-in for SnagitCommonDotNet's video-from-images model: the background colour behind the images.
 using System.Windows.Media;
 
 namespace SnagitCommonDotNet.VideoFromImages

@@ -1,4 +1,4 @@
-// Stand-in for WPFCommonControls.CustomShapes.PointingSquaredRectangle: a rectangle with a pointer on one edge.
+// Stand-in for WPFCommonControls.CustomShapes.PointingSquaredRectangle: a plain rectangle shape.
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;

@@ -57,6 +57,7 @@ namespace CaptureDotNet.RecorderUI.State
 			ViewModel.ToggleIncludeCursorCommand = new RelayCommand(() => settings.IncludeCursor = !settings.IncludeCursor);
 			ViewModel.ToggleScreenDrawCommand = new RelayCommand(() => ToggleScreenDraw());
 			Context.MutedMicActivityDetected += OnMutedMicActivityDetected;
+			ViewModel.PropertyChanged += OnViewModelPropertyChanged;
 
 			var miniHud = new MiniHudViewModel(ViewModel)
 			{
@@ -81,11 +82,30 @@ namespace CaptureDotNet.RecorderUI.State
 		public override void LeaveState()
 		{
 			Context.MutedMicActivityDetected -= OnMutedMicActivityDetected;
+			ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
 			_pauseNotification?.Close();
 			_finalizeMessage?.Close();
 			_recordingWindow.Close();
 			Tracker.TrackRecordingPauses(_pauseCount);
 			base.LeaveState();
+		}
+
+		/// <summary>
+		/// The webcam shape and place chosen in the HUD's popup move the preview while recording.
+		/// </summary>
+		private void OnViewModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			var settings = Context.Settings;
+			if (e.PropertyName == nameof(SnagitRecordingHudViewModel.ClipShape))
+			{
+				settings.PipShape = ViewModel.ClipShape;
+				Context.CameraPreviewHelper.SetClipShape(settings.PipShape, Area);
+			}
+			else if (e.PropertyName == nameof(SnagitRecordingHudViewModel.PipPlacement))
+			{
+				settings.SelectedWebcamPlacement = (WebcamPlacement)ViewModel.PipPlacement;
+				Context.CameraPreviewHelper.UpdateWebcamPlacement(settings.SelectedWebcamPlacement, Area);
+			}
 		}
 
 		private void OnMutedMicActivityDetected(object sender, System.EventArgs e)

@@ -1,5 +1,6 @@
 // Stand-in for the capture engine's side of the container and its start: registers the stand-ins behind the interfaces that only the engine implements, then hands the library the engine's devices (one stand-in webcam, one stand-in microphone) and its global capture hotkey (Print Screen).
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using CaptureDotNet;
 using CaptureDotNet.Capture_UI;
 using CaptureDotNet.ProgressWindow;
@@ -48,6 +49,12 @@ namespace CaptureEngine
 			container.Resolve<IHotkeyController>().SaveHotkey(PrintScreen, 0, string.Empty);
 			container.Resolve<IInteropHotkeyUpdater>().UpdateGlobalHotkey(PrintScreen, 0);
 		}
+
+		/// <summary>Whether the key (or mouse button) is held down now.</summary>
+		internal static bool KeyDown(int virtualKey) => (GetAsyncKeyState(virtualKey) & 0x8000) != 0;
+
+		[DllImport("user32.dll")]
+		private static extern short GetAsyncKeyState(int virtualKey);
 
 		private static HwDeviceInfoList List(HardwareDeviceInfo device) =>
 			new HwDeviceInfoList { Devices = new List<HardwareDeviceInfo> { device } };

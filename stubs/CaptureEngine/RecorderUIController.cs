@@ -1,7 +1,6 @@
 // Stand-in for the capture engine's recorder (IRecorderUIController): opens the recording UI with settings filled from the capture settings, answers the UI's requests with the recorder's calls back on IRecorderUIInterop, and tells IRecorderStateListenerInterop of each state move; while the UI is open, its screen-draw hotkey (Ctrl+Shift+D) enters or leaves drawing. Nothing is recorded.
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -94,16 +93,12 @@ namespace CaptureEngine
 
 		private void WatchDrawHotkey()
 		{
-			var down = KeyDown(Control) && KeyDown(Shift) && KeyDown(KeyD);
+			var down = EngineStandIns.KeyDown(Control) && EngineStandIns.KeyDown(Shift) && EngineStandIns.KeyDown(KeyD);
 			if (down && !_drawKeysDown)
 				UI.ToggleScreenDraw();
 			_drawKeysDown = down;
 		}
 
-		private static bool KeyDown(int virtualKey) => (GetAsyncKeyState(virtualKey) & 0x8000) != 0;
-
-		[DllImport("user32.dll")]
-		private static extern short GetAsyncKeyState(int virtualKey);
 
 		/// <summary>
 		/// The recording would be written to the temporary folder: its drive's free space decides

@@ -1,6 +1,5 @@
 // Stand-in for the capture engine's IStepCaptureInterop: follows the session's state; while it runs and isn't paused, each left click outside the HUD window is a step taken, and StepCaptured is raised for it (no image is captured).
 using System;
-using System.Runtime.InteropServices;
 using System.Threading;
 using CaptureDotNet.RecorderUI.StepCaptureHUD;
 using ObsaDex.Win32;
@@ -47,7 +46,7 @@ namespace CaptureEngine
 
 		private void WatchClick()
 		{
-			var down = (GetAsyncKeyState(LeftButton) & 0x8000) != 0;
+			var down = EngineStandIns.KeyDown(LeftButton);
 			if (down && !_buttonDown && !Paused && !OverIgnoredWindow())
 				StepCaptured?.Invoke(this, new StepCapturedEventArgs());
 			_buttonDown = down;
@@ -59,8 +58,5 @@ namespace CaptureEngine
 			return User32.GetCursorPos(ref cursor) && User32.GetWindowRect(_ignoredWindow, out var window)
 				&& cursor.x >= window.Left && cursor.x < window.Right && cursor.y >= window.Top && cursor.y < window.Bottom;
 		}
-
-		[DllImport("user32.dll")]
-		private static extern short GetAsyncKeyState(int virtualKey);
 	}
 }

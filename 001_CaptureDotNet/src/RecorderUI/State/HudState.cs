@@ -79,14 +79,31 @@ namespace CaptureDotNet.RecorderUI.State
 		}
 
 		/// <summary>
+		/// The webcam preview goes to this place, and the settings keep it.
+		/// </summary>
+		protected void PlaceWebcam(WebcamPlacement placement)
+		{
+			Context.Settings.SelectedWebcamPlacement = placement;
+			Context.CameraPreviewHelper.UpdateWebcamPlacement(placement, Area);
+		}
+
+		/// <summary>
+		/// The webcam preview takes this shape, and the settings keep it.
+		/// </summary>
+		protected void ShapeWebcam(PreviewClipShape shape)
+		{
+			Context.Settings.PipShape = shape;
+			Context.CameraPreviewHelper.SetClipShape(shape, Area);
+		}
+
+		/// <summary>
 		/// The swap button moves the preview between full screen and its last corner.
 		/// </summary>
 		private void OnFullScreenToggled(object sender, EventArgs e)
 		{
 			var preview = Context.CameraPreviewHelper;
 			var placement = preview.SelectedWebcamPlacement == WebcamPlacement.Fullscreen ? preview.LastPipPlacement : WebcamPlacement.Fullscreen;
-			Context.Settings.SelectedWebcamPlacement = placement;
-			preview.UpdateWebcamPlacement(placement, Area);
+			PlaceWebcam(placement);
 
 			if (placement == WebcamPlacement.Fullscreen)
 			{

@@ -114,13 +114,11 @@ namespace CaptureDotNet.RecorderUI.State
 					WebcamChanged();
 					break;
 				case nameof(ReadyToRecordHudViewModel.ClipShape):
-					settings.PipShape = _viewModel.ClipShape;
-					Context.CameraPreviewHelper.SetClipShape(settings.PipShape, Area);
+					ShapeWebcam(_viewModel.ClipShape);
 					Tracker.TrackPipShapeUsed(settings.PipShape);
 					break;
 				case nameof(ReadyToRecordHudViewModel.PipPlacement):
-					settings.SelectedWebcamPlacement = (WebcamPlacement)_viewModel.PipPlacement;
-					Context.CameraPreviewHelper.UpdateWebcamPlacement(settings.SelectedWebcamPlacement, Area);
+					PlaceWebcam((WebcamPlacement)_viewModel.PipPlacement);
 					break;
 				case nameof(ReadyToRecordHudViewModel.EnablePIPMasking):
 					settings.EnablePIPMasking = Context.CameraPreviewHelper.EnableMasking = _viewModel.EnablePIPMasking;

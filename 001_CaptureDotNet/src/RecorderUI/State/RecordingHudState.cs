@@ -95,16 +95,13 @@ namespace CaptureDotNet.RecorderUI.State
 		/// </summary>
 		private void OnViewModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			var settings = Context.Settings;
 			if (e.PropertyName == nameof(SnagitRecordingHudViewModel.ClipShape))
 			{
-				settings.PipShape = ViewModel.ClipShape;
-				Context.CameraPreviewHelper.SetClipShape(settings.PipShape, Area);
+				ShapeWebcam(ViewModel.ClipShape);
 			}
 			else if (e.PropertyName == nameof(SnagitRecordingHudViewModel.PipPlacement))
 			{
-				settings.SelectedWebcamPlacement = (WebcamPlacement)ViewModel.PipPlacement;
-				Context.CameraPreviewHelper.UpdateWebcamPlacement(settings.SelectedWebcamPlacement, Area);
+				PlaceWebcam((WebcamPlacement)ViewModel.PipPlacement);
 			}
 		}
 

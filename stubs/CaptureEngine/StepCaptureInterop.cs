@@ -15,7 +15,7 @@ namespace CaptureEngine
 		private Timer _clickWatch;
 		private bool _buttonDown;
 
-		public bool Paused { get; private set; }
+		private bool Paused { get; set; }
 
 		public event EventHandler<StepCapturedEventArgs> StepCaptured;
 

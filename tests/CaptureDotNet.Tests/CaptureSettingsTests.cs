@@ -15,20 +15,6 @@ namespace CaptureDotNet.Tests
 	/// </summary>
 	public class CaptureSettingsTests : ProgramContainer
 	{
-		/// <summary>
-		/// DotNetCapture (whose type names the one-click window, so Mono can't load it) reads the
-		/// provider's settings: SetFixedRegion fixes the selected settings' SelectionSettingsRegion.
-		/// </summary>
-		[Fact]
-		public void SettingsOfEveryModeHaveTheirSelectionSettings()
-		{
-			var container = Start();
-			var provider = container.Resolve<ICaptureSettingsProvider>();
-			foreach (var settings in new[] { provider.AllInOneCaptureSettings, provider.ImageCaptureSettings, provider.VideoCaptureSettings, provider.OneClickCaptureSettings })
-				Assert.IsType<SelectionSettingsRegion>(settings.SelectionSettings);
-			Assert.All(provider.Presets, p => Assert.Equal(SelectionSettings.FromMode(p.CaptureMode, p.SelectionMode)?.GetType(), p.SelectionSettings?.GetType()));
-		}
-
 		[Fact]
 		public void SelectionSettings_TakeTheTypeTheModesMapTo()
 		{

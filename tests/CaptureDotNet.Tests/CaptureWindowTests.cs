@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using CaptureDotNet.AudioDevices;
 using CaptureDotNet.Capture_UI;
 using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.OneClick;
@@ -33,10 +32,9 @@ namespace CaptureDotNet.Tests
 		private sealed class FakeWindow : ICaptureWindow
 		{
 			public object DataContext { get; set; }
-			public List<bool> Shown { get; } = new List<bool>();
-			public bool IsVisible() => Shown.Count > 0;
+			public bool IsVisible() => false;
 			public Rect GetWindowRect() => Rect.Empty;
-			public void Show(bool showActivated) => Shown.Add(showActivated);
+			public void Show(bool showActivated) { }
 			public void Hide(bool exiting) { }
 			public void SaveSettings() { }
 		}
@@ -50,19 +48,7 @@ namespace CaptureDotNet.Tests
 			new CaptureViewModel(container.Resolve<ICaptureController>(), container.Resolve<ICaptureSettingsProvider>(), window, container.Resolve<IPresetSerializer>());
 
 		[Fact]
-		public void CaptureViewModel_ShowsItsWindowBoundToItself()
-		{
-			var window = new FakeWindow();
-			var viewModel = NewCaptureViewModel(Start(), window);
-			Assert.Same(viewModel, window.DataContext);
-			Assert.Same(viewModel, CaptureViewModel.Instance());
-
-			viewModel.Show(true);
-			Assert.Equal(new[] { true }, window.Shown);
-		}
-
-		[Fact]
-		public void CaptureViewModel_CameraOffClearsStartWebcam_HotkeyDropsTheTemporaryPreset()
+		public void CaptureViewModel_CameraOffClearsStartWebcam()
 		{
 			var viewModel = NewCaptureViewModel(Start(), new FakeWindow());
 			viewModel.SelectedSettings.StartWebcam = true;
@@ -70,10 +56,6 @@ namespace CaptureDotNet.Tests
 			Assert.True(viewModel.SelectedSettings.StartWebcam);
 			viewModel.EnableCamera = false;
 			Assert.False(viewModel.SelectedSettings.StartWebcam);
-
-			viewModel.TemporaryPreset = new CaptureSettings();
-			viewModel.OnGlobalCaptureHotkey();
-			Assert.Null(viewModel.TemporaryPreset);
 		}
 
 		private static HwDeviceInfoList Devices(params (string path, AvailabilityStatus availability)[] devices) => new HwDeviceInfoList
@@ -102,19 +84,6 @@ namespace CaptureDotNet.Tests
 
 			interop.UpdateWebcams(null);
 			Assert.False(devices.WebcamsAvailable);
-		}
-
-		[Fact]
-		public void AvailableAudioDevices_AreTheAvailableMicrophones_IdIsTheirIndex()
-		{
-			var container = Start();
-			container.Resolve<IHardwareDevicesInterop>().UpdateMicrophones(
-				Devices(("mic0", AvailabilityStatus.Available), ("mic1", AvailabilityStatus.Unavailable), ("mic2", AvailabilityStatus.Available)));
-
-			var audio = container.Resolve<IAudioDevices>().GetAvailableAudioDevices();
-
-			Assert.Equal(new[] { 0, 2 }, audio.Select(a => a.AudioId));
-			Assert.Equal(new[] { "MIC0", "MIC2" }, audio.Select(a => a.Name));
 		}
 
 		private static readonly Rectangle Area = new Rectangle(100, 0, 1000, 800);

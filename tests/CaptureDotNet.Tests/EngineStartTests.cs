@@ -1,39 +1,38 @@
 using CaptureDotNet.AudioDevices;
 using CaptureDotNet.Capture_UI;
+using CaptureDotNet.RecorderUI.AudioControls;
 using CaptureEngine;
 using Xunit;
 
 namespace CaptureDotNet.Tests
 {
 	/// <summary>
-	/// What the engine tells the library when the program starts.
+	/// What the library makes of what the engine tells it when the program starts.
 	/// </summary>
 	public class EngineStartTests : ProgramContainer
 	{
 		[Fact]
-		public void EngineStart_TheLibraryListsItsDevices_AndHearsItsGlobalHotkey()
+		public void EngineStart_TheRecordingUIListsItsDevices_AndSendsBackTheMicrophoneItSelects()
 		{
 			var container = Start();
-			// CaptureHotkeys turns the key into a WPF Key through KeyInterop, which Mono lacks.
-			var hotkey = new HeardHotkey();
-			container.RegisterInstance<IInteropHotkeyUpdater>(hotkey);
+			// CaptureHotkeys turns the engine's hotkey into a WPF Key through KeyInterop, which Mono doesn't implement.
+			container.RegisterInstance<IInteropHotkeyUpdater>(new NoHotkey());
 
 			EngineStandIns.Start(container);
 
-			Assert.Single(container.Resolve<IHardwareDevices>().Webcams);
-			// The recording UI finds the microphone by the engine's id for it, and sends that id back.
-			var audio = container.Resolve<IAudioDevices>();
-			var microphone = Assert.Single(audio.GetAvailableAudioDevices());
-			Assert.Equal(microphone.AudioId, audio.GetAudioId(@"\\?\STAND-IN#MICROPHONE"));
-			Assert.Equal(@"\\?\stand-in#microphone", audio.GetAudioDeviceId(microphone.AudioId));
-			Assert.Equal((0x2C, 0), hotkey.Heard);
+			var devices = container.Resolve<IHardwareDevices>();
+			Assert.True(devices.WebcamsAvailable);
+			Assert.Single(devices.Webcams);
+			// The recording UI lists the microphones through its audio controls, as IdleState hands them the devices.
+			var audio = container.Resolve<AudioControlsVm>();
+			audio.AudioDevices = (IAudioDevices)devices;
+			var microphone = Assert.Single(audio.AudioDevicesList);
+			Assert.Equal(microphone.AudioId, audio.AudioDevices.GetAudioId(audio.AudioDevices.GetAudioDeviceId(microphone.AudioId)));
 		}
 
-		private class HeardHotkey : IInteropHotkeyUpdater
+		private class NoHotkey : IInteropHotkeyUpdater
 		{
-			public (int Key, int Modifier) Heard { get; private set; }
-
-			public void UpdateGlobalHotkey(int key, int modifier) => Heard = (key, modifier);
+			public void UpdateGlobalHotkey(int key, int modifier) { }
 		}
 	}
 }

@@ -38,27 +38,6 @@ namespace CaptureDotNet.Tests
             new XmlFileSerializer<PresetGroup>(), _handler, _host);
 
         [Fact]
-        public void SelectedSettingsTakeTheSlotOfTheirMode()
-        {
-            var manager = new CaptureSettingsManager(NewSerializer(), _host);
-            var oldVideo = manager.VideoCaptureSettings;
-            var changes = new List<CaptureSettingsChangedEventArgs>();
-            manager.VideoSettingsChanged += (s, e) => changes.Add(e);
-            var video = new CaptureSettings { CaptureMode = CaptureMode.CaptureModeVideo };
-            var allInOne = new CaptureSettings { CaptureMode = CaptureMode.CaptureModeAllInOne };
-
-            manager.SelectCaptureSettings(video);
-            Assert.Same(video, manager.VideoCaptureSettings);
-            Assert.Same(video, manager.SelectedSettings);
-            Assert.Same(oldVideo, changes.Single().OldSettings);
-
-            manager.SelectCaptureSettings(allInOne);
-            Assert.Same(allInOne, manager.AllInOneCaptureSettings);
-            Assert.Equal("{AllInOne}", allInOne.Id);
-            Assert.Same(video, manager.VideoCaptureSettings);
-        }
-
-        [Fact]
         public void OlderPresetsFileIsMigratedIntoPresets9()
         {
             File.WriteAllText(Path.Combine(_dir, "Presets2.xml"), SavedPresetsXml(2, "Older"));

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using CaptureDotNet.ProgressWindow;
@@ -5,7 +7,6 @@ using CaptureDotNet.RecorderUI;
 using CaptureDotNet.RecorderUI.HUD;
 using CaptureDotNet.RecorderUI.ScreenDraw;
 using CaptureDotNet.RecorderUI.StepCaptureHUD;
-using CaptureEngine;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet.Registry;
 using Xunit;
@@ -64,17 +65,27 @@ namespace CaptureDotNet.Tests
 		{
 			Utils.DependencyInjection.Initialize();
 			var container = Dependency.DependencyContainer;
-			EngineStandIns.Register(container);
+			var engine = new HeardStepCapture();
+			container.RegisterInstance<IStepCaptureInterop>(engine);
 			container.RegisterInstance<IUIFactory>(new NoWindows()); // the HUD window is WPF
-			var engine = (StepCaptureInterop)container.Resolve<IStepCaptureInterop>();
 			var hud = container.Resolve<IStepCaptureHud>();
 
 			hud.TogglePause();
-			Assert.True(engine.Paused);
 			hud.TogglePause();
-			Assert.False(engine.Paused);
+			Assert.Equal(new[] { true, false }, engine.PausesToggled);
 		}
-	
+
+		private class HeardStepCapture : IStepCaptureInterop
+		{
+			public List<bool> PausesToggled { get; } = new List<bool>();
+			public event EventHandler<StepCapturedEventArgs> StepCaptured { add { } remove { } }
+			public bool CaptureStarted(nint hwndIgnore) => true;
+			public void PauseToggled(bool paused) => PausesToggled.Add(paused);
+			public void CaptureCompleted() { }
+			public bool CaptureRestarted() => true;
+			public void CaptureCancelled() { }
+		}
+
 		private class NoWindows : IUIFactory
 		{
 			public IRecordingWindow CreateRecordingWindow() => null;

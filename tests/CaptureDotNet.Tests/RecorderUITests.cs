@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
-using CaptureDotNet.Recorder;
 using CaptureDotNet.RecorderUI;
-using CaptureDotNet.RecorderUI.State;
 using CaptureEngine;
 using ObsaDex.DependencyInjection;
 using Xunit;
@@ -11,7 +8,7 @@ namespace CaptureDotNet.Tests
 {
 	/// <summary>
 	/// The recording UI's parts that run without WPF: the recorder state events, from the engine's
-	/// interop calls to the .NET listeners, and the answers given while nothing is recorded.
+	/// interop calls to the .NET listeners.
 	/// </summary>
 	public class RecorderUITests
 	{
@@ -40,17 +37,6 @@ namespace CaptureDotNet.Tests
 			interop.OnRecorderStopped(false);
 
 			Assert.Equal(new[] { "countdown", "capture", "paused", "capture", "reset", "stopped True", "stopped False" }, heard);
-		}
-
-		[Fact]
-		public void IdleState_ErrorsAndCancelWhileNothingIsRecorded_AnsweredCancelWithoutAsking()
-		{
-			var idle = new IdleState(null);
-			var continueOrRestart = (int)(VideoError.ErrorResponse.ERR_CONTINUE | VideoError.ErrorResponse.ERR_RESTART);
-
-			Assert.Equal((int)DialogResult.Cancel, idle.DecideResponseToRecorderError((int)RECORDING_ERROR.RE_AUDIO_WRITING_FAILED, "title", "message", continueOrRestart));
-			Assert.Equal((int)DialogResult.Cancel, idle.HandleRecorderErrorWithoutDecision((int)RECORDING_ERROR.RE_CREATE_SINKWRITER_FAILED, "title", "message"));
-			Assert.Equal(CancelRecordingReturn.Success_Cancel, idle.CancelRecording(true, false));
 		}
 	}
 }

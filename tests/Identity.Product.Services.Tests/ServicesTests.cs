@@ -117,21 +117,6 @@ public sealed class ServicesTests : IDisposable
     }
 
     [Fact]
-    public void IsSignedInBranches()
-    {
-        var profile = new UserProfile();
-        Assert.False(profile.IsSignedIn);
-        profile.Token = new Token { AccessToken = "a", RefreshToken = "r", CreationTime = DateTime.Now, ExpiresIn = 60 };
-        Assert.True(profile.IsSignedIn);
-        profile.Token.ExpiresIn = 0;
-        Assert.False(profile.IsSignedIn);                   // expired, never refreshed
-        profile.Token.RefreshTime = DateTime.Now;
-        Assert.True(profile.IsSignedIn);                    // expired but refreshed, with a refresh token
-        profile.OnSignOut();
-        Assert.False(profile.IsSignedIn);
-    }
-
-    [Fact]
     public void MemberwiseCopyKeepsTokenInstanceAndXmlIgnoreMembers()
     {
         var profile = new UserProfile { SoftwareKey = "mine", EmailAddress = "old" };

@@ -2,7 +2,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Media;
-using Identity.Product.UI.Controls;
 using Identity.Product.UI.ViewModel;
 
 namespace Identity.Product.UI.Interfaces
@@ -28,26 +27,12 @@ namespace Identity.Product.UI.Interfaces
     /// <summary>What the sign-in windows and view models call back on the account controller.</summary>
     public interface IAccountController
     {
-        bool SignIn(bool plain, bool mandatory);
-        SignInWebviewControl GetSignInWebviewControl();
-        bool SignOut();
-        void RefreshSignIn();
-        bool IsSignedIn();
-        bool ShowEnterKey();
-        void ShowAccountWindow();
-        string GetAccessToken();
-        string GetSignInToken();
-        void CacheUserProfile();
-        void RestoreUserProfileFromCache();
-        ContentViewModel GetContent(ContentType contentType);
-        Uri GetHelpLink(AssistanceType linkType);
         void PurchaseProduct();
         void RegisterProduct();
         void SubscribeNewsletter();
         void TakeSurvey();
         void ExtendTrial();
         Task<bool> SignInToAccountAsync();
-        Task<bool> RefreshSignInAsync();
         bool SignOutOfAccount();
         bool UnlockProductFromKey(string key);
         void ShowPurchaseHistory();

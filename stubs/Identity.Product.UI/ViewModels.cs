@@ -27,10 +27,8 @@ namespace Identity.Product.UI.ViewModel
     {
         public ProductViewModel(IAccountController controller)
         {
-            Controller = controller;
         }
 
-        public IAccountController Controller { get; private set; }
         public string Language { get; set; }
         public string ProductName { get; set; }
         public ImageSource Logo { get; set; }
@@ -55,17 +53,13 @@ namespace Identity.Product.UI.ViewModel
         public Brush AccountBackground { get; set; }
         public Brush SignInControlForeground { get; set; }
         public Brush SignInControlBackground { get; set; }
-        public bool SignedIn { get; private set; }
         public string DisplayName { get; private set; }
         public string EmailAddress { get; private set; }
-        public string ProfilePictureUrl { get; private set; }
 
         public void Update(bool signedIn, string displayName, string emailAddress, string profilePictureUrl)
         {
-            SignedIn = signedIn;
             DisplayName = displayName;
             EmailAddress = emailAddress;
-            ProfilePictureUrl = profilePictureUrl;
             Loading = false;
         }
     }

@@ -7,7 +7,7 @@ namespace CaptureDotNetRes
 	{
 		private static ResourceManager _resourceManager;
 
-		public static ResourceManager ResourceManager =>
+		private static ResourceManager ResourceManager =>
 			_resourceManager ?? (_resourceManager = new ResourceManager("CaptureDotNetRes.OneClick", typeof(OneClick).Assembly));
 
 		public static string HotkeyInUse => ResourceManager.GetString("HotkeyInUse");

@@ -14,7 +14,7 @@ namespace SnagitCommonDotNet.FeatureSwitch
 
 	public class FeatureSwitch : IFeatureSwitch
 	{
-		public const string FeaturesKeyPath = Registry.RegistryConfig.SettingsKeyPath + @"\Features";
+		private const string FeaturesKeyPath = Registry.RegistryConfig.SettingsKeyPath + @"\Features";
 
 		/// <summary>A feature with no value is on.</summary>
 		public bool IsFeatureEnabled(SwitchedFeature feature)

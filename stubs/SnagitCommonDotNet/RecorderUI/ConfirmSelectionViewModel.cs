@@ -16,10 +16,7 @@ namespace RecorderUI
 
 		public ConfirmSelectionHudViewModel(ConfirmSelectionViewModel selectionViewModel)
 		{
-			SelectionViewModel = selectionViewModel;
 		}
-
-		public ConfirmSelectionViewModel SelectionViewModel { get; }
 
 		public virtual PipPlacement PipPlacement
 		{

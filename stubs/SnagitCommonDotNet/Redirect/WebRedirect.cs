@@ -10,8 +10,7 @@ namespace SnagitCommonDotNet.Redirect
 
 		public WebRedirect(string baseAddress) => _baseAddress = new Uri(baseAddress);
 
-		public Uri GetAddress(string redirect) => new Uri(_baseAddress, Uri.EscapeDataString(redirect));
-
-		public void LaunchRedirect(string redirect) => Process.Start(new ProcessStartInfo(GetAddress(redirect).AbsoluteUri) { UseShellExecute = true });
+		public void LaunchRedirect(string redirect) =>
+			Process.Start(new ProcessStartInfo(new Uri(_baseAddress, Uri.EscapeDataString(redirect)).AbsoluteUri) { UseShellExecute = true });
 	}
 }

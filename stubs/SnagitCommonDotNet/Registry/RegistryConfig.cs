@@ -16,9 +16,7 @@ namespace SnagitCommonDotNet.Registry
 		/// <summary>Bit of App_Behaviors_HideObsaDexSnagitOnRecord: hide while capturing.</summary>
 		public const int PREF_HIDEONCAPTURE = 0x1;
 
-		bool IRegistryConfig.GetValue(BoolItem item) => GetValue(item);
-
-		public static bool GetValue(BoolItem item) => Read(item.ToString(), 0) != 0;
+		bool IRegistryConfig.GetValue(BoolItem item) => Read(item.ToString(), 0) != 0;
 
 		public static void SetValue(BoolItem item, bool value) => Write(item.ToString(), value ? 1 : 0);
 

@@ -7,7 +7,7 @@ namespace SnagitCommonDotNetRes
 	{
 		private static ResourceManager _resourceManager;
 
-		public static ResourceManager ResourceManager =>
+		private static ResourceManager ResourceManager =>
 			_resourceManager ?? (_resourceManager = new ResourceManager("SnagitCommonDotNetRes.OneClick", typeof(OneClick).Assembly));
 
 		public static string ScrollErrorMsg => ResourceManager.GetString(nameof(ScrollErrorMsg));

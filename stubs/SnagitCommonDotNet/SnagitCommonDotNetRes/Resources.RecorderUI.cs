@@ -5,7 +5,6 @@ namespace SnagitCommonDotNetRes
 	{
 		public static string WebcamSwapMaximizeTooltip => Get(nameof(WebcamSwapMaximizeTooltip));
 		public static string WebcamSwapMinimizeTooltip => Get(nameof(WebcamSwapMinimizeTooltip));
-		public static string ConfirmCancelRecordingCaption => Get(nameof(ConfirmCancelRecordingCaption));
 		public static string ConfirmCancelRecording => Get(nameof(ConfirmCancelRecording));
 		public static string ConfirmRestartRecording => Get(nameof(ConfirmRestartRecording));
 		public static string ConfirmCancelRecordingCameraError => Get(nameof(ConfirmCancelRecordingCameraError));

@@ -11,7 +11,7 @@ namespace SnagitCommonDotNet.Utilities
 	public static class DependencyInjection
 	{
 		/// <summary>Setting that points the help redirects at a server; this machine when unset.</summary>
-		public const string RedirectBaseAddressVariable = "REDIRECT_BASE_ADDRESS";
+		private const string RedirectBaseAddressVariable = "REDIRECT_BASE_ADDRESS";
 
 		/// <summary>A new container becomes Dependency.DependencyContainer.</summary>
 		public static DependencyContainer CreateContainer() => Dependency.DependencyContainer = new DependencyContainer();

@@ -3,7 +3,5 @@ namespace SnagitCommonDotNet.Utilities
 {
 	public interface IDotNetAppUtils
 	{
-		void EnsureApplication();
-		ApplicationType ApplicationType();
 	}
 }

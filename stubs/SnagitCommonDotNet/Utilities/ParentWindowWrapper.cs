@@ -1,4 +1,4 @@
-// Stand-in for SnagitCommonDotNet's ParentWindowWrapper: keeps the root window handle it is given and its activation state.
+// Stand-in for SnagitCommonDotNet's ParentWindowWrapper: keeps the root window handle it is given.
 using System;
 
 namespace SnagitCommonDotNet.Utilities
@@ -7,10 +7,8 @@ namespace SnagitCommonDotNet.Utilities
 	{
 		public IntPtr Handle { get; private set; }
 
-		public bool IsActive { get; private set; }
-
 		public void SetRootHandle(IntPtr handle) => Handle = handle;
 
-		public void NotifyWindowActivated(bool activated) => IsActive = activated;
+		public void NotifyWindowActivated(bool activated) { }
 	}
 }

@@ -17,19 +17,10 @@ namespace Microsoft.Xaml.Behaviors
 		public new T AssociatedObject => (T)base.AssociatedObject;
 	}
 
-	/// <summary>An action on a target: TargetObject when set, else the object the action is attached to.</summary>
+	/// <summary>An action on a target: the object the action is attached to.</summary>
 	public abstract class TargetedTriggerAction<T> : TriggerAction<DependencyObject> where T : class
 	{
-		public static readonly DependencyProperty TargetObjectProperty = DependencyProperty.Register(
-			"TargetObject", typeof(object), typeof(TargetedTriggerAction<T>), new PropertyMetadata(null));
-
-		public object TargetObject
-		{
-			get => GetValue(TargetObjectProperty);
-			set => SetValue(TargetObjectProperty, value);
-		}
-
-		protected T Target => (TargetObject ?? AssociatedObject) as T;
+		protected T Target => AssociatedObject as T;
 	}
 
 	public sealed class TriggerActionCollection : FreezableCollection<TriggerAction>

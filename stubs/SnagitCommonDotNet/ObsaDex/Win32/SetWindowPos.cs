@@ -19,9 +19,7 @@ namespace ObsaDex.Win32
 	{
 		HwndTop = 0,
 		Top = 0,
-		Bottom = 1,
-		TopMost = -1,
-		NoTopMost = -2
+		TopMost = -1
 	}
 
 	[Flags]
@@ -29,10 +27,8 @@ namespace ObsaDex.Win32
 	{
 		NoSize = 0x0001,
 		NoMove = 0x0002,
-		NoZOrder = 0x0004,
 		NoActivate = 0x0010,
 		ShowWindow = 0x0040,
-		HideWindow = 0x0080,
 		NOSIZE = NoSize,
 		NOACTIVATE = NoActivate
 	}

@@ -12,8 +12,6 @@ namespace ObsaDex.Win32
 
 	public enum SystemMetric
 	{
-		SM_CXSCREEN = 0,
-		SM_CYSCREEN = 1,
 		SM_CMONITORS = 80
 	}
 

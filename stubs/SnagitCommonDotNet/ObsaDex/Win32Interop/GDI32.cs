@@ -10,8 +10,7 @@ namespace ObsaDex.Win32Interop
 		public enum BMIColorFormat : uint
 		{
 			RGB = 0,
-			DIB_RGB_COLORS = 0,
-			DIB_PAL_COLORS = 1
+			DIB_RGB_COLORS = 0
 		}
 
 		[Flags]
@@ -24,17 +23,12 @@ namespace ObsaDex.Win32Interop
 
 		public enum DeviceCap
 		{
-			LOGPIXELSX = 88,
 			LOGPIXELSY = 90
 		}
 
 		public enum CombineRgnStyles
 		{
-			RGN_AND = 1,
-			RGN_OR = 2,
-			RGN_XOR = 3,
-			RGN_DIFF = 4,
-			RGN_COPY = 5
+			RGN_XOR = 3
 		}
 
 		/// <summary>A BITMAPINFOHEADER (40 bytes) followed by one colour table entry.</summary>

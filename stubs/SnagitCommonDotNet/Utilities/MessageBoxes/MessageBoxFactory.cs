@@ -5,21 +5,15 @@ using SnagitCommonDotNetRes;
 
 namespace SnagitCommonDotNet.Utilities.MessageBoxes
 {
-	/// <summary>A button of a message box: its text, the id returned when it is pressed, and whether Esc or Enter picks it.</summary>
+	/// <summary>A button of a message box and the id returned when it is pressed.</summary>
 	public class ButtonInfo
 	{
 		public ButtonInfo(string text, uint id, bool isCancel, bool isDefault)
 		{
-			Text = text;
 			Id = id;
-			IsCancel = isCancel;
-			IsDefault = isDefault;
 		}
 
-		public string Text { get; }
 		public uint Id { get; }
-		public bool IsCancel { get; }
-		public bool IsDefault { get; }
 	}
 
 	public enum ContextualMessageBoxType

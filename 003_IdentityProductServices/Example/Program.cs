@@ -35,7 +35,8 @@ namespace Identity.Product.Services.Example
             // The server calls go to the address in the setting IdentityServerLocal (the sign-in server stand-in).
             Configuration.Instance.Server = Configuration.ServerEnum.Local;
             var folder = Path.Combine(Path.GetTempPath(), "IdentityProductExample");
-            var profile = new UserProfile();
+            // The product can be registered and bought: the sign-in window shows Register and Buy now, the account window Buy now.
+            var profile = new UserProfile { CanRegister = true, CanPurchase = true };
             var callback = new PrintingCallback();
 
             Cache.Restore(profile, folder);
@@ -68,11 +69,6 @@ namespace Identity.Product.Services.Example
             // Opens the sign-in window first when nobody is signed in.
             Console.WriteLine("Access token: " + controller.GetAccessToken());
             Console.WriteLine("Sign-in token: " + controller.GetSignInToken());
-            controller.CacheUserProfile();
-
-            var restored = new UserProfile();
-            Cache.Restore(restored, folder);
-            Console.WriteLine("Restored from cache: " + restored.DisplayName + " <" + restored.EmailAddress + ">");
 
             // The enter-key window hands the key to the callback, which refuses it.
             Console.WriteLine("Key accepted: " + controller.ShowEnterKey());
@@ -83,6 +79,12 @@ namespace Identity.Product.Services.Example
 
             controller.SignOut();
             Console.WriteLine("Signed in after sign-out: " + controller.IsSignedIn());
+
+            // Cached after the sign-out, so the next run starts signed out.
+            controller.CacheUserProfile();
+            var restored = new UserProfile();
+            Cache.Restore(restored, folder);
+            Console.WriteLine("Restored from cache: " + restored.DisplayName + " <" + restored.EmailAddress + ">");
         }
     }
 }

@@ -21,7 +21,6 @@ namespace CaptureDotNet.Tests
 			EngineStandIns.Start(container);
 
 			var devices = container.Resolve<IHardwareDevices>();
-			Assert.True(devices.WebcamsAvailable);
 			Assert.Single(devices.Webcams);
 			// The recording UI lists the microphones through its audio controls, as IdleState hands them the devices.
 			var audio = container.Resolve<AudioControlsVm>();

@@ -54,7 +54,7 @@ namespace CaptureDotNet
             // called to keep the capture and one-click view models in step with it afterwards.
             captureViewModel.IsRegistered = controller.IsRegistered();
 
-            var viewModel = new OneClickViewModel(_captureController, redirect);
+            var viewModel = new OneClickViewModel(_captureController, captureSettingsProvider, redirect);
             _oneClickWnd = new OneClickWindow(_captureController, viewModel);
         }
 

@@ -1087,6 +1087,19 @@ namespace CaptureDotNet
 			lb.ScrollIntoView(lb.SelectedItem);
 		}
 
+		/// <summary>
+		/// A click on a preset asks the engine to capture with it; the selection is cleared, so a
+		/// second click on the same preset starts it again.
+		/// </summary>
+		private void lstProfileItems_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			if (lstProfileItems.SelectedItem is CaptureDotNet.CaptureWindow.CaptureSettings preset)
+			{
+				lstProfileItems.SelectedItem = null;
+				_captureController.Capture(preset);
+			}
+		}
+
 		private void Window_PreviewTouchDown(object sender, System.Windows.Input.TouchEventArgs e)
 		{
 			if (ViewModel.State == CaptureDotNet.OneClick.OneClickState.Collapsed)

@@ -65,11 +65,13 @@ namespace CaptureDotNet.Tests
 			Assert.Same(fromHud, provider.AllInOneCaptureSettings);
 			Assert.Same(image, provider.ImageCaptureSettings);
 			Assert.Same(fromHud, viewModel.SelectedSettings);
+			Assert.Equal(0, viewModel.SelectedModeIndex);
 
 			var otherImage = new CaptureSettings { CaptureMode = CaptureMode.CaptureModeImage };
 			provider.SelectCaptureSettings(otherImage);
 			Assert.Same(otherImage, viewModel.ImageCaptureSettings);
-			Assert.Equal(new[] { nameof(CaptureViewModel.SelectedSettings), nameof(CaptureViewModel.ImageCaptureSettings), nameof(CaptureViewModel.SelectedSettings) }, changed);
+			Assert.Equal(new[] { nameof(CaptureViewModel.SelectedSettings), nameof(CaptureViewModel.SelectedModeIndex), nameof(CaptureViewModel.ImageCaptureSettings),
+				nameof(CaptureViewModel.SelectedSettings), nameof(CaptureViewModel.SelectedModeIndex) }, changed);
 		}
 
 		private sealed class NoWindow : ICaptureWindow

@@ -76,6 +76,15 @@ namespace CaptureDotNet.Tests
 			Assert.Null(viewModel.TemporaryPreset);
 		}
 
+		[Fact]
+		public void CaptureWindowTab_SelectsItsModesSettings()
+		{
+			var container = Start();
+			var viewModel = NewCaptureViewModel(container, new FakeWindow());
+			viewModel.SelectedModeIndex = (int)CaptureMode.CaptureModeVideo;
+			Assert.Same(container.Resolve<ICaptureSettingsProvider>().VideoCaptureSettings, viewModel.SelectedSettings);
+		}
+
 		private static HwDeviceInfoList Devices(params (string path, AvailabilityStatus availability)[] devices) => new HwDeviceInfoList
 		{
 			Devices = devices.Select(d => new HardwareDeviceInfo { DevicePath = d.path, DisplayName = d.path.ToUpperInvariant(), Availability = d.availability }).ToList()
@@ -158,7 +167,7 @@ namespace CaptureDotNet.Tests
 		[Fact]
 		public void OneClickPanel_VisualStateNamesTheEdgeAndHowFarItIsOpen()
 		{
-			var viewModel = new OneClickViewModel(new CaptureController(), new FakeRedirect());
+			var viewModel = new OneClickViewModel(new CaptureController(), null, new FakeRedirect());
 			var states = new List<string>();
 			viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(OneClickViewModel.VisualState)) states.Add(viewModel.VisualState); };
 

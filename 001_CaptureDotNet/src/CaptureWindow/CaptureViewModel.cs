@@ -32,7 +32,11 @@ namespace CaptureDotNet.CaptureWindow
         {
             CaptureController = captureController;
             _captureSettingsProvider = captureSettingsProvider;
-            _captureSettingsProvider.SelectedSettingsChanged += (s, e) => OnPropertyChanged(nameof(SelectedSettings));
+            _captureSettingsProvider.SelectedSettingsChanged += (s, e) =>
+            {
+                OnPropertyChanged(nameof(SelectedSettings));
+                OnPropertyChanged(nameof(SelectedModeIndex));
+            };
             _captureSettingsProvider.ImageSettingsChanged += (s, e) => OnPropertyChanged(nameof(ImageCaptureSettings));
             _captureWindow = captureWindow;
             SavePresetsCommand = new RelayCommand(() => presetSerializer.SavePresets(_captureSettingsProvider));
@@ -55,6 +59,21 @@ namespace CaptureDotNet.CaptureWindow
         public CaptureSettings SelectedSettings => _captureSettingsProvider.SelectedSettings;
 
         public CaptureSettings ImageCaptureSettings => _captureSettingsProvider.ImageCaptureSettings;
+
+        /// <summary>
+        /// The capture window's tab, in CaptureMode's order: choosing one selects that mode's
+        /// settings, and the selected settings choose the tab.
+        /// </summary>
+        public int SelectedModeIndex
+        {
+            get => System.Array.IndexOf(ModeSettings, SelectedSettings);
+            set => _captureSettingsProvider.SelectCaptureSettings(ModeSettings[value]);
+        }
+
+        private CaptureSettings[] ModeSettings => new[]
+        {
+            _captureSettingsProvider.AllInOneCaptureSettings, _captureSettingsProvider.ImageCaptureSettings, _captureSettingsProvider.VideoCaptureSettings
+        };
 
         /// <summary>
         /// A preset used for one capture only; while set, it wins over the stored preset with the

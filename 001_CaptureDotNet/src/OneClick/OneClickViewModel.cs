@@ -1,5 +1,8 @@
+using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
+using CaptureDotNet.Capture_UI;
+using CaptureDotNet.CaptureWindow;
 using Microsoft.Win32;
 using ObsaDex.Win32;
 using SnagitCommonDotNet.Redirect;
@@ -16,15 +19,17 @@ namespace CaptureDotNet.OneClick
         private const string ProfilesExpandedValueName = "OneClickProfilesExpanded";
 
         private readonly ICaptureController _captureController;
+        private readonly ICaptureSettingsProvider _captureSettingsProvider;
         private OneClickState _state = OneClickState.Collapsed;
         private DockSite _previewDockAt = DockSite.Top;
         private bool _profilesExpanded;
         private bool _isRegistered;
         private bool _uiEnabled = true;
 
-        public OneClickViewModel(ICaptureController captureController, IRedirect redirect)
+        public OneClickViewModel(ICaptureController captureController, ICaptureSettingsProvider captureSettingsProvider, IRedirect redirect)
         {
             _captureController = captureController;
+            _captureSettingsProvider = captureSettingsProvider;
             HelpCommand = new RelayCommand(() => redirect.LaunchRedirect(Redirects.OneClickHelp));
             ExitCommand = new RelayCommand(() => Application.Current?.Shutdown());
         }
@@ -32,6 +37,11 @@ namespace CaptureDotNet.OneClick
         public ICommand HelpCommand { get; }
 
         public ICommand ExitCommand { get; }
+
+        /// <summary>
+        /// The presets that the panel's profile list starts.
+        /// </summary>
+        public ObservableCollection<CaptureSettings> Presets => _captureSettingsProvider.Presets;
 
         public OneClickState State
         {

@@ -164,6 +164,9 @@ namespace CaptureEngine
 			}
 			Listener.OnRecorderCapture();
 			UI.RecorderCapture();
+			// The stand-in's microphone always hears something: muted, that is reported once.
+			if (_settings.MuteMic && _settings.EnableMicMutedAlert)
+				UI.OnMutedMicActivityDetected();
 		}
 
 		/// <summary>

@@ -49,6 +49,18 @@ namespace CaptureDotNet.RecorderUI
             }
         }
 
+        private bool _showRestart;
+
+        public bool ShowRestart
+        {
+            get { return _showRestart; }
+            set
+            {
+                _showRestart = value;
+                OnPropertyChanged("ShowRestart");
+            }
+        }
+
         public ConfirmCancel(VideoRecorderBoundaries boundaries)
         {
             Cancel = false;
@@ -83,13 +95,13 @@ namespace CaptureDotNet.RecorderUI
 
         /// <summary>
         /// Shows the popup and waits, with the UI still running, until a button closes it; true
-        /// when the user cancels or restarts.
+        /// when the user cancels or restarts, with Retry as the reason after a restart.
         /// </summary>
         public bool ConfirmCancelRecording(bool bRestart, bool bCameraError)
         {
-            CancelReason = bCameraError ? CancelType.CameraError : bRestart ? CancelType.Retry : CancelType.Cancel;
-            // A restart offers only the redo choice; a failed camera leaves no redo, so it offers the cancel.
-            ShowCancel = !bRestart || bCameraError;
+            CancelReason = bCameraError ? CancelType.CameraError : CancelType.Cancel;
+            // The engine offers a restart while recording; a failed camera leaves no redo.
+            ShowRestart = bRestart && !bCameraError;
             Cancel = false;
 
             var answered = new DispatcherFrame();
@@ -118,7 +130,8 @@ namespace CaptureDotNet.RecorderUI
         private void RestartRecordingButton_Click(
             object sender, RoutedEventArgs e)
         {
-            // Restart reports Cancel = true, the same result as the cancel button.
+            // Restart reports Cancel = true, the same result as the cancel button, with Retry as the reason.
+            CancelReason = CancelType.Retry;
             Cancel = true;
             Visible = false;
         }

@@ -79,6 +79,7 @@ namespace CaptureDotNet.RecorderUI.State
 		{
 			Context.Settings.ShowCountdown = _viewModel.EnableCountdown;
 			Context.Settings.IncludeCursor = _viewModel.Annotation.IncludeCursor;
+			Context.Settings.MuteMic = Context.AudioViewModel.Muted;
 			var webcamDevicePath = _viewModel.WebcamActive ? Context.GetSelectedVideoDevicePath() : null;
 			Context.Controller.OnInitializeRecordingSettings(true, webcamDevicePath, Context.GetSelectedAudioDeviceId());
 		}
@@ -99,7 +100,8 @@ namespace CaptureDotNet.RecorderUI.State
 			}
 
 			preview.Setup(settings.CameraDevicePath, Context.GetSelectedAudioDeviceId(), Dependency.DependencyContainer.Resolve<ICameraPreviewInterop>());
-			preview.ShowPreview(Area, null, Context.UIFactory.GetHudWindow()?.GetWindow());
+			preview.ShowPreview(Area);
+			preview.MakeChild(Context.UIFactory.GetHudWindow()?.GetWindow());
 			preview.UpdateWebcamPlacement(settings.SelectedWebcamPlacement, Area);
 			preview.SetClipShape(settings.PipShape, Area);
 		}

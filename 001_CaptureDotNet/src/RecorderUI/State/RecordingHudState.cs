@@ -1,6 +1,8 @@
 using System.Windows;
 using CaptureDotNet.Recorder;
+using CaptureDotNet.RecorderUI.PreviewWindow;
 using CaptureDotNet.VideoRecorderUI;
+using ObsaDex.DependencyInjection;
 using WPFCommonViewModel.Command;
 
 namespace CaptureDotNet.RecorderUI.State
@@ -122,7 +124,9 @@ namespace CaptureDotNet.RecorderUI.State
 			}
 			else if (Context.Settings.CameraDevicePath != null)
 			{
-				preview.ShowPreview(Area, null, Context.UIFactory.GetHudWindow()?.GetWindow());
+				preview.Setup(Context.Settings.CameraDevicePath, Context.GetSelectedAudioDeviceId(), Dependency.DependencyContainer.Resolve<ICameraPreviewInterop>());
+				preview.ShowPreview(Area);
+				preview.MakeChild(Context.UIFactory.GetHudWindow()?.GetWindow());
 			}
 
 			ViewModel.WebcamActive = preview.Previewing;

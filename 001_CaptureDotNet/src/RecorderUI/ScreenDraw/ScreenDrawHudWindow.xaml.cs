@@ -61,14 +61,16 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
         }
 
         /// <summary>
-        /// Shows the bar at the user's position, or centred under the anchor (over it when flipped).
+        /// Shows the bar at the user's position, or centred under the anchor (over it when flipped,
+        /// or when the screen has no room below).
         /// </summary>
         public void ShowBeside(Rect anchor, bool flipped)
         {
             Show();
             UpdateLayout();
+            var below = anchor.Bottom + Gap + ActualHeight <= SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight;
             var position = CustomPosition ?? new Point(anchor.Left + (anchor.Width - ActualWidth) / 2,
-                flipped ? anchor.Top - Gap - ActualHeight : anchor.Bottom + Gap);
+                flipped || !below ? anchor.Top - Gap - ActualHeight : anchor.Bottom + Gap);
             Left = position.X;
             Top = position.Y;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using CaptureDotNet.RecorderUI.ScreenDraw;
+using CaptureDotNet.Utils;
 using VideoError;
 using WPFCommonControls.ViewModels;
 
@@ -41,6 +42,7 @@ namespace CaptureDotNet.RecorderUI.State
 		{
 			_annotation = annotation;
 			_screenDraw = new ScreenDrawHelper(annotation, Context.UIFactory, Tracker, Context.ClickEffects, Context.ThemeUtils, Context.Settings, Context.ScreenDrawHistory);
+			_screenDraw.WindowVisibilityChanged += OnScreenDrawToggled;
 			var area = new RectangleViewModel { Rect = Area };
 			_screenDraw.Init(area);
 
@@ -64,6 +66,31 @@ namespace CaptureDotNet.RecorderUI.State
 				{
 					clickEffects.Start();
 				}
+			}
+		}
+
+		/// <summary>
+		/// While drawing, the draw tool bar and the HUD are stacked above the drawing overlay, so that
+		/// they stay in reach; after drawing the HUD goes back above the webcam preview.
+		/// </summary>
+		private void OnScreenDrawToggled(object sender, EventArgs e)
+		{
+			var hud = Context.UIFactory.GetHudWindow()?.GetWindow();
+			if (hud == null)
+			{
+				return;
+			}
+
+			if (_annotation.IsScreenDrawActive)
+			{
+				WindowHelper.StackWindows(_screenDraw.ScreenDrawWindow, _screenDraw.ScreenDrawHud, hud);
+				return;
+			}
+
+			hud.Owner = null;
+			if (Context.CameraPreviewHelper.Previewing)
+			{
+				Context.CameraPreviewHelper.MakeChild(hud);
 			}
 		}
 

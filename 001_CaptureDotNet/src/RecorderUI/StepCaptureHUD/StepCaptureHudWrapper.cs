@@ -15,6 +15,7 @@ namespace CaptureDotNet.RecorderUI.StepCaptureHUD
         private readonly IStepCaptureInterop _interop;
         private readonly StepCaptureHudViewModel _viewModel;
         private IStepCaptureHudWindow _window;
+        private bool _started;
 
         public StepCaptureHudWrapper(IUIFactory uiFactory, IStepCaptureInterop interop)
         {
@@ -31,7 +32,7 @@ namespace CaptureDotNet.RecorderUI.StepCaptureHUD
         }
 
         /// <summary>
-        /// Blocks until the session is done or cancelled.
+        /// Blocks until the session is done or cancelled; the HUD's close box cancels it as Cancel does.
         /// </summary>
         public void PerformCapture()
         {
@@ -41,11 +42,14 @@ namespace CaptureDotNet.RecorderUI.StepCaptureHUD
             _window.DataContext = _viewModel;
             _window.Loaded += (s, e) =>
             {
-                if (!_interop.CaptureStarted(new WindowInteropHelper(_window.GetWindow()).Handle))
+                _started = _interop.CaptureStarted(new WindowInteropHelper(_window.GetWindow()).Handle);
+                if (!_started)
                     _window.Close();
             };
             _window.ShowDialog();
             _window = null;
+            if (_started)
+                Finish(_interop.CaptureCancelled);
         }
 
         public void TogglePause()
@@ -62,6 +66,7 @@ namespace CaptureDotNet.RecorderUI.StepCaptureHUD
 
         private void Finish(Action tellEngine)
         {
+            _started = false;
             tellEngine();
             _window?.Close();
         }

@@ -215,7 +215,14 @@ namespace CaptureEngine
 			}
 		}
 
-		public void OnStopRecording() => Stopped(false);
+		/// <summary>
+		/// The recording is finalized after a stop: the UI shows its finalize message, then hears that the recorder stopped.
+		/// </summary>
+		public void OnStopRecording()
+		{
+			UI.ShowFinalizeMessage();
+			Stopped(false);
+		}
 
 		/// <summary>
 		/// The area selected again after a redo (in points): the recording UI opens over it again.

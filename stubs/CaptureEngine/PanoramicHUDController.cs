@@ -1,9 +1,8 @@
-// Stand-in for the capture engine's IPanoramicHUDController: shows the panoramic HUD over the area; grabs no frames: a capture runs until it is stopped or cancelled (over an empty area it fails), then a completed one shows the stitching progress and the HUD is closed.
+// Stand-in for the capture engine's IPanoramicHUDController: shows the panoramic HUD over the area; grabs no frames: a capture runs until it is stopped or cancelled (over an empty area it fails), then a completed one fills the HUD's stitching progress and closes the HUD.
 using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using CaptureDotNet.ProgressWindow;
 using CaptureDotNet.RecorderUI.HUD.Panoramic;
 using Selection.UI;
 using SnagitCommonDotNet.Utilities;
@@ -40,7 +39,7 @@ namespace CaptureEngine
 
 			var hud = _hud;
 			if (result == ScrollingCaptureResult.Completed)
-				UtilityMethods.CallOnUIThread(() => Stitch(hud, recordingArea), true);
+				UtilityMethods.CallOnUIThread(() => Stitch(hud), true);
 			else if (result == ScrollingCaptureResult.Failed)
 				UtilityMethods.CallOnUIThread(() => hud?.ClosePanoramicHUD(), true);
 			return result;
@@ -65,15 +64,13 @@ namespace CaptureEngine
 		}
 
 		/// <summary>
-		/// Nothing is stitched: the stitching progress closes once it has been shown.
+		/// Nothing is stitched: the HUD's stitching progress (shown by its Stop) is full, and closes with
+		/// the HUD once it has been shown.
 		/// </summary>
-		private static void Stitch(IPanoramicHUD hud, Rect area)
+		private static void Stitch(IPanoramicHUD hud)
 		{
-			var progress = DependencyContainer.Resolve<IInteropProgressWindow>();
-			progress.SetPositioningRectPixels(area);
-			Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(progress.CloseProgressWindow));
-			progress.ShowStitchingProgress();
-			hud?.ClosePanoramicHUD();
+			hud?.UpdateProgress(100);
+			Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() => hud?.ClosePanoramicHUD()));
 		}
 	}
 }

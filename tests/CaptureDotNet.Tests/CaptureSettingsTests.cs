@@ -72,6 +72,20 @@ namespace CaptureDotNet.Tests
 			Assert.Equal(new[] { nameof(CaptureViewModel.SelectedSettings), nameof(CaptureViewModel.ImageCaptureSettings), nameof(CaptureViewModel.SelectedSettings) }, changed);
 		}
 
+		[Fact]
+		public void AllInOneSlotInImageMode_IsSelectedAgainAtTheNextStart()
+		{
+			var container = Start();
+			var provider = container.Resolve<ICaptureSettingsProvider>();
+			var fromHud = provider.AllInOneCaptureSettings.Clone();
+			fromHud.CaptureMode = CaptureMode.CaptureModeImage;
+			provider.SelectCaptureSettings(fromHud);
+			container.Resolve<IPresetSerializer>().SavePresets(provider);
+
+			var reloaded = Start().Resolve<ICaptureSettingsProvider>();
+			Assert.Same(reloaded.AllInOneCaptureSettings, reloaded.SelectedSettings);
+		}
+
 		private sealed class NoWindow : ICaptureWindow
 		{
 			public object DataContext { get; set; }

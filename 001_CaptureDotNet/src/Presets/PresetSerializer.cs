@@ -259,7 +259,8 @@ namespace CaptureDotNet.Presets
         {
             var savedPresets = new SavedPresets
             {
-                SelectedMode = settings.SelectedSettings.CaptureMode,
+                // The all-in-one slot may hold settings of another mode; it is still the one selected.
+                SelectedMode = settings.SelectedSettings == settings.AllInOneCaptureSettings ? CaptureMode.CaptureModeAllInOne : settings.SelectedSettings.CaptureMode,
                 AllInOne = settings.AllInOneCaptureSettings,
                 Image = settings.ImageCaptureSettings,
                 Video = settings.VideoCaptureSettings,

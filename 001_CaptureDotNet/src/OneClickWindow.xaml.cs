@@ -1088,14 +1088,12 @@ namespace CaptureDotNet
 		}
 
 		/// <summary>
-		/// A click on a preset asks the engine to capture with it; the selection is cleared, so a
-		/// second click on the same preset starts it again.
+		/// A click on a preset asks the engine to capture with it.
 		/// </summary>
-		private void lstProfileItems_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		private void lstProfileItems_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
 		{
-			if (lstProfileItems.SelectedItem is CaptureDotNet.CaptureWindow.CaptureSettings preset)
+			if ((e.OriginalSource as FrameworkElement)?.DataContext is CaptureDotNet.CaptureWindow.CaptureSettings preset)
 			{
-				lstProfileItems.SelectedItem = null;
 				_captureController.Capture(preset);
 			}
 		}

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
+using System.Windows.Threading;
 using CaptureDotNet;
 using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.Recorder;
@@ -35,6 +36,7 @@ namespace CaptureEngine
 		private bool _open;
 		private Timer _drawHotkeyWatch;
 		private bool _drawKeysDown;
+		private bool _mutedMicReported;
 
 		/// <summary>Counts the recordings started and ended, so that a countdown left from an ended one captures nothing.</summary>
 		private int _take;
@@ -86,7 +88,7 @@ namespace CaptureEngine
 				EnterExitDrawHotkey = DrawHotkey,
 			};
 			CheckSpace(_settings);
-			_drawHotkeyWatch = new Timer(_ => WatchDrawHotkey(), null, 0, KeyWatchMilliseconds);
+			_drawHotkeyWatch = new Timer(_ => { WatchDrawHotkey(); WatchMutedMic(); }, null, 0, KeyWatchMilliseconds);
 			Listener.OnRecorderInitialized(_settings);
 			UI.RecorderInitialized(_settings);
 		}
@@ -97,6 +99,17 @@ namespace CaptureEngine
 			if (down && !_drawKeysDown)
 				UI.ToggleScreenDraw();
 			_drawKeysDown = down;
+		}
+
+		/// <summary>
+		/// The stand-in's microphone always hears something: while a recording runs with it muted, that is reported once.
+		/// </summary>
+		private void WatchMutedMic()
+		{
+			if (!_recording || _paused || _mutedMicReported || !_settings.MuteMic || !_settings.EnableMicMutedAlert)
+				return;
+			_mutedMicReported = true;
+			UI.OnMutedMicActivityDetected();
 		}
 
 
@@ -161,12 +174,10 @@ namespace CaptureEngine
 					return;
 				_recording = true;
 				_paused = false;
+				_mutedMicReported = false;
 			}
 			Listener.OnRecorderCapture();
 			UI.RecorderCapture();
-			// The stand-in's microphone always hears something: muted, that is reported once.
-			if (_settings.MuteMic && _settings.EnableMicMutedAlert)
-				UI.OnMutedMicActivityDetected();
 		}
 
 		/// <summary>
@@ -219,12 +230,12 @@ namespace CaptureEngine
 		}
 
 		/// <summary>
-		/// The recording is finalized after a stop: the UI shows its finalize message, then hears that the recorder stopped.
+		/// The recording is finalized after a stop: the UI shows its finalize message, then, once that is drawn, hears that the recorder stopped.
 		/// </summary>
 		public void OnStopRecording()
 		{
 			UI.ShowFinalizeMessage();
-			Stopped(false);
+			Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() => Stopped(false)));
 		}
 
 		/// <summary>

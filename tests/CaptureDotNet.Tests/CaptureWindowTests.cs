@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CaptureDotNet.AudioDevices;
 using CaptureDotNet.Capture_UI;
 using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.OneClick;
@@ -93,6 +94,12 @@ namespace CaptureDotNet.Tests
 
 			interop.UpdateWebcams(null);
 			Assert.False(devices.WebcamsAvailable);
+
+			// The recording UI's microphones are the available ones, each by its place in the engine's list.
+			interop.UpdateMicrophones(Devices(("mic0", AvailabilityStatus.Available), ("mic1", AvailabilityStatus.Unavailable), ("mic2", AvailabilityStatus.Available)));
+			var audio = (IAudioDevices)devices;
+			Assert.Equal(new[] { 0, 2 }, audio.GetAvailableAudioDevices().Select(d => d.AudioId));
+			Assert.Equal(2, audio.GetAudioId(audio.GetAudioDeviceId(2)));
 		}
 
 		private static readonly Rectangle Area = new Rectangle(100, 0, 1000, 800);

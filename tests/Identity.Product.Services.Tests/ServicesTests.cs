@@ -97,6 +97,8 @@ public sealed class ServicesTests : IDisposable
         Assert.NotEqual(old, _access.GetAccessToken(profile));
         Assert.False(profile.Token.IsExpired);
         Assert.True(profile.Token.IsRefreshed);
+        profile.Token.ExpiresIn = 0;
+        Assert.True(profile.IsSignedIn);
     }
 
     [Fact]

@@ -30,7 +30,7 @@ namespace Microsoft.Xaml.Behaviors
 	/// <summary>Runs its actions, each attached to the trigger's object, when InvokeActions is called.</summary>
 	public abstract class TriggerBase : Behavior
 	{
-		public TriggerActionCollection Actions { get; } = new TriggerActionCollection();
+		private TriggerActionCollection Actions { get; } = new TriggerActionCollection();
 
 		protected override void OnAttached()
 		{

@@ -1,5 +1,6 @@
 using System.Windows;
 using CaptureDotNet.Recorder;
+using CaptureDotNet.RecorderUI.AudioControls;
 using CaptureDotNet.RecorderUI.PreviewWindow;
 using CaptureDotNet.VideoRecorderUI;
 using ObsaDex.DependencyInjection;
@@ -60,6 +61,7 @@ namespace CaptureDotNet.RecorderUI.State
 			ViewModel.ToggleScreenDrawCommand = new RelayCommand(() => ToggleScreenDraw());
 			Context.MutedMicActivityDetected += OnMutedMicActivityDetected;
 			ViewModel.PropertyChanged += OnViewModelPropertyChanged;
+			Context.AudioViewModel.PropertyChanged += OnAudioPropertyChanged;
 
 			var miniHud = new MiniHudViewModel(ViewModel)
 			{
@@ -85,6 +87,7 @@ namespace CaptureDotNet.RecorderUI.State
 		{
 			Context.MutedMicActivityDetected -= OnMutedMicActivityDetected;
 			ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
+			Context.AudioViewModel.PropertyChanged -= OnAudioPropertyChanged;
 			_pauseNotification?.Close();
 			_finalizeMessage?.Close();
 			_recordingWindow.Close();
@@ -104,6 +107,17 @@ namespace CaptureDotNet.RecorderUI.State
 			else if (e.PropertyName == nameof(SnagitRecordingHudViewModel.PipPlacement))
 			{
 				PlaceWebcam((WebcamPlacement)ViewModel.PipPlacement);
+			}
+		}
+
+		/// <summary>
+		/// The microphone muted or unmuted in the HUD: the engine reads it from the settings.
+		/// </summary>
+		private void OnAudioPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			if (e.PropertyName == nameof(AudioControlsVm.Muted))
+			{
+				Context.Settings.MuteMic = Context.AudioViewModel.Muted;
 			}
 		}
 

@@ -83,6 +83,7 @@ namespace CaptureDotNet.RecorderUI.AudioControls
                 {
                     SelectedAudioDevice.Muted = _muted;
                 }
+                OnPropertyChanged("Muted");
             }
         }
 

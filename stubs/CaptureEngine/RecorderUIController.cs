@@ -174,10 +174,12 @@ namespace CaptureEngine
 					return;
 				_recording = true;
 				_paused = false;
-				_mutedMicReported = false;
+				_mutedMicReported = true;
 			}
 			Listener.OnRecorderCapture();
 			UI.RecorderCapture();
+			// The recording HUD listens once the UI has moved to it.
+			_mutedMicReported = false;
 		}
 
 		/// <summary>

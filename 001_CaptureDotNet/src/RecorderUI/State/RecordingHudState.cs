@@ -62,6 +62,7 @@ namespace CaptureDotNet.RecorderUI.State
 			Context.MutedMicActivityDetected += OnMutedMicActivityDetected;
 			ViewModel.PropertyChanged += OnViewModelPropertyChanged;
 			Context.AudioViewModel.PropertyChanged += OnAudioPropertyChanged;
+			settings.MuteMic = Context.AudioViewModel.Muted;
 
 			var miniHud = new MiniHudViewModel(ViewModel)
 			{

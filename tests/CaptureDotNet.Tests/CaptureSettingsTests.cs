@@ -5,7 +5,6 @@ using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.DataViewModel;
 using CaptureDotNet.Presets;
 using Xunit;
-using Rect = System.Windows.Rect;
 
 namespace CaptureDotNet.Tests
 {
@@ -38,7 +37,7 @@ namespace CaptureDotNet.Tests
 		public void AllInOneSettingsInImageMode_TakeTheAllInOneSlot_TheCaptureWindowFollows()
 		{
 			var container = Start();
-			container.RegisterInstance<ICaptureWindow>(new NoWindow());
+			container.RegisterInstance<ICaptureWindow>(new FakeWindow());
 			var viewModel = container.Resolve<CaptureViewModel>();
 			var provider = container.Resolve<ICaptureSettingsProvider>();
 			var image = provider.ImageCaptureSettings;
@@ -72,16 +71,6 @@ namespace CaptureDotNet.Tests
 
 			var reloaded = Start().Resolve<ICaptureSettingsProvider>();
 			Assert.Same(reloaded.AllInOneCaptureSettings, reloaded.SelectedSettings);
-		}
-
-		private sealed class NoWindow : ICaptureWindow
-		{
-			public object DataContext { get; set; }
-			public bool IsVisible() => false;
-			public Rect GetWindowRect() => Rect.Empty;
-			public void Show(bool showActivated) { }
-			public void Hide(bool exiting) { }
-			public void SaveSettings() { }
 		}
 
 		[Fact]

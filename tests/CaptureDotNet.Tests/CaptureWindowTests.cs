@@ -30,16 +30,6 @@ namespace CaptureDotNet.Tests
 	/// </summary>
 	public class CaptureWindowTests : ProgramContainer
 	{
-		private sealed class FakeWindow : ICaptureWindow
-		{
-			public object DataContext { get; set; }
-			public bool IsVisible() => false;
-			public Rect GetWindowRect() => Rect.Empty;
-			public void Show(bool showActivated) { }
-			public void Hide(bool exiting) { }
-			public void SaveSettings() { }
-		}
-
 		private sealed class FakeRedirect : IRedirect
 		{
 			public void LaunchRedirect(string redirect) { }

@@ -23,6 +23,17 @@ namespace CaptureDotNet.Tests
 			return container;
 		}
 
+		/// <summary>The capture window, which is WPF, as a window that is never shown.</summary>
+		protected sealed class FakeWindow : CaptureWindow.ICaptureWindow
+		{
+			public object DataContext { get; set; }
+			public bool IsVisible() => false;
+			public System.Windows.Rect GetWindowRect() => System.Windows.Rect.Empty;
+			public void Show(bool showActivated) { }
+			public void Hide(bool exiting) { }
+			public void SaveSettings() { }
+		}
+
 		public void Dispose()
 		{
 			if (Directory.Exists(_settingsDirectory))

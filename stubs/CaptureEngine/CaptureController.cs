@@ -1,10 +1,12 @@
-// Stand-in for the capture engine's ICaptureController: a capture goes by the settings' mode to the recording UI, the panoramic HUD, the step-capture notice and HUD or text recognition; the other calls answer that the product is not registered, no other capture program runs and nothing has been saved.
+// Stand-in for the capture engine's ICaptureController: a capture goes by the settings' mode to the recording UI, the panoramic HUD, the step-capture notice and HUD, text recognition or, for a scrolling window, the engine's stitching progress; the other calls answer that the product is not registered, no other capture program runs and nothing has been saved.
 using System;
 using System.IO;
 using System.Windows;
+using System.Windows.Threading;
 using CaptureDotNet;
 using CaptureDotNet.CaptureWindow;
 using CaptureDotNet.DataViewModel;
+using CaptureDotNet.ProgressWindow;
 using CaptureDotNet.RecorderUI;
 using CaptureDotNet.RecorderUI.HUD.Panoramic;
 using CaptureDotNet.RecorderUI.StepCaptureHUD;
@@ -47,7 +49,7 @@ namespace CaptureEngine
 		public void SuppressHotkeys(bool suppress) { }
 
 		/// <summary>
-		/// Panoramic, step capture and grab text go by the selection mode; video and all-in-one
+		/// Panoramic, step capture, grab text and scrolling window go by the selection mode; video and all-in-one
 		/// open the recording UI. An image capture is the engine's own work and isn't rebuilt.
 		/// </summary>
 		public void Capture(CaptureSettings settings)
@@ -64,11 +66,26 @@ namespace CaptureEngine
 				case SelectionMode.SelectionModeOcr:
 					DependencyContainer.Resolve<IOcr>().DoOcr(settings.PreviewInEditor, false, settings.CopyToClipboard, true);
 					return;
+				case SelectionMode.SelectionModeScrollingWindow:
+					ShowStitchingProgress(Area(settings));
+					return;
 			}
 			if (settings.CaptureMode != CaptureMode.CaptureModeImage)
 			{
 				((RecorderUIController)DependencyContainer.Resolve<IRecorderUIController>()).Open(settings, Area(settings));
 			}
+		}
+
+		/// <summary>
+		/// The engine scrolls the window and stitches the image itself: nothing is stitched here, and its
+		/// stitching progress over the area closes once it has been shown.
+		/// </summary>
+		private static void ShowStitchingProgress(Rect area)
+		{
+			var progress = DependencyContainer.Resolve<IInteropProgressWindow>();
+			progress.SetPositioningRectPixels(area);
+			Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(progress.CloseProgressWindow));
+			progress.ShowStitchingProgress();
 		}
 
 		/// <summary>

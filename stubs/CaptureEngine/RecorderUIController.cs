@@ -95,18 +95,24 @@ namespace CaptureEngine
 
 		private void WatchDrawHotkey()
 		{
-			var down = EngineStandIns.KeyDown(Control) && EngineStandIns.KeyDown(Shift) && EngineStandIns.KeyDown(KeyD);
-			if (down && !_drawKeysDown)
+			bool pressed;
+			// The timer's ticks may run at once, and the toggle waits for the UI: the press is taken before it.
+			lock (_lock)
+			{
+				var down = EngineStandIns.KeyDown(Control) && EngineStandIns.KeyDown(Shift) && EngineStandIns.KeyDown(KeyD);
+				pressed = down && !_drawKeysDown;
+				_drawKeysDown = down;
+			}
+			if (pressed)
 				UI.ToggleScreenDraw();
-			_drawKeysDown = down;
 		}
 
 		/// <summary>
-		/// The stand-in's microphone always hears something: while a recording runs with it muted, that is reported once.
+		/// The stand-in's microphone always hears something: while a recording runs with it on and muted, that is reported once.
 		/// </summary>
 		private void WatchMutedMic()
 		{
-			if (!_recording || _paused || _mutedMicReported || !_settings.MuteMic || !_settings.EnableMicMutedAlert)
+			if (!_recording || _paused || _mutedMicReported || !_settings.EnableDeviceAudio || !_settings.MuteMic || !_settings.EnableMicMutedAlert)
 				return;
 			_mutedMicReported = true;
 			UI.OnMutedMicActivityDetected();

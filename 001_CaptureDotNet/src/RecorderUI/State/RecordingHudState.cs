@@ -165,8 +165,12 @@ namespace CaptureDotNet.RecorderUI.State
 			Context.AudioViewModel.Capturing();
 		}
 
+		/// <summary>
+		/// After a restart the microphone can be chosen again and its meter runs, as when the UI opened.
+		/// </summary>
 		public override void RecorderReset()
 		{
+			Context.AudioViewModel.Initialized();
 			Context.ChangeState(CreateReadyState());
 		}
 

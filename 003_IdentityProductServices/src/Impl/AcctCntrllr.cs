@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
+using System.Windows.Threading;
 using Identity.Product.Logging;
 using Identity.Product.Services.Model;
 using Identity.Product.UI.Controls;
@@ -346,6 +347,7 @@ namespace Identity.Product.Services.Impl
         {
             var access = new ServerAccess(_product);
             var auth = Helpers.ParseAuthorizationCode(response);
+            var dispatcher = Dispatcher.CurrentDispatcher;
             if (_signInControl != null)
                 _signInControl.BeginUpdate();
             // Signed-in users are refreshed from their stored profile; otherwise the authorization
@@ -373,9 +375,10 @@ namespace Identity.Product.Services.Impl
                         {
                             OnUnsuccessfulSignIn(result);
                             // A failed sign-in clears the profile before the window is shown
-                            // again, so the new attempt does not start with stale tokens.
+                            // again, so the new attempt does not start with stale tokens. The
+                            // windows belong to the UI thread, so the restart is queued there.
                             _profile.Clear();
-                            RestartSignIn();
+                            dispatcher.BeginInvoke(new Action(RestartSignIn));
                         }
                         // This wakes a thread blocked in GetAccessToken or GetSignInToken; when
                         // nobody is waiting the event just stays signaled.
@@ -469,8 +472,9 @@ namespace Identity.Product.Services.Impl
         {
             if (_signInWnd != null)
             {
-                // refresh ourselves on the ui thread
-                _signInWnd.Dispatcher.Invoke(
+                // refresh ourselves on the ui thread, without waiting: that thread may be blocked in
+                // GetAccessToken or GetSignInToken until this sign-in completes
+                _signInWnd.Dispatcher.BeginInvoke(
                     new Action(
                         delegate
                         {
@@ -483,7 +487,7 @@ namespace Identity.Product.Services.Impl
             }
 
             if (_signInControl != null)
-                _signInControl.Dispatcher.Invoke(
+                _signInControl.Dispatcher.BeginInvoke(
                     new Action(
                         delegate
                         {
@@ -725,6 +729,7 @@ namespace Identity.Product.Services.Impl
         public Task<bool> RefreshSignInAsync()
         {
             var access = new ServerAccess(_product);
+            var dispatcher = Dispatcher.CurrentDispatcher;
             if (_signInControl != null)
                 _signInControl.BeginUpdate();
             var profileTask = access.GetUserProfileAsync(_profile);
@@ -755,8 +760,8 @@ namespace Identity.Product.Services.Impl
                                                                     OnUnsuccessfulSignIn(result);
                                                                     _profile.Clear();
                                                                     // A failed refresh clears the profile and prompts
-                                                                    // for sign-in again.
-                                                                    RestartSignIn();
+                                                                    // for sign-in again, on the UI thread.
+                                                                    dispatcher.BeginInvoke(new Action(RestartSignIn));
                                                                 }
                                                                 _signInCompletionEvent.Set();   // this may be a no-op if GetAccessToken isn't being used
                                                             });

@@ -148,16 +148,17 @@ namespace CaptureDotNet.CaptureWindow
 			}
 			// Subscribes once; the preview stops while the engine reports busy and resumes when it
 			// clears.
-			if (_engineStatus == null && ObsaDex.DependencyInjection.Dependency.DependencyContainer != null)
+			if (_engineStatus == null && ObsaDex.DependencyInjection.Dependency.DependencyContainer?.Resolve<ICaptureEngineStatus>() is ICaptureEngineStatus engineStatus)
 			{
-				_engineStatus = ObsaDex.DependencyInjection.Dependency.DependencyContainer?.Resolve<ICaptureEngineStatus>();
+				_engineStatus = engineStatus;
 				_engineStatus.IsBusyChanged += delegate
 				{
 					StartPreview();
 				};
 			}
-			// A zero handle, no camera, hidden control or busy engine all yield a stopped preview.
-			bool shouldPreview = _host.PreviewHwnd != IntPtr.Zero && CameraInfo != null && IsPreviewing && base.IsVisible && !_engineStatus.IsBusy();
+			// A zero handle, no camera, hidden control or busy engine all yield a stopped preview;
+			// without an engine status the engine counts as idle.
+			bool shouldPreview = _host.PreviewHwnd != IntPtr.Zero && CameraInfo != null && IsPreviewing && base.IsVisible && _engineStatus?.IsBusy() != true;
 			// A missing camera maps to an empty path so the state compares by value instead of
 			// against null.
 			CameraPreviewState desired = new CameraPreviewState(shouldPreview, _host.PreviewHwnd, CameraInfo?.DevicePath ?? string.Empty);
@@ -206,22 +207,32 @@ namespace CaptureDotNet.CaptureWindow
 					}
 					desired = _desiredState;
 				}
-				if (desired.ShouldPreview)
+				try
 				{
-					// Stops first so a changed handle or device restarts cleanly instead of
-					// stacking two previews.
-					_preview?.Stop();
-					_preview?.Start(desired.Hwnd, desired.DevicePath);
-					// Region changes must run on the UI thread, and the loop waits for it before
-					// recording the state as applied.
-					await base.Dispatcher.BeginInvoke((Action)delegate
+					if (desired.ShouldPreview)
 					{
-						UpdateRegionMask(desired.Hwnd);
-					}, Array.Empty<object>());
+						// Stops first so a changed handle or device restarts cleanly instead of
+						// stacking two previews.
+						_preview?.Stop();
+						_preview?.Start(desired.Hwnd, desired.DevicePath);
+						// Region changes must run on the UI thread, and the loop waits for it before
+						// recording the state as applied.
+						await base.Dispatcher.BeginInvoke((Action)delegate
+						{
+							UpdateRegionMask(desired.Hwnd);
+						}, Array.Empty<object>());
+					}
+					else
+					{
+						_preview?.Stop();
+					}
 				}
-				else
+				catch (Exception ex)
 				{
-					_preview?.Stop();
+					// A camera that fails to start or stop (unplugged or busy) shows no preview; the
+					// state still counts as applied, so the worker goes on and later requests are
+					// served.
+					VideoRecorderUI.UtilityMethods.DisplayExceptionToDebugOutput(ex);
 				}
 				lock (_stateLock)
 				{

@@ -135,8 +135,9 @@ namespace CaptureDotNet.CaptureWindow
 					Foreground();
 
 				_parentWindowWrapperInterop.SetRootHandle((new WindowInteropHelper(_window)).Handle);
-				// This runs on every show from hidden, so the same handler is attached again each
-				// time and fires once per attachment.
+				// This runs on every show from hidden, so the handler is removed before it is added
+				// and stays attached once.
+				_window.Activated -= OnWindowActivated;
 				_window.Activated += OnWindowActivated;
 			}
 		}

@@ -126,6 +126,8 @@ namespace CaptureDotNet.ProgressWindow
         {
             _progressWindow?.Close();
             _progressWindow = null;
+            // The picture belongs to the closed show, so the next show picks its window afresh.
+            _progressWindowVm.Bitmap = null;
         }
 
         /// <summary>

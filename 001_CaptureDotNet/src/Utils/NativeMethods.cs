@@ -73,6 +73,9 @@ namespace CaptureDotNet.Utils
 		[DllImport("gdi32")]
 		public static extern bool DeleteObject(IntPtr hObject);
 
+		[DllImport("user32")]
+		public static extern bool DestroyIcon(IntPtr hIcon);
+
 		/// <summary>
 		/// Truncates toward zero instead of rounding, so 10.9 becomes 10.
 		/// </summary>

@@ -34,19 +34,19 @@ namespace CaptureDotNet.RecorderUI.HUD
         }
 
         /// <summary>
-        /// Close only runs OnClosing's cancel path, so this path must detach handlers and clear
-        /// DataContext itself.
+        /// The view model's close: handlers are detached and DataContext cleared first, so
+        /// OnClosing lets this close through instead of cancelling it.
         /// </summary>
         void HudClose()
         {
-            Close();
-
             RecorderHudVm.CloseEvent -= HudClose;
             RecorderHudVm.MinimizeEvent -= MinimizeControls;
             RecorderHudVm.MaximizeEvent -= MaximizeControls;
 
             StateChanged -= OnWindowStateChanged;
             DataContext = null;
+
+            Close();
         }
 
         private void MinimizeControls(object sender, EventArgs args)
@@ -81,10 +81,13 @@ namespace CaptureDotNet.RecorderUI.HUD
 
         protected override void OnClosing(CancelEventArgs e)
         {
-            // Closing is always cancelled and routed to CancelCommand, so the view model decides
-            // whether the HUD closes.
-            e.Cancel = true;
-            RecorderHudVm.CancelCommand.Execute(null);
+            // A close by the user is cancelled and routed to CancelCommand, so the view model
+            // decides whether the HUD closes; its own close (HudClose) has let go of it already.
+            if (RecorderHudVm != null)
+            {
+                e.Cancel = true;
+                RecorderHudVm.CancelCommand.Execute(null);
+            }
             base.OnClosing(e);
         }
     }

@@ -281,12 +281,14 @@ namespace CaptureDotNet.RecorderUI.PreviewWindow
             _previewWindow.PlacementChanged -= WindowPlacementChanged;
             _previewWindow.ResizeCompleted -= OnWindowResizeCompleted;
             _previewWindow.LocationChanged -= OnPreviewWindowLocationChanged;
-            _previewWindow.Loaded += OnPreviewWindowLoaded;
+            _previewWindow.Loaded -= OnPreviewWindowLoaded;
 
             if (_webcamSwapWindow != null)
             {
                 _webcamSwapWindow.MouseEnter -= OnMouseEnterExitWebcamSwap;
                 _webcamSwapWindow.MouseLeave -= OnMouseEnterExitWebcamSwap;
+                // The swap window has no owner, so it is not closed along with the preview.
+                _webcamSwapWindow.Close();
             }
 
             DisconnectFromParentWindow();
@@ -532,7 +534,8 @@ namespace CaptureDotNet.RecorderUI.PreviewWindow
         /// </summary>
         public void ShutDownPreview()
         {
-            if (!Previewing)
+            // A hidden preview (HidePreview) still has its window and a running camera to stop.
+            if (!Previewing && _previewWindow == null)
             {
                 return;
             }

@@ -77,7 +77,15 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
                 // convert to .ico
                 using (var msIco = new MemoryStream())
                 {
-                    System.Drawing.Icon.FromHandle(hicon.GetHicon()).Save(msIco);
+                    // GetHicon creates a native icon that the Icon wrapper does not own, so the
+                    // handle is destroyed here once saved, along with the bitmap and the wrapper.
+                    var iconHandle = hicon.GetHicon();
+                    hicon.Dispose();
+                    using (var icon = System.Drawing.Icon.FromHandle(iconHandle))
+                    {
+                        icon.Save(msIco);
+                    }
+                    Utils.NativeMethods.DestroyIcon(iconHandle);
 
                     // This patches the icon header into a cursor header: the word at offset 2 is
                     // the resource type, which becomes 2 (cursor) instead of 1 (icon).

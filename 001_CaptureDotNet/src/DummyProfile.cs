@@ -303,7 +303,7 @@ namespace CaptureDotNet
 			this.HotKeyValid = this.SaveProfileConfig();
 			if (this.HotKeyValid)
 			{
-				_cache.Remove(new KeyStroke { Key = origKey, Modifiers = origMods });
+				this.Release(origKey, origMods);
 			}
 			else
 			{
@@ -313,6 +313,19 @@ namespace CaptureDotNet
 			}
 
 			this.Cancel();
+		}
+
+		/// <summary>
+		/// Drops the stroke from the cache only while this instance holds it; another one may hold
+		/// the same stroke, e.g. the empty one after deleting its key.
+		/// </summary>
+		private void Release(Key key, ModifierKeys modifiers)
+		{
+			KeyStroke stroke = new KeyStroke { Key = key, Modifiers = modifiers };
+			if (_cache.TryGetValue(stroke, out DummyProfile owner) && owner == this)
+			{
+				_cache.Remove(stroke);
+			}
 		}
 
 		private void Cancel()
@@ -333,7 +346,7 @@ namespace CaptureDotNet
 				// The old stroke is released before the key is cleared. Setting Key.None would
 				// request Deleting again, but the state is already Deleting, so the equality check
 				// stops re-entry.
-				_cache.Remove(new KeyStroke { Key = this.HotKey, Modifiers = this.HotKeyModifiers });
+				this.Release(this.HotKey, this.HotKeyModifiers);
 
 				this.HotKey = Key.None;
 				this.HotKeyModifiers = ModifierKeys.None;

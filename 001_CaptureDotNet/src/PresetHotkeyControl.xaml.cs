@@ -252,11 +252,8 @@ namespace CaptureDotNet
                 return;
             }
 
-            HotKey = key;
-            HotKeyModifiers = modifiers;
-
-            // Execute may leave the bound values unchanged when the shortcut conflicts. The
-            // comparison below relies on the values read back afterwards.
+            // Execute writes the keys to the bound settings, which clear them again when the
+            // shortcut conflicts. The comparison below relies on the values read back afterwards.
             CommitCommand.Execute(Tuple.Create(key, modifiers));
             UpdateText();
 

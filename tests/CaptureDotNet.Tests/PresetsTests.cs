@@ -82,6 +82,14 @@ namespace CaptureDotNet.Tests
             Assert.Equal((ContextualMessageBoxType.PresetImportError, "broken.snagpresets"), _host.ContextualMessages.Single());
         }
 
+        [Fact]
+        public void WithNoPresetsFile_TheModesTakeTheWebcamOnSettingOfTheRegistry()
+        {
+            _host.WebcamOn = true;
+            var manager = new CaptureSettingsManager(NewSerializer(), _host);
+            Assert.True(manager.AllInOneCaptureSettings.StartWebcam && manager.VideoCaptureSettings.EnableWebcam);
+        }
+
         private static string SavedPresetsXml(int version, string presetName) =>
             $@"<SavedPresets><Version>{version}</Version><SelectedMode>CaptureModeVideo</SelectedMode>
   <Video><CaptureMode>CaptureModeVideo</CaptureMode><EnableWebcam>false</EnableWebcam><EnableMicrophone>false</EnableMicrophone></Video>
@@ -96,8 +104,10 @@ namespace CaptureDotNet.Tests
             public List<string> Messages { get; } = new List<string>();
             public List<(ContextualMessageBoxType, string)> ContextualMessages { get; } = new List<(ContextualMessageBoxType, string)>();
 
+            public bool WebcamOn { get; set; }
+
             public void ImportLegacyProfile(string fileName) => ImportedProfiles.Add(fileName);
-            public bool GetValue(BoolItem item) => false;
+            public bool GetValue(BoolItem item) => item == BoolItem.RegCaptureWebcamOn && WebcamOn;
 
             public uint ShowMessageBox(string message, string title, List<ButtonInfo> buttons, bool showDoNotShowAgain, out bool doNotShowAgain)
             {

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
+using CaptureDotNet.AudioDevices;
 using CaptureDotNet.RecorderUI;
+using CaptureDotNet.RecorderUI.AudioControls;
 using CaptureEngine;
 using ObsaDex.DependencyInjection;
 using Xunit;
@@ -37,6 +40,28 @@ namespace CaptureDotNet.Tests
 			interop.OnRecorderStopped(false);
 
 			Assert.Equal(new[] { "countdown", "capture", "paused", "capture", "reset", "stopped True", "stopped False" }, heard);
+		}
+
+		[Fact]
+		public void AudioControls_FirstChoiceByIndex_ThenANewDeviceSource()
+		{
+			var audio = new AudioControlsVm { AudioDevices = new Microphones("mic0", "mic1") };
+			audio.SelectedAudioDeviceIndex = 1;
+			Assert.Equal("mic1", audio.SelectedAudioDevice?.Name);
+
+			audio.AudioDevices = new Microphones("usb");
+			Assert.Equal(new[] { "usb" }, audio.AudioDevicesList.Select(d => d.Name));
+			Assert.Equal("usb", audio.SelectedAudioDevice?.Name);
+		}
+
+		private sealed class Microphones : IAudioDevices
+		{
+			private readonly string[] _names;
+			public Microphones(params string[] names) => _names = names;
+			public List<AudioDeviceContainer> GetAvailableAudioDevices() =>
+				_names.Select((name, id) => new AudioDeviceContainer { AudioId = id, Name = name }).ToList();
+			public int GetAudioId(string audioDeviceId) => -1;
+			public string GetAudioDeviceId(int audioId) => null;
 		}
 	}
 }

@@ -211,12 +211,11 @@ namespace CaptureDotNet.CaptureWindow
             // The minimum share destination is None
             settings.ShareDestinationIds.Add(OutputViewModel.None.OutputId);
          }
-         // Outside Image mode the effects are reset to a single default entry, discarding any the
-         // user chose; Image mode keeps its list as is.
-         if (settings.CaptureMode != CaptureMode.CaptureModeImage)
+         // Likewise an empty effects list ends with a single default entry; the effects the user
+         // chose are kept.
+         if (settings.CaptureEffects.Count == 0)
          {
             // The minimum number of effects is 1
-            settings.CaptureEffects.Clear();
             settings.CaptureEffects.Add(new EffectSettings());
          }
       }

@@ -118,7 +118,7 @@ public class CaptureSettingsManager : ViewModelBase, ICaptureSettingsProvider
 
         var bcso = _registry.GetValue(BoolItem.RegCaptureWebcamOn);
 
-        WebcamOnByDefault = !bcso;
+        WebcamOnByDefault = bcso;
 
         Presets = new ObservableCollection<CaptureSettings>(savedPresets.Presets);
 

@@ -66,7 +66,7 @@ namespace CaptureDotNet.Capture_UI
             var badFiles = new List<string>();
             foreach (var fileName in fileNames)
             {
-                if (Path.GetExtension(fileName) == "." + Constants.PresetsFileExtension)
+                if (string.Equals(Path.GetExtension(fileName), "." + Constants.PresetsFileExtension, StringComparison.OrdinalIgnoreCase))
                 {
                     try
                     {
@@ -134,9 +134,8 @@ namespace CaptureDotNet.Capture_UI
 
         public void SavePresets(ICaptureSettingsProvider settings)
         {
-            // The path is built by plain concatenation, unlike Path.Combine in LoadPresets, so it
-            // only matches when the directory string ends with a separator.
-            var filename = _appDataLocalDir + Constants.PresetsXmlFileName;
+            // The same path that LoadPresets reads.
+            var filename = Path.Combine(_appDataLocalDir, Constants.PresetsXmlFileName);
             var serializedPresets = new SavedPresets
             {
                 SelectedMode = settings.SelectedSettings.CaptureMode,
@@ -227,7 +226,7 @@ namespace CaptureDotNet.Capture_UI
 
         private string GetFileNameForSavingPresets()
         {
-            var saveFileDialog = new System.Windows.Forms.SaveFileDialog
+            using var saveFileDialog = new System.Windows.Forms.SaveFileDialog
             {
                 AddExtension = true,
                 DefaultExt = Constants.PresetsFileExtension,

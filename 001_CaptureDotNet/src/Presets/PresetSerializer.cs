@@ -79,9 +79,9 @@ namespace CaptureDotNet.Presets
         }
 
         /// <summary>
-        /// Only ".snagpresets" files (case-sensitive) go through XML import. Every other extension
-        /// is handed to the legacy profile importer, whose results are not part of the returned
-        /// list.
+        /// Only ".snagpresets" files, in any letter case, go through XML import. Every other
+        /// extension is handed to the legacy profile importer, whose results are not part of the
+        /// returned list.
         /// </summary>
         public List<CaptureSettings> ImportPresets(IEnumerable<string> fileNames)
         {
@@ -90,7 +90,7 @@ namespace CaptureDotNet.Presets
             foreach (string fileName in fileNames)
             {
                 var extension = Path.GetExtension(fileName);
-                if (extension == ".snagpresets")
+                if (string.Equals(extension, ".snagpresets", StringComparison.OrdinalIgnoreCase))
                 {
                     try
                     {
@@ -347,7 +347,7 @@ namespace CaptureDotNet.Presets
         private static string GetFileNameForSavingPresets()
         {
             const string extension = "snagpresets";
-            SaveFileDialog dialog = new SaveFileDialog
+            using SaveFileDialog dialog = new SaveFileDialog
             {
                 AddExtension = true,
                 DefaultExt = extension,

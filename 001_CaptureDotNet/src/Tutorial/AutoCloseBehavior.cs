@@ -40,10 +40,12 @@ namespace CaptureDotNet.Tutorial
 			_closeTimer.Interval = OpenTime.TimeSpan;
 			_closeTimer.Tick += CloseTimer_Tick;
 			_closeTimer.Start();
+			// A window closed before the interval elapses must not be closed again by the tick.
+			AssociatedObject.Closed += (sender, e) => StopTimer();
 		}
 
 		/// <summary>
-		/// Closing through Cancel sets Cancelled and DialogResult to false.
+		/// Closing through Cancel sets Cancelled to true and DialogResult to false.
 		/// </summary>
 		public void Cancel()
 		{
@@ -52,7 +54,7 @@ namespace CaptureDotNet.Tutorial
 		}
 
 		/// <summary>
-		/// Called when the timer fires; it sets Cancelled and DialogResult to true.
+		/// Called when the timer fires; it sets Cancelled to false and DialogResult to true.
 		/// </summary>
 		public void Stop()
 		{
@@ -74,7 +76,7 @@ namespace CaptureDotNet.Tutorial
 		{
 			if (AssociatedObject is null) return;
 
-			Cancelled = result;
+			Cancelled = !result;
 			// Setting DialogResult closes the window and throws unless the window was shown with
 			// ShowDialog.
 			AssociatedObject.DialogResult = result;

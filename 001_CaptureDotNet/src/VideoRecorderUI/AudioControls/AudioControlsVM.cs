@@ -27,6 +27,8 @@ namespace CaptureDotNet.RecorderUI.AudioControls
             set
             {
                 _audioDevices = value;
+                // The list of the former source is dropped, so the next read fetches this one's.
+                _audioDevicesList = null;
                 OnPropertyChanged("AudioDevicesList");
 
                 // Re-checks the selection against the list: a device no longer listed is replaced
@@ -40,7 +42,7 @@ namespace CaptureDotNet.RecorderUI.AudioControls
             get
             {
                 // The device list is fetched once, the first time it is read with AudioDevices
-                // set; later reads return that same list.
+                // set; later reads return that same list until AudioDevices is set again.
                 if (_audioDevicesList == null && AudioDevices != null)
                 {
                     _audioDevicesList = AudioDevices.GetAvailableAudioDevices();
@@ -123,10 +125,8 @@ namespace CaptureDotNet.RecorderUI.AudioControls
             }
             set
             {
-                // Only an existing selection is moved; with no selection or an empty list, the
-                // selection becomes null.
-                if (SelectedAudioDevice != null
-                    && AudioDevicesList != null && AudioDevicesList.Count > 0)
+                // With an empty list the selection becomes null.
+                if (AudioDevicesList != null && AudioDevicesList.Count > 0)
                 {
                     // An out-of-range index falls back to the first device, e.g. index 5 on a
                     // 3-device list selects device 0.

@@ -178,8 +178,8 @@ namespace CaptureDotNet
 		{
 			get
 			{
-				// The value is cached on first use. An empty rectangle means it has not been
-				// computed yet.
+				// The value is cached on first use and cleared when the display settings change. An
+				// empty rectangle means it has not been computed yet.
 				if(_desktopRectangle.IsEmpty)
 				{
 					_desktopRectangle = GetEntireDesktopRectangle();
@@ -211,12 +211,12 @@ namespace CaptureDotNet
 				{
 					if (left > workingArea.X)
 						left = workingArea.X;
-					else if (right < workingArea.Right)
+					if (right < workingArea.Right)
 						right = workingArea.Right;
 
 					if (top > workingArea.Y)
 						top = workingArea.Y;
-					else if (bottom < workingArea.Bottom)
+					if (bottom < workingArea.Bottom)
 						bottom = workingArea.Bottom;
 				}
 			}
@@ -457,6 +457,9 @@ namespace CaptureDotNet
 		/// <param name="e">The event arguments</param>
 		void OnScreenDimensionsChanged(object sender, EventArgs e)
 		{
+			// Monitors may have been added, removed or moved, so the desktop bounds are read again.
+			_desktopRectangle = Rectangle.Empty;
+
 			//only reposition while the window is visible
 			if (Visibility != Visibility.Visible)
 				return;

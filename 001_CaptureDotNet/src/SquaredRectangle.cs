@@ -127,8 +127,14 @@ namespace CaptureDotNet
             if(double.IsInfinity(constraint.Width) && double.IsInfinity(constraint.Height))
                 return size;
 
-            // UniformToFill with a finite side takes the whole constraint, because it grows to the
-            // larger side.
+            // With one infinite side, the square takes the finite side for both.
+            if(double.IsInfinity(constraint.Width))
+                return new Size(constraint.Height, constraint.Height);
+            if(double.IsInfinity(constraint.Height))
+                return new Size(constraint.Width, constraint.Width);
+
+            // UniformToFill with both sides finite takes the whole constraint, because it grows to
+            // the larger side.
             return constraint;
         }
 

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Windows;
 using CaptureDotNet.RecorderUI;
+using CaptureDotNet.VideoRecorderUI;
 using CaptureEngine;
 using ObsaDex.DependencyInjection;
 using Xunit;
@@ -8,7 +10,7 @@ namespace CaptureDotNet.Tests
 {
 	/// <summary>
 	/// The recording UI's parts that run without WPF: the recorder state events, from the engine's
-	/// interop calls to the .NET listeners.
+	/// interop calls to the .NET listeners, and the recording frame's geometry.
 	/// </summary>
 	public class RecorderUITests
 	{
@@ -37,6 +39,21 @@ namespace CaptureDotNet.Tests
 			interop.OnRecorderStopped(false);
 
 			Assert.Equal(new[] { "countdown", "capture", "paused", "capture", "reset", "stopped True", "stopped False" }, heard);
+		}
+
+		[Fact]
+		public void Boundaries_NewRecordingArea_NotifiesDerivedFramesAndLeftBandStartsTheFrame()
+		{
+			var boundaries = new RecorderBoundaries();
+			var changed = new List<string>();
+			boundaries.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+			boundaries.RecordingArea = new Rect(100, 100, 200, 100);
+			Assert.Contains("CompleteFrame", changed);
+			Assert.Contains("AreaWithResizeMargin", changed);
+
+			SnagitCommonDotNet.Utilities.ScaleUI.ScaleUISetup(96, 96);
+			var video = new VideoRecorderBoundaries { RecordingArea = new Rect(100, 100, 200, 100) };
+			Assert.Equal(new Rect(0, 0, 20, 108), VideoRecorderBoundariesHelper.LeftBoundaryRelativetoCompleteFrame(video));
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace CaptureDotNet.Converters
             // 5px - correction for textbox length 
             if (Double.IsNaN(textBoxSize) || Double.IsInfinity(textBoxSize) || Double.IsNegativeInfinity(textBoxSize) || (textBoxSize <= 5))
             {
-                return 0;
+                return 0.0;
             }
 
             return textBoxSize - 5;

@@ -204,6 +204,7 @@ namespace CaptureDotNet.ProtocolCapture
             {
                 Width = textWidth;
             }
+            font.Dispose();
         }
 
         /// <summary>

@@ -31,11 +31,13 @@ namespace CaptureDotNet.RecorderUI
         }
 
         /// <summary>
-        /// All three notifications are needed because RecordingAreaFrame and RecordingAreaScaled
-        /// are computed from the same stored area.
+        /// All five notifications are needed because RecordingAreaFrame, RecordingAreaScaled,
+        /// CompleteFrame and AreaWithResizeMargin are computed from the same stored area.
         /// </summary>
         public void UpdateRecordingAreaBindings()
         {
+            OnPropertyChanged("CompleteFrame");
+            OnPropertyChanged("AreaWithResizeMargin");
             OnPropertyChanged("RecordingAreaFrame");
             OnPropertyChanged("RecordingAreaScaled");
             OnPropertyChanged("RecordingArea");

@@ -155,9 +155,9 @@ namespace CaptureDotNet.VideoRecorderUI
         public static Rect LeftBoundaryRelativetoCompleteFrame(VideoRecorderBoundaries videoRecorderBoundaries)
         {
             var sprocket = videoRecorderBoundaries.LeftSprocket;
-            // Subtracting FrameWidth here puts X at -4, unlike
-            // RightBoundaryRelativeToCompleteFrame, which has no such shift.
-            return new Rect(sprocket.Left - videoRecorderBoundaries.FrameWidth - videoRecorderBoundaries.CompleteFrame.Left,
+            // The left sprocket starts the complete frame, so X is 0 and the band covers the
+            // sprocket and the frame border on its right.
+            return new Rect(sprocket.Left - videoRecorderBoundaries.CompleteFrame.Left,
                 videoRecorderBoundaries.LeftSprocket.Top-videoRecorderBoundaries.CompleteFrame.Top,
                 videoRecorderBoundaries.LeftSprocket.Width + videoRecorderBoundaries.FrameWidth,
                 videoRecorderBoundaries.LeftSprocket.Height);

@@ -642,8 +642,9 @@ namespace CaptureDotNet.VideoRecorderUI
             var hWndDesktop = User32.GetDesktopWindow();
             var hDCDesktop = User32.GetDC(hWndDesktop);
             // Takes vertical DPI as the scale for both axes; the starting 96 is always
-            // overwritten. The DC from GetDC is never released here.
+            // overwritten. The DC from GetDC is released once read.
             nLogPixelsX = GDI32.GetDeviceCaps(hDCDesktop, GDI32.DeviceCap.LOGPIXELSY);
+            User32.ReleaseDC(hWndDesktop, hDCDesktop);
 
             ScaleUI.ScaleUISetup(nLogPixelsX, nLogPixelsX); // X and Y same
         }

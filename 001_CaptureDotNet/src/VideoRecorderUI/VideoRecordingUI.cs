@@ -757,9 +757,10 @@ namespace CaptureDotNet.VideoRecorderUI
       const int kBaseDPI = 96;
       int dpi = kBaseDPI;
       IntPtr hwndDesktop = ObsaDex.Win32Interop.User32.GetDesktopWindow();
-      // The device context obtained here is not released in this method.
+      // The device context obtained here is released once the DPI is read.
       IntPtr hdc = ObsaDex.Win32Interop.User32.GetDC(hwndDesktop);
       dpi = ObsaDex.Win32Interop.GDI32.GetDeviceCaps(hdc, ObsaDex.Win32Interop.GDI32.DeviceCap.LOGPIXELSY);
+      ObsaDex.Win32Interop.User32.ReleaseDC(hwndDesktop, hdc);
       ScaleUI.ScaleUISetup(dpi, dpi);
     }
 

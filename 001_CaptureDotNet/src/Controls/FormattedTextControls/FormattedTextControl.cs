@@ -160,8 +160,8 @@ namespace CaptureDotNet.Controls.FormattedTextControls
 		protected FormattedText GetDefaultFormatting()
 		{
 			// Culture is fixed to en-us and flow to left-to-right regardless of the control's own
-			// settings.
-			return new FormattedText(this.Text, CultureInfo.GetCultureInfo("en-us"), FlowDirection.LeftToRight, new Typeface(this.FontFamily, FontStyles.Normal, this.FontWeight, FontStretches.Normal), this.FontSize, this.Foreground)
+			// settings. A null Text draws as empty text.
+			return new FormattedText(this.Text ?? string.Empty, CultureInfo.GetCultureInfo("en-us"), FlowDirection.LeftToRight, new Typeface(this.FontFamily, FontStyles.Normal, this.FontWeight, FontStretches.Normal), this.FontSize, this.Foreground)
 			{
 				MaxTextWidth = (double)this.MaxTextWidth,
 				MaxTextHeight = (double)this.MaxTextHeight,

@@ -91,9 +91,12 @@ namespace ObsaDex.Galvavo.AttachedBehaviors
         /// </remarks>
         protected override void OnAttached()
         {
-            // Only the reference is stored, so the state is not applied at attach time; it is
-            // applied at the first condition change.
+            // The state is applied at attach time and again at load, once the template and bound
+            // values are in place, so values set before attach or left at their defaults take
+            // effect.
             _attachedElement = AssociatedObject;
+            UpdateVisualState();
+            _attachedElement.Loaded += (sender, e) => UpdateVisualState();
         }
 
         /// <summary>
@@ -110,8 +113,8 @@ namespace ObsaDex.Galvavo.AttachedBehaviors
         /// </summary>
         private void UpdateVisualState()
         {
-            // A condition bound in XAML can change before OnAttached runs; such early changes are
-            // dropped until the next change arrives.
+            // A condition bound in XAML can change before OnAttached runs; OnAttached applies
+            // such early changes.
             if (_attachedElement == null)
             {
                 return;

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using CaptureDotNet.AudioDevices;
 using CaptureDotNet.RecorderUI;
 using CaptureDotNet.RecorderUI.AudioControls;
+using CaptureDotNet.VideoRecorderUI;
 using CaptureEngine;
 using ObsaDex.DependencyInjection;
 using Xunit;
@@ -11,7 +13,7 @@ namespace CaptureDotNet.Tests
 {
 	/// <summary>
 	/// The recording UI's parts that run without WPF: the recorder state events, from the engine's
-	/// interop calls to the .NET listeners.
+	/// interop calls to the .NET listeners, and the recording frame's geometry.
 	/// </summary>
 	public class RecorderUITests
 	{
@@ -52,6 +54,21 @@ namespace CaptureDotNet.Tests
 			audio.AudioDevices = new Microphones("usb");
 			Assert.Equal(new[] { "usb" }, audio.AudioDevicesList.Select(d => d.Name));
 			Assert.Equal("usb", audio.SelectedAudioDevice?.Name);
+		}
+
+		[Fact]
+		public void Boundaries_NewRecordingArea_NotifiesDerivedFramesAndLeftBandStartsTheFrame()
+		{
+			var boundaries = new RecorderBoundaries();
+			var changed = new List<string>();
+			boundaries.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+			boundaries.RecordingArea = new Rect(100, 100, 200, 100);
+			Assert.Contains("CompleteFrame", changed);
+			Assert.Contains("AreaWithResizeMargin", changed);
+
+			SnagitCommonDotNet.Utilities.ScaleUI.ScaleUISetup(96, 96);
+			var video = new VideoRecorderBoundaries { RecordingArea = new Rect(100, 100, 200, 100) };
+			Assert.Equal(new Rect(0, 0, 20, 108), VideoRecorderBoundariesHelper.LeftBoundaryRelativetoCompleteFrame(video));
 		}
 
 		private sealed class Microphones : IAudioDevices

@@ -16,7 +16,7 @@ namespace Identity.Product.Services
         /// <summary>
         /// Every public method forwards to this instance, which is set once in the constructor.
         /// </summary>
-        private readonly AcctCntrllr _impl;
+        private readonly AccountControllerImpl _impl;
 
         #endregion Fields
 
@@ -36,8 +36,8 @@ namespace Identity.Product.Services
         public AccountController(ProductData product, UserProfile profile, IProductCallback callback,
             IContentProvider provider, ColorTheme theme, SignInControl signInControl, BuyNowControl buyControl, IntPtr parentHwnd)
         {
-            // The arguments are passed through unchanged, so null handling belongs to AcctCntrllr.
-            _impl = new AcctCntrllr(product, profile, callback, provider, theme, signInControl, buyControl, parentHwnd);
+            // The arguments are passed through unchanged, so null handling belongs to AccountControllerImpl.
+            _impl = new AccountControllerImpl(product, profile, callback, provider, theme, signInControl, buyControl, parentHwnd);
         }
 
         #endregion Constructors
@@ -69,7 +69,7 @@ namespace Identity.Product.Services
         /// </summary>
         public void RefreshSignIn()
         {
-            // Does nothing here on its own; the refresh rules are in AcctCntrllr.
+            // Does nothing here on its own; the refresh rules are in AccountControllerImpl.
             _impl.RefreshSignIn();
         }
 

@@ -9,7 +9,7 @@ using Identity.Product.Services.Model;
 using SignInServer;
 using Xunit;
 
-// AccountController and AcctCntrllr hold ProductData and ColorTheme, which need PresentationCore, so
+// AccountController and AccountControllerImpl hold ProductData and ColorTheme, which need PresentationCore, so
 // under Mono the jobs run through Cache and ServerAccess, the deepest parts without WPF types.
 public sealed class ServicesTests : IDisposable
 {
@@ -111,7 +111,7 @@ public sealed class ServicesTests : IDisposable
 
         profile.Token.RefreshToken = "never-issued";
         Assert.Throws<AggregateException>(() => _access.GetUserProfileAsync(profile).Result);
-        // AcctCntrllr clears the profile after a failed refresh: the account stays, the sign-in goes.
+        // AccountControllerImpl clears the profile after a failed refresh: the account stays, the sign-in goes.
         profile.Clear();
         Assert.False(profile.IsSignedIn);
         Assert.Equal(string.Empty, profile.EmailAddress);

@@ -21,7 +21,7 @@ using Identity.Product.UI.Windows;
 namespace Identity.Product.Services.Impl
 {
     // This implements the whole IAccountController interface (which the app uses for Account stuff)
-    internal sealed class AcctCntrllr : IAccountController
+    internal sealed class AccountControllerImpl : IAccountController
     {
         private const int ErrorNoMoreItems = 259;
         private const uint InternetOptionEndBrowserSession = 42;
@@ -40,7 +40,7 @@ namespace Identity.Product.Services.Impl
         private bool _signInTaskBegun;
         private IContentProvider _defaultProvider;
 
-        public AcctCntrllr(ProductData product, UserProfile profile,
+        public AccountControllerImpl(ProductData product, UserProfile profile,
                            IProductCallback callback, IContentProvider provider, ColorTheme theme, SignInControl signInControl, BuyNowControl buyControl, IntPtr parentHwnd)
         {
             _product = product;

@@ -59,7 +59,7 @@ namespace CaptureDotNet.RecorderUI.PreviewWindow
             // The handler removes itself, so the affinity is set only once per window even if
             // Loaded fires again.
             window.Loaded -= Window_Loaded;
-            var localHandle = ((System.Windows.Interop.HwndSource)PresentationSource.FromVisual(sender as Window)).Handle;
+            var localHandle = ((System.Windows.Interop.HwndSource)PresentationSource.FromVisual(window)).Handle;
             // With WDA_EXCLUDEFROMCAPTURE the window stays on screen but is left out of screen
             // captures, including this app's own recordings.
             NativeMethods.SetWindowDisplayAffinity(localHandle, NativeMethods.WDA_EXCLUDEFROMCAPTURE);

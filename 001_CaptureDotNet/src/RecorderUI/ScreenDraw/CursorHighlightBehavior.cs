@@ -53,7 +53,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
                              (SetWindowPosInsertAfter)0,
                              Convert.ToInt32(pointerPosition.X - (scaleFactor * AssociatedObject.ActualWidth / 2)),
                              Convert.ToInt32(pointerPosition.Y - (scaleFactor * AssociatedObject.ActualHeight / 2)),
-                             0, 0, (SetWindowPosFlags)(SetWindowPosFlags.NOSIZE | SetWindowPosFlags.NOACTIVATE));
+                             0, 0, SetWindowPosFlags.NOSIZE | SetWindowPosFlags.NOACTIVATE);
 
             // Hide cursor highlight if the pointer is outside the recording area
             if (AssociatedObject.RecordingArea == null) return;

@@ -54,7 +54,7 @@ namespace CaptureDotNet.RecorderUI.HUD.Panoramic
 
         public void UpdateScrollingPreview(nint hbm, int bError, bool scrollDetected)
         {
-            UpdateScrollingPreview((IntPtr)hbm, bError);
+            UpdateScrollingPreview(hbm, bError);
         }
 
         /// <summary>

@@ -90,13 +90,13 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
                     // This patches the icon header into a cursor header: the word at offset 2 is
                     // the resource type, which becomes 2 (cursor) instead of 1 (icon).
                     msIco.Seek(2, SeekOrigin.Begin);
-                    msIco.WriteByte((byte)2);
+                    msIco.WriteByte(2);
                     // Offsets 10 and 12 are the hotspot X and Y fields of the first directory
                     // entry in a cursor file, so both coordinates become 9.
                     msIco.Seek(10, SeekOrigin.Begin);
-                    msIco.WriteByte((byte)9);
+                    msIco.WriteByte(9);
                     msIco.Seek(12, SeekOrigin.Begin);
-                    msIco.WriteByte((byte)9);
+                    msIco.WriteByte(9);
                     // The Cursor constructor reads from the stream's current position, so the
                     // stream must be rewound after the header patches.
                     msIco.Seek(0, SeekOrigin.Begin);

@@ -50,7 +50,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
             var pointerPosition = Control.MousePosition;
 
             User32.SetWindowPos(new WindowInteropHelper(AssociatedObject).Handle,
-                             (SetWindowPosInsertAfter)0,
+                             SetWindowPosInsertAfter.HwndTop,
                              Convert.ToInt32(pointerPosition.X - (scaleFactor * AssociatedObject.ActualWidth / 2)),
                              Convert.ToInt32(pointerPosition.Y - (scaleFactor * AssociatedObject.ActualHeight / 2)),
                              0, 0, SetWindowPosFlags.NOSIZE | SetWindowPosFlags.NOACTIVATE);

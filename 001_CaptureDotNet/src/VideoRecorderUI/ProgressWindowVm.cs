@@ -40,8 +40,7 @@ namespace CaptureDotNet.VideoRecorderUI
         {
             get
             {
-                var progressMessage = SnagitResources.Manager.GetString("IDS_FINALIZING_MESSAGE");
-                return progressMessage;
+                return SnagitResources.Manager.GetString("IDS_FINALIZING_MESSAGE");
             }
         }
 

@@ -78,79 +78,71 @@ namespace CaptureDotNet.VideoRecorderUI
             // Extends MarginForError beyond the band on each side horizontally and trims it at the
             // top and bottom to leave room for corners; height is clamped at 0 so a short band
             // never gets a negative Rect height.
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(rightRect.Left - MarginForError, rightRect.Top + MarginForError,
+            return GetModifyRect(rightRect.Left - MarginForError, rightRect.Top + MarginForError,
                                                      rightRect.Width + (MarginForError * 2), System.Math.Max(rightRect.Height - (MarginForError * 2), 0),
                                                      Cursors.SizeWE,
                                                      SelectionWindow.SelectionModifyDirection.ResizeE);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetWSideModifyRect(Rect leftRect)
         {
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(leftRect.Left - MarginForError, leftRect.Top + MarginForError,
+            return GetModifyRect(leftRect.Left - MarginForError, leftRect.Top + MarginForError,
                                                      leftRect.Width + (MarginForError * 2), System.Math.Max(leftRect.Height - (MarginForError * 2), 0),
                                                      Cursors.SizeWE,
                                                      SelectionWindow.SelectionModifyDirection.ResizeW);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetSSideModifyRect(Rect bottomRect, Rect leftRect, Rect rightRect)
         {
             // Runs between the side bands, inset by the margin at both ends, and is 2 ×
             // MarginForError tall, centred on the band's top edge.
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(leftRect.Left + leftRect.Width + MarginForError, 
+            return GetModifyRect(leftRect.Left + leftRect.Width + MarginForError, 
                 bottomRect.Top - MarginForError,
                                                      System.Math.Max(rightRect.Left - leftRect.Right - (MarginForError * 2), 0), MarginForError * 2,
                                                      Cursors.SizeNS,
                                                      SelectionWindow.SelectionModifyDirection.ResizeS);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetNSideModifyRect(Rect leftRect, Rect rightRect, Rect topRect)
         {
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(leftRect.Left + leftRect.Width + MarginForError, topRect.Top - MarginForError,
+            return GetModifyRect(leftRect.Left + leftRect.Width + MarginForError, topRect.Top - MarginForError,
                                                      System.Math.Max(rightRect.Left - leftRect.Right - (MarginForError * 2), 0), MarginForError * 2,
                                                      Cursors.SizeNS,
                                                      SelectionWindow.SelectionModifyDirection.ResizeN);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetSWCornerModifyRect(Rect bottomRect, Rect leftRect)
         {
             // Corner hit box is the side-band width plus margins, 2 × MarginForError tall, centred
             // on the bottom band's top edge.
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(leftRect.Left - MarginForError, bottomRect.Top - MarginForError,
+            return GetModifyRect(leftRect.Left - MarginForError, bottomRect.Top - MarginForError,
                                                      leftRect.Width + (MarginForError * 2), MarginForError * 2,
                                                      Cursors.SizeNESW,
                                                      SelectionWindow.SelectionModifyDirection.ResizeSW);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetSECornerModifyRect(Rect bottomRect, Rect rightRect)
         {
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(rightRect.Left - MarginForError, bottomRect.Top - MarginForError,
+            return GetModifyRect(rightRect.Left - MarginForError, bottomRect.Top - MarginForError,
                                                      rightRect.Width + (MarginForError * 2), MarginForError * 2,
                                                      Cursors.SizeNWSE,
                                                      SelectionWindow.SelectionModifyDirection.ResizeSE);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetNECornerModifyRect(Rect rightRect, Rect topRect)
         {
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(rightRect.Left - MarginForError, topRect.Top - MarginForError,
+            return GetModifyRect(rightRect.Left - MarginForError, topRect.Top - MarginForError,
                                                      rightRect.Width + (MarginForError * 2), MarginForError * 2,
                                                      Cursors.SizeNESW,
                                                      SelectionWindow.SelectionModifyDirection.ResizeNE);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetNWCornerModifyRect(Rect leftRect, Rect topRect)
         {
-            SelectionWindow.ModifyRectangle modifyRect = GetModifyRect(leftRect.Left - MarginForError, topRect.Top - MarginForError,
+            return GetModifyRect(leftRect.Left - MarginForError, topRect.Top - MarginForError,
                                                      leftRect.Width + (MarginForError * 2), MarginForError * 2,
                                                      Cursors.SizeNWSE,
                                                      SelectionWindow.SelectionModifyDirection.ResizeNW);
-            return modifyRect;
         }
 
         private static SelectionWindow.ModifyRectangle GetPanModifyRect(Rect bottomRect, Rect leftRect, Rect rightRect, Rect topRect)
@@ -170,7 +162,7 @@ namespace CaptureDotNet.VideoRecorderUI
         private static SelectionWindow.ModifyRectangle GetModifyRect(double left, double top, double width, double height, Cursor cursorType,
                                                       SelectionWindow.SelectionModifyDirection modifyDirection)
         {
-            SelectionWindow.ModifyRectangle modifyRect = new SelectionWindow.ModifyRectangle
+            return new SelectionWindow.ModifyRectangle
                                      {
                                          Area =
                                              new Rect(left, top, width, height),
@@ -178,7 +170,6 @@ namespace CaptureDotNet.VideoRecorderUI
                                              cursorType,
                                          Direction = modifyDirection
                                      };
-            return modifyRect;
         }
 
         #endregion

@@ -42,8 +42,7 @@ namespace CaptureDotNet.VideoRecorderUI.HUD
                 // StartingPoint.
                 if (Ticker.IsEnabled)
                 {
-                    var now = Time.Now;
-                    return now - AccumulatedStartTime;
+                    return Time.Now - AccumulatedStartTime;
                 }
                 return TimeSpan.FromMilliseconds(0);
             }

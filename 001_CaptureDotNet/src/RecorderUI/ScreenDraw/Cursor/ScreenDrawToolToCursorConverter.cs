@@ -101,9 +101,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
                     // stream must be rewound after the header patches.
                     msIco.Seek(0, SeekOrigin.Begin);
 
-                    var cursor = new Cursor(msIco);
-
-                    return cursor;
+                    return new Cursor(msIco);
                 }
             }
         }

@@ -638,15 +638,15 @@ namespace CaptureDotNet.VideoRecorderUI
 
         private static void SetUpScaleUI()
         {
-            var nLogPixelsX = 96;
+            var nLogPixelsY = 96;
             var hWndDesktop = User32.GetDesktopWindow();
             var hDCDesktop = User32.GetDC(hWndDesktop);
             // Takes vertical DPI as the scale for both axes; the starting 96 is always
             // overwritten. The DC from GetDC is released once read.
-            nLogPixelsX = GDI32.GetDeviceCaps(hDCDesktop, GDI32.DeviceCap.LOGPIXELSY);
+            nLogPixelsY = GDI32.GetDeviceCaps(hDCDesktop, GDI32.DeviceCap.LOGPIXELSY);
             User32.ReleaseDC(hWndDesktop, hDCDesktop);
 
-            ScaleUI.ScaleUISetup(nLogPixelsX, nLogPixelsX); // X and Y same
+            ScaleUI.ScaleUISetup(nLogPixelsY, nLogPixelsY); // X and Y same
         }
 
         public void SwitchFromSelectionToRecording()

@@ -55,15 +55,15 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
             if (_element == null)
                 return;
 
-            var rect = dragPoint - _dragStartPoint;
+            var dragVector = dragPoint - _dragStartPoint;
 
             // OK, kind of cheesy to solve the whole problem by just knowing where the end of the
             // arrow is going to be, but this thing is kind of a hack anyway, and this saves me a
             // lot of work.
-            _element.Width = Math.Sqrt(Math.Pow(rect.X, 2) + Math.Pow(rect.Y, 2));
+            _element.Width = Math.Sqrt(Math.Pow(dragVector.X, 2) + Math.Pow(dragVector.Y, 2));
             // Atan2 handles all four quadrants; for a drag of (-10, 10) the length is about 14.1
             // and the angle 135 degrees.
-            var angle = Math.Atan2(rect.Y, rect.X);
+            var angle = Math.Atan2(dragVector.Y, dragVector.X);
             _element.Rotation.Angle = angle * (180 / Math.PI);
         }
 

@@ -6,7 +6,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
     using System.Windows.Data;
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
-    using Image = System.Drawing.Bitmap;
+    using Bitmap = System.Drawing.Bitmap;
 
     /// <summary>
     /// Converter for converting a ScreenDrawTool to a cursor
@@ -72,15 +72,15 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
                 gif.Save(ms);
 
                 // convert to Bitmap
-                var hicon = new Image(ms);
+                var bitmap = new Bitmap(ms);
 
                 // convert to .ico
                 using (var msIco = new MemoryStream())
                 {
                     // GetHicon creates a native icon that the Icon wrapper does not own, so the
                     // handle is destroyed here once saved, along with the bitmap and the wrapper.
-                    var iconHandle = hicon.GetHicon();
-                    hicon.Dispose();
+                    var iconHandle = bitmap.GetHicon();
+                    bitmap.Dispose();
                     using (var icon = System.Drawing.Icon.FromHandle(iconHandle))
                     {
                         icon.Save(msIco);

@@ -559,7 +559,7 @@ namespace CaptureDotNet.VideoRecorderUI
       new Thread(delegate()
                      {
                        AbortEvent(0, 0);
-                     }).Start(); ;
+                     }).Start();
     }
 
     protected void HUDMuteEventHandler()
@@ -572,7 +572,7 @@ namespace CaptureDotNet.VideoRecorderUI
       new Thread(delegate()
                      {
                        MuteEvent(1, 0);
-                     }).Start(); ;
+                     }).Start();
     }
 
     protected void HUDPauseEventHandler()
@@ -580,7 +580,7 @@ namespace CaptureDotNet.VideoRecorderUI
       new Thread(delegate()
                      {
                        PauseEvent(0, 0);
-                     }).Start(); ;
+                     }).Start();
     }
 
     protected void HUDRecordEventHandler()
@@ -588,7 +588,7 @@ namespace CaptureDotNet.VideoRecorderUI
       new Thread(delegate()
                      {
                        CaptureEvent(0, 0);
-                     }).Start(); ;
+                     }).Start();
     }
 
     protected void HUDRedoEventHandler()
@@ -596,7 +596,7 @@ namespace CaptureDotNet.VideoRecorderUI
       new Thread(delegate()
                      {
                        RedoEvent(0, 0);
-                     }).Start(); ;
+                     }).Start();
     }
 
     protected void HUDStopEventHandler()
@@ -604,7 +604,7 @@ namespace CaptureDotNet.VideoRecorderUI
       new Thread(delegate()
                      {
                        StopEvent(0, 0);
-                     }).Start(); ;
+                     }).Start();
     }
 
     protected void HUDUnmuteEventHandler()

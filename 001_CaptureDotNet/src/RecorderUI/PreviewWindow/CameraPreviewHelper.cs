@@ -394,7 +394,7 @@ namespace CaptureDotNet.RecorderUI.PreviewWindow
             // This converts between system DPI and the DPI of the monitor the window is on. For
             // example, with system 144 DPI (1.5) and monitor scale 1.5 it is 1.0, and with monitor
             // scale 1.0 it is 1.5.
-            var dpi = DpiChecker.GetSystemDpi().X / 96 / hwDpi;
+            var dpi = DpiChecker.GetSystemDpi().X / StandardValues.StandardDpiX / hwDpi;
             _previewWindow.Height = previewRect.Height * dpi;
             // Width always follows a 16:9 ratio from the height, so a height of 540 gives a width
             // of 960.
@@ -787,7 +787,7 @@ namespace CaptureDotNet.RecorderUI.PreviewWindow
             }
 
             var hwDpi = PresentationSource.FromVisual(_previewWindow)?.CompositionTarget?.TransformToDevice.M11 ?? 1;
-            double checkerDpi = DpiChecker.GetSystemDpi().X / 96;
+            double checkerDpi = DpiChecker.GetSystemDpi().X / StandardValues.StandardDpiX;
             // This factor is the inverse of the one in ShowCameraPreviewWithPiP. It converts the
             // window's position back into the coordinate space of the selection rectangle.
             double dpi = hwDpi / checkerDpi;

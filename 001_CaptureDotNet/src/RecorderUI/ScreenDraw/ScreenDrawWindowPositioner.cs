@@ -3,6 +3,7 @@ using System.Windows;
 using Microsoft.Xaml.Behaviors;
 using ObsaDex.Win32;
 using WPFCommonControls.ExtensionMethods;
+using StandardValues = SnagitCommonDotNet.Utilities.StandardValues;
 
 namespace CaptureDotNet.RecorderUI.ScreenDraw
 {
@@ -49,12 +50,12 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw
             var pixelsRect = RecordingArea;
             ScaleUI.ConvertPointsToPixels(ref pixelsRect);
             // Example: a 144 DPI monitor gives setDpiScale 1.5.
-            var setDpiScale = DpiChecker.GetDpiFromRect(pixelsRect).X / 96;
+            var setDpiScale = DpiChecker.GetDpiFromRect(pixelsRect).X / StandardValues.StandardDpiX;
 
             // Now we know how many native pixels the recording area has on its primary monitor, but that area may be on a different
             // monitor than this window is on (WPF will translates the size of the recording area to this window's DPI when we
             // set the size/pos values below), so we need to move/resize this window to cover the recording area later.
-            var clientDpiScale = DpiChecker.GetDpiFromVisual(AssociatedObject).X / 96 / setDpiScale;
+            var clientDpiScale = DpiChecker.GetDpiFromVisual(AssociatedObject).X / StandardValues.StandardDpiX / setDpiScale;
 
             AssociatedObject.MoveWindow(pixelsRect.Left, pixelsRect.Top,
                 pixelsRect.Width * clientDpiScale, pixelsRect.Height * clientDpiScale);

@@ -7,6 +7,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
     using Bitmap = System.Drawing.Bitmap;
+    using SnagitCommonDotNet.Utilities;
 
     /// <summary>
     /// Converter for converting a ScreenDrawTool to a cursor
@@ -52,7 +53,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
             newCursor.Arrange(new Rect(new Size(32, 32)));
 
             // Render to a RenderTargetBitmap
-            var renderTarget = new RenderTargetBitmap(32, 32, 96, 96, System.Windows.Media.PixelFormats.Pbgra32);
+            var renderTarget = new RenderTargetBitmap(32, 32, StandardValues.StandardDpiX, StandardValues.StandardDpiY, System.Windows.Media.PixelFormats.Pbgra32);
 
             renderTarget.Render(newCursor);
 

@@ -6,7 +6,8 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
     using System.Windows.Data;
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
-    using Image = System.Drawing.Bitmap;
+    using Bitmap = System.Drawing.Bitmap;
+    using SnagitCommonDotNet.Utilities;
 
     /// <summary>
     /// Converter for converting a ScreenDrawTool to a cursor
@@ -52,7 +53,7 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
             newCursor.Arrange(new Rect(new Size(32, 32)));
 
             // Render to a RenderTargetBitmap
-            var renderTarget = new RenderTargetBitmap(32, 32, 96, 96, System.Windows.Media.PixelFormats.Pbgra32);
+            var renderTarget = new RenderTargetBitmap(32, 32, StandardValues.StandardDpiX, StandardValues.StandardDpiY, System.Windows.Media.PixelFormats.Pbgra32);
 
             renderTarget.Render(newCursor);
 
@@ -72,15 +73,15 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
                 gif.Save(ms);
 
                 // convert to Bitmap
-                var hicon = new Image(ms);
+                var bitmap = new Bitmap(ms);
 
                 // convert to .ico
                 using (var msIco = new MemoryStream())
                 {
                     // GetHicon creates a native icon that the Icon wrapper does not own, so the
                     // handle is destroyed here once saved, along with the bitmap and the wrapper.
-                    var iconHandle = hicon.GetHicon();
-                    hicon.Dispose();
+                    var iconHandle = bitmap.GetHicon();
+                    bitmap.Dispose();
                     using (var icon = System.Drawing.Icon.FromHandle(iconHandle))
                     {
                         icon.Save(msIco);
@@ -90,20 +91,18 @@ namespace CaptureDotNet.RecorderUI.ScreenDraw.Cursor
                     // This patches the icon header into a cursor header: the word at offset 2 is
                     // the resource type, which becomes 2 (cursor) instead of 1 (icon).
                     msIco.Seek(2, SeekOrigin.Begin);
-                    msIco.WriteByte((byte)2);
+                    msIco.WriteByte(2);
                     // Offsets 10 and 12 are the hotspot X and Y fields of the first directory
                     // entry in a cursor file, so both coordinates become 9.
                     msIco.Seek(10, SeekOrigin.Begin);
-                    msIco.WriteByte((byte)9);
+                    msIco.WriteByte(9);
                     msIco.Seek(12, SeekOrigin.Begin);
-                    msIco.WriteByte((byte)9);
+                    msIco.WriteByte(9);
                     // The Cursor constructor reads from the stream's current position, so the
                     // stream must be rewound after the header patches.
                     msIco.Seek(0, SeekOrigin.Begin);
 
-                    var cursor = new Cursor(msIco);
-
-                    return cursor;
+                    return new Cursor(msIco);
                 }
             }
         }

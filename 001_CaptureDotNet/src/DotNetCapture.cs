@@ -43,7 +43,7 @@ namespace CaptureDotNet
             _featureSwitch = featureSwitch;
             // The preset file name carries a fixed number, giving "Presets9.xml" in the user
             // settings directory. PresetsFileExists only looks for this exact name.
-            _presetsXmlFilePath = Path.Combine(snagitPaths.UserSettingsDirectory, string.Format("Presets{0}.xml", 9));
+            _presetsXmlFilePath = Path.Combine(snagitPaths.UserSettingsDirectory, string.Format("Presets{0}.xml", Constants.PresetsXmlVersion));
             _captureViewModel = captureViewModel;
             _presetSerializer = presetSerializer;
             _hotkeys = hotkeys;

@@ -143,7 +143,7 @@ namespace CaptureDotNet.Presets
             // Version 2 file name was not postfixed with version number; special case it here
             legacyFileNames.Add(string.Format(PresetsXmlFileName, string.Empty));
 
-            var currentSettingsFileName = String.Format(PresetsXmlFileName, 9);
+            var currentSettingsFileName = String.Format(PresetsXmlFileName, Constants.PresetsXmlVersion);
 
             var savedPresets = _savedPresetsSerializer.MigrateAndDeserialize(currentSettingsFileName,
                 EnsureShippedPresetsExist, legacyFileNames, _modifiedPresetsHandler.UpdateDeprecatedFeaturesInPresetsFile);
@@ -155,7 +155,7 @@ namespace CaptureDotNet.Presets
             {
                 savedPresets = new SavedPresets
                 {
-                    Version = 9.ToString(),
+                    Version = Constants.PresetsXmlVersion.ToString(),
                     Presets = CreateDefaultPresets()
                 };
                 // A fresh install records every shipped default as offered, so
@@ -267,10 +267,10 @@ namespace CaptureDotNet.Presets
                 OneClick = settings.OneClickCaptureSettings,
                 Presets = new List<CaptureSettings>(settings.Presets),
                 PreviouslyCreatedDefaultPresets = _previouslyCreatedDefaultPresets,
-                Version = 9.ToString()
+                Version = Constants.PresetsXmlVersion.ToString()
             };
 
-            var currentSettingsFileName = string.Format(PresetsXmlFileName, 9);
+            var currentSettingsFileName = string.Format(PresetsXmlFileName, Constants.PresetsXmlVersion);
             _savedPresetsSerializer.Serialize(currentSettingsFileName, savedPresets);
         }
 

@@ -20,13 +20,13 @@ namespace CaptureDotNet
 		/// toggled.
 		/// </summary>
 		public static readonly DependencyProperty ShowTopStrokeProperty = DependencyProperty.Register("ShowTopStroke", typeof(bool), typeof(ActuatingEdgesSquaredRectangle),
-																					  new FrameworkPropertyMetadata((bool)true, FrameworkPropertyMetadataOptions.AffectsRender));
+																					  new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.AffectsRender));
 		public static readonly DependencyProperty ShowRightStrokeProperty = DependencyProperty.Register("ShowRightStroke", typeof(bool), typeof(ActuatingEdgesSquaredRectangle),
-																							  new FrameworkPropertyMetadata((bool)true, FrameworkPropertyMetadataOptions.AffectsRender));
+																							  new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.AffectsRender));
 		public static readonly DependencyProperty ShowBottomStrokeProperty = DependencyProperty.Register("ShowBottomStroke", typeof(bool), typeof(ActuatingEdgesSquaredRectangle),
-																							  new FrameworkPropertyMetadata((bool)true, FrameworkPropertyMetadataOptions.AffectsRender));
+																							  new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.AffectsRender));
 		public static readonly DependencyProperty ShowLeftStrokeProperty = DependencyProperty.Register("ShowLeftStroke", typeof(bool), typeof(ActuatingEdgesSquaredRectangle),
-																							  new FrameworkPropertyMetadata((bool)true, FrameworkPropertyMetadataOptions.AffectsRender));
+																							  new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.AffectsRender));
 
 		/// <summary>
 		/// Rebuilt together with SquaredRectangleGeometry in UpdatePaths. It holds only the edges

@@ -215,7 +215,7 @@ namespace CaptureDotNet
                 }
 
                 // A HotKey of zero is Key.None, so presets without a hotkey are not committed.
-                if ((uint)settings.HotKey != 0)
+                if (settings.HotKey != System.Windows.Input.Key.None)
                 {
                     _hotkeys.CommitHotkey(settings);
                 }

@@ -35,14 +35,14 @@ namespace CaptureDotNet
             var taskbarData = GetTaskbarData();
             // Casting assumes the Position enum values match the ABE edge numbers returned in
             // uEdge.
-            viewModel.ArrowPosition = (Position)(int)taskbarData.uEdge;
+            viewModel.ArrowPosition = (Position)taskbarData.uEdge;
 
             // The arrow inset is converted from 5 device pixels to points, so it matches the
             // bounds converted in GetTaskbarData.
             var nipple = ScaleUI.ConvertPixelToPointX(5.0);
 
             // ReSharper disable once SwitchStatementMissingSomeCases
-            switch ((Position)(int)taskbarData.uEdge)
+            switch ((Position)taskbarData.uEdge)
             {
                 case Position.bottom:
                     // A bottom taskbar puts the bubble just above its top edge, near the right end

@@ -159,8 +159,8 @@ namespace CaptureDotNet.ProtocolCapture
                 // Width and height are reduced by one, matching GetRelativePosition, so a fraction
                 // of 1.0 lands on the last pixel. For example, a 1920-wide area with 0.5 gives
                 // 959.5.
-                Rect workingArea = new Rect((double)prescaledWorkingArea.Left, (double)prescaledWorkingArea.Top, (double)prescaledWorkingArea.Width - 1, (double)prescaledWorkingArea.Height - 1);
-                System.Windows.Point windowPosition = new System.Windows.Point(workingArea.Left + relativeLeft * (double)workingArea.Width, workingArea.Top + relativeTop * (double)workingArea.Height);
+                Rect workingArea = new Rect(prescaledWorkingArea.Left, prescaledWorkingArea.Top, prescaledWorkingArea.Width - 1, prescaledWorkingArea.Height - 1);
+                System.Windows.Point windowPosition = new System.Windows.Point(workingArea.Left + relativeLeft * workingArea.Width, workingArea.Top + relativeTop * workingArea.Height);
                 Rect movingWindowRect = new Rect(Left, Top, Width, Height);
 
                 //Move the window inside the screen limits
@@ -215,14 +215,14 @@ namespace CaptureDotNet.ProtocolCapture
         private static void EnsureWindowOnScreen(ref System.Windows.Point dockPoint, Rect windRect, System.Windows.Forms.Screen screen)
         {
             System.Drawing.Rectangle prescaledWorkingArea = screen.WorkingArea;
-            Rect workingArea = new Rect((double)prescaledWorkingArea.Left, (double)prescaledWorkingArea.Top,
-                                            (double)prescaledWorkingArea.Width, (double)prescaledWorkingArea.Height);
+            Rect workingArea = new Rect(prescaledWorkingArea.Left, prescaledWorkingArea.Top,
+                                            prescaledWorkingArea.Width, prescaledWorkingArea.Height);
             if (dockPoint.X < workingArea.Left)
             {
                 dockPoint.X = workingArea.Left + 1;
             }
             
-            double windRight = (double)dockPoint.X + windRect.Width;
+            double windRight = dockPoint.X + windRect.Width;
             double workRight = workingArea.Right;
             if (windRight > workRight)
             {
@@ -234,7 +234,7 @@ namespace CaptureDotNet.ProtocolCapture
                 dockPoint.Y = workingArea.Top + 1;
             }
 
-            double windBottom = (double)dockPoint.Y + windRect.Height;
+            double windBottom = dockPoint.Y + windRect.Height;
             double workBottom = workingArea.Bottom;
             if (windBottom > workBottom)
             {
@@ -250,12 +250,12 @@ namespace CaptureDotNet.ProtocolCapture
             relativeToScreenIndex = ScreenHelper.GetScreenIndexFromScreen(screenAtOverlayUpperLeftCorner);
 
             System.Drawing.Rectangle prescaledWorkingArea = screenAtOverlayUpperLeftCorner.WorkingArea;
-            Rect workingArea = new Rect((double)prescaledWorkingArea.Left, (double)prescaledWorkingArea.Top,
-                                            (double)prescaledWorkingArea.Width - 1, (double)prescaledWorkingArea.Height - 1);
+            Rect workingArea = new Rect(prescaledWorkingArea.Left, prescaledWorkingArea.Top,
+                                            prescaledWorkingArea.Width - 1, prescaledWorkingArea.Height - 1);
             // Returns fractions of the working area minus one pixel. For example, x = 960 on a
             // 1920-wide area at 0 gives 960/1919 ≈ 0.5003.
-            relativePosition = new System.Windows.Point(((double)absolutePosition.X - workingArea.Left) / workingArea.Width,
-                                               ((double)absolutePosition.Y - workingArea.Top) / workingArea.Height);
+            relativePosition = new System.Windows.Point((absolutePosition.X - workingArea.Left) / workingArea.Width,
+                                               (absolutePosition.Y - workingArea.Top) / workingArea.Height);
         }
 
     }

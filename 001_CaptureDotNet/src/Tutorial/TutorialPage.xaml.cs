@@ -118,7 +118,7 @@ namespace CaptureDotNet.Tutorial
             try
             {
                 // Software rendering is switched on only when more than two monitors are reported.
-                int enhancedMetric = (int)User32.GetSystemMetrics(SystemMetric.SM_CMONITORS);
+                int enhancedMetric = User32.GetSystemMetrics(SystemMetric.SM_CMONITORS);
 
                 if (enhancedMetric <= 2)
                     return;

@@ -149,7 +149,7 @@ namespace CaptureDotNet.Controls.FormattedTextControls
 			}
 			// Example: MaxTextWidth 240 gives x = -120, centring the 240-wide box on the origin.
 			int x = this.AutoAdjustLeft ? (-this.MaxTextWidth / 2) : this.Left;
-			drawingContext.DrawText(defaultFormatting, new Point((double)x, (double)this.Top));
+			drawingContext.DrawText(defaultFormatting, new Point(x, this.Top));
 		}
 
 		protected static void OnTextInvalidated(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -163,8 +163,8 @@ namespace CaptureDotNet.Controls.FormattedTextControls
 			// settings. A null Text draws as empty text.
 			return new FormattedText(this.Text ?? string.Empty, CultureInfo.GetCultureInfo("en-us"), FlowDirection.LeftToRight, new Typeface(this.FontFamily, FontStyles.Normal, this.FontWeight, FontStretches.Normal), this.FontSize, this.Foreground)
 			{
-				MaxTextWidth = (double)this.MaxTextWidth,
-				MaxTextHeight = (double)this.MaxTextHeight,
+				MaxTextWidth = this.MaxTextWidth,
+				MaxTextHeight = this.MaxTextHeight,
 				TextAlignment = this.TextAlignment
 			};
 		}

@@ -116,9 +116,7 @@ public class CaptureSettingsManager : ViewModelBase, ICaptureSettingsProvider
 
         SavedPresets savedPresets = presetSerializer.LoadPresets();
 
-        var bcso = _registry.GetValue(BoolItem.RegCaptureWebcamOn);
-
-        WebcamOnByDefault = bcso;
+        WebcamOnByDefault = _registry.GetValue(BoolItem.RegCaptureWebcamOn);
 
         Presets = new ObservableCollection<CaptureSettings>(savedPresets.Presets);
 

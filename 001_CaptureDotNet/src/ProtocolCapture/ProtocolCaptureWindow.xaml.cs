@@ -72,8 +72,7 @@ namespace CaptureDotNet.ProtocolCapture
                 System.Windows.Point newRelativePosition;
                 GetRelativePosition(dockPoint, out newRelativePosition, out newRelativeToScreenIndex);
 
-                int newIntScreenIndex = (int)newRelativeToScreenIndex;
-                RegistryHelper.SetIntValue(pluginKey, "ProtocolCaptureWindowScreenIndex", newIntScreenIndex);
+                RegistryHelper.SetIntValue(pluginKey, "ProtocolCaptureWindowScreenIndex", (int)newRelativeToScreenIndex);
                 RegistryHelper.SetDoubleValue(pluginKey, "ProtocolCaptureWindowPositionX", newRelativePosition.X);
                 RegistryHelper.SetDoubleValue(pluginKey, "ProtocolCaptureWindowPositionY", newRelativePosition.Y);
 

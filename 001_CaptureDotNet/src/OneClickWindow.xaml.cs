@@ -630,13 +630,13 @@ namespace CaptureDotNet
 		{
 			get
 			{
-				const int reg_lib = 157;
+				const int withoutProfiles = 157;
 				const int profiles = 319;
 				const int clientWidth = 194;
 
 				// The size is fixed by state rather than measured, so it stays valid before layout
 				// and while hidden.
-				int clientHeight = ViewModel.ProfilesExpanded ? profiles : reg_lib; 
+				int clientHeight = ViewModel.ProfilesExpanded ? profiles : withoutProfiles; 
 				
 				// Docked at the bottom, the rect is pushed down so its lower edge stays at the
 				// full profiles height. Collapsed, that is (0, 319 - 157 = 162, 194, 157), which

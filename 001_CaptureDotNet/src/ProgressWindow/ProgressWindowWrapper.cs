@@ -140,8 +140,8 @@ namespace CaptureDotNet.ProgressWindow
 
             if (_cancelController != null)
             {
-                var vthread = new Thread(_cancelController.Cancel);
-                vthread.Start();
+                var cancelThread = new Thread(_cancelController.Cancel);
+                cancelThread.Start();
             }
 
             Canceled?.Invoke(this, EventArgs.Empty);

@@ -118,9 +118,9 @@ namespace CaptureDotNet.Tutorial
             try
             {
                 // Software rendering is switched on only when more than two monitors are reported.
-                int enhancedMetric = User32.GetSystemMetrics(SystemMetric.SM_CMONITORS);
+                int monitorCount = User32.GetSystemMetrics(SystemMetric.SM_CMONITORS);
 
-                if (enhancedMetric <= 2)
+                if (monitorCount <= 2)
                     return;
 
                 // The window has no HwndSource before SourceInitialized, so this handler is the

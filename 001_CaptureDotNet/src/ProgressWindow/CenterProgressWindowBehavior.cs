@@ -65,7 +65,7 @@ namespace CaptureDotNet.ProgressWindow
 
             // The window size is in points and must be scaled to pixels; at 144 DPI the scale is
             // 1.5, so a 300-point-wide window takes 450 pixels.
-            double scale = dpi.X / 96.0;
+            double scale = dpi.X / SnagitCommonDotNet.Utilities.StandardValues.StandardDpiX;
             Size windowSize = new Size(AssociatedObject.ActualWidth *scale, AssociatedObject.ActualHeight *scale);
 
             // Centre of the target minus half the window; a 1000-pixel-wide target at left 0 with

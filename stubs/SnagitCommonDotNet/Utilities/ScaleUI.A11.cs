@@ -10,15 +10,15 @@ namespace SnagitCommonDotNet.Utilities
 		private static double? _scaleX, _scaleY;
 
 		/// <summary>Pixels per point horizontally, e.g. 1.5 at 144 DPI.</summary>
-		private static double ScaleX => _scaleX ?? (_scaleX = DpiChecker.GetSystemDpi().X / 96.0).Value;
+		private static double ScaleX => _scaleX ?? (_scaleX = DpiChecker.GetSystemDpi().X / StandardValues.StandardDpiX).Value;
 
-		private static double ScaleY => _scaleY ?? (_scaleY = DpiChecker.GetSystemDpi().Y / 96.0).Value;
+		private static double ScaleY => _scaleY ?? (_scaleY = DpiChecker.GetSystemDpi().Y / StandardValues.StandardDpiY).Value;
 
 		/// <summary>Sets the DPI that every later conversion uses.</summary>
 		public static void ScaleUISetup(int dpiX, int dpiY)
 		{
-			_scaleX = dpiX / 96.0;
-			_scaleY = dpiY / 96.0;
+			_scaleX = dpiX / StandardValues.StandardDpiX;
+			_scaleY = dpiY / StandardValues.StandardDpiY;
 		}
 
 		public static double UpScaleX(double x) => x * ScaleX;
